@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[System.Serializable]
+public class ZGMovieClipDecalsRightForearm : ZGMovieClipDecals
+{
+	public GameObject pistol3;
+	public override void ApplyZombiePart()
+	{
+		// Follows right arm health only; ripping the arm off does not hide this group.
+		gameObject.SetActiveRecursively((m_Zombie.m_RightArmDamageInfo.m_iHealth > 0));
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[System.Serializable]
+public class ZGMovieClipLeftLeg : ZGMovieClipZombieType
+{
+	/// <summary>
+	/// Hidden once left leg health drops to 0 or below; the base update runs only while shown.
+	/// </summary>
+	public override void ApplyZombiePart()
+	{
+		gameObject.active = m_Zombie.m_LeftLegDamageInfo.m_iHealth > 0;
+		if (gameObject.active) {
+			base.ApplyZombiePart();
+		}
+	}
+}

@@ -6,8 +6,13 @@ public partial class ZGGame : DTMonoBehaviour
 {
     internal sealed partial class w
     {
-        internal sealed partial class aa
+        internal sealed partial class aa : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
+            internal Vector3 di;
+            internal float dj;
+            internal Vector3 dk;
+            internal float dl;
+            internal ZGGame dm;
             public override bool MoveNext()
             {
                 switch (_state)

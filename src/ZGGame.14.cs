@@ -56,23 +56,6 @@ public partial class ZGGame : DTMonoBehaviour
 		Application.LoadLevel(strIntroLevelName);
 	}
 	/// <summary>
-	/// Passing -1 hides the label. Any running tween on the label is stopped first, with a 0.1 s
-	/// gap before the new frame.
-	/// </summary>
-	public IEnumerator ShowTutorial(int iTutorial)
-	{
-		if (m_iTutorial != -1) {
-			iTween.Stop(m_TutorialLabel.gameObject);
-			yield return new WaitForSeconds(0.1f);
-		}
-		m_iTutorial = iTutorial;
-		m_TutorialLabel.gameObject.SetActiveRecursively((iTutorial != -1));
-		if (iTutorial != -1) {
-			SetSpriteFrame(m_TutorialLabel.gameObject, m_iTutorial);
-		}
-		DoTutorialScalePulse();
-	}
-	/// <summary>
 	/// Holsters the weapon and waits 1 s for that tween before drawing the other weapon.
 	/// </summary>
 	public IEnumerator SwitchWeapon()

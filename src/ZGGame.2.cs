@@ -5,7 +5,7 @@ using Boo.Lang.Runtime;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-	public override void UpdateState()
+	public virtual void UpdateState()
 	{
 		// The search coroutine starts only once all message boxes are closed. The flag is cleared
 		// first so it is started a single time.
@@ -421,7 +421,7 @@ public partial class ZGGame : DTMonoBehaviour
 		m_SkyBox.transform.Rotate(new Vector3(0, 1 * Time.deltaTime, 0), Space.World);
 	}
 	
-	public override void DoFire()
+	public virtual void DoFire()
 	{
 		SetAimZoom(false);
 		
@@ -481,7 +481,7 @@ public partial class ZGGame : DTMonoBehaviour
 		NativeInterfaceHelper.DoShoot();
 	}
 	
-	public override void UpdatePhysicState()
+	public virtual void UpdatePhysicState()
 	{
 		if(m_iMode == Mode_Influence)
 		{
@@ -661,7 +661,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 	
-	public override string GetFormatedAimValue(float fAim)
+	public virtual string GetFormatedAimValue(float fAim)
 	{
 		// The absolute aim is shown as a percentage with one decimal. For example, -0.4567 shows
 		// as "45.7", and exactly 1 becomes "100" instead of "100.0".

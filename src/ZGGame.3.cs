@@ -10,7 +10,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// off and eases the camera and skybox up behind it. Force and gravity are applied only later,
 	/// when SetState(State_BulletCam) runs from OnCatchUpDone.
 	/// </summary>
-	public override IEnumerator StartBulletFlight()
+	public virtual IEnumerator StartBulletFlight()
 	{
 		Vector3 vDir;
 		float fCatchUpTime;
@@ -112,7 +112,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// tutorial flag is unset, it shows tutorial 2 and enters State_InfluenceTutorial instead of
 	/// State_BulletCam.
 	/// </summary>
-	public override void OnCatchUpDone()
+	public virtual void OnCatchUpDone()
 	{
 		if(!m_PlayerInfo.m_bSeenInfluenceTutorial ||
 		   !m_PlayerInfo.m_bSeenNewInfluenceTutorial) {
@@ -134,12 +134,12 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Always runs the transitional variant as a coroutine. The state fields change at once, but
 	/// the sheet animations finish over later frames.
 	/// </summary>
-	public override void SetState(int iState)
+	public virtual void SetState(int iState)
 	{
 		StartCoroutine(SetState(iState, true));
 	}
 	
-	public override void OnGiftUp()
+	public virtual void OnGiftUp()
 	{
 	}
 	
@@ -148,7 +148,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// including the code after the yields, compares against them. A SetState issued during the
 	/// waits therefore overwrites m_iPreviousState before this coroutine finishes.
 	/// </summary>
-	public override IEnumerator SetState(int iState, bool bTransition)
+	public virtual IEnumerator SetState(int iState, bool bTransition)
 	{
 		int i;
 		Vector3 vDir;
@@ -380,7 +380,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// With bMenu true, only the mode list is shown. Otherwise the scores for m_iHighscoreMode are
 	/// listed, either local or fetched from the server.
 	/// </summary>
-	public override IEnumerator ShowHighscores(bool bMenu)
+	public virtual IEnumerator ShowHighscores(bool bMenu)
 	{
 		int i;
 		string szName = null;
@@ -443,7 +443,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 	
-	public override void OnHighscoresModeSelected()
+	public virtual void OnHighscoresModeSelected()
 	{
 		HighscoresMode modeButton;
 		
@@ -458,7 +458,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Drops the current sheet without choosing the next state. State_SheetDown holds until the
 	/// OnSheetDown callback picks one from m_iPreviousState.
 	/// </summary>
-	public override IEnumerator HideSheet()
+	public virtual IEnumerator HideSheet()
 	{
 		m_iPreviousState = m_iState;
 		iTween.MoveTo(m_Title, iTween.Hash("position", new Vector3(m_Title.transform.position.x, 16, m_Title.transform.position.z), "time", 0.2f, "easetype", iTween.EaseType.easeInQuad));
@@ -476,7 +476,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Rate resumes searching, and any other sheet starts a new game mode and then searches 0.5 s
 	/// later.
 	/// </summary>
-	public override IEnumerator OnSheetDown()
+	public virtual IEnumerator OnSheetDown()
 	{
 		if(m_iPreviousState == State_InGameMenu) {
 			m_Weapon.SetState(ZGWeapon.State_Draw);
@@ -502,7 +502,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Lists the states that use the paper sheet. State_Gift is not in the list and has its own
 	/// paths in SetState.
 	/// </summary>
-	public override bool IsSheetState(int iState)
+	public virtual bool IsSheetState(int iState)
 	{
 		return(iState == State_MainMenu ||
 			   iState == State_ChallengesMenu ||

@@ -9,7 +9,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Only Progression, the ammo-limited modes and HeadShots can end here; any other mode never
 	/// reports done from this check.
 	/// </summary>
-	public override bool IsModeDone()
+	public virtual bool IsModeDone()
 	{
 		if (m_iMode == Mode_Progression)
 		{
@@ -25,7 +25,7 @@ public partial class ZGGame : DTMonoBehaviour
 		return m_iMode == Mode_HeadShots && !m_bZombieKilled;
 	}
 
-	public override IEnumerator OnBackToAimingDone()
+	public virtual IEnumerator OnBackToAimingDone()
 	{
 		AudioClip clip = null;
 		SavePlayerInfo();
@@ -108,9 +108,8 @@ public partial class ZGGame : DTMonoBehaviour
 						PlayVoiceSound(m_BodyPartsMissVoices);
 						m_bForceMissVoice = false;
 					}
-					// Only the hit branch assigns clip, so a kill without a body-part hit reaches
-					// this line with clip still null.
-					yield return new WaitForSeconds(Mathf.Max(clip.length + 0.5f, 1f));
+					// Only the hit branch assigns clip; a kill without a body-part hit waits 1 s.
+					yield return new WaitForSeconds(Mathf.Max((clip != null ? clip.length : 0) + 0.5f, 1f));
 				}
 				else
 				{
@@ -175,7 +174,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void CheckNewLocalHighscore()
+	public virtual void CheckNewLocalHighscore()
 	{
 		if (m_bCheckNewLocalHighscore)
 		{
@@ -199,7 +198,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void TryIncrementBodyPartHit(int iTarget)
+	public virtual void TryIncrementBodyPartHit(int iTarget)
 	{
 		if (m_iTarget == iTarget)
 		{
@@ -223,7 +222,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnGrenadeCollided(Collision collisionInfo)
+	public virtual void OnGrenadeCollided(Collision collisionInfo)
 	{
 		m_iGrenadeBounce++;
 		// From the third bounce on, the grenade is frozen when it touches the ground, and gravity
@@ -276,7 +275,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnBulletCollided(Collision collisionInfo)
+	public virtual void OnBulletCollided(Collision collisionInfo)
 	{
 		// Collisions are kept for later handling; the influence indicator is made transparent at
 		// once.

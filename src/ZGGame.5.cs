@@ -3,46 +3,83 @@ using System.Collections;
 using UnityScript.Lang;
 
 [System.Serializable]
-public class ZGGame : DTMonoBehaviour
+public partial class ZGGame : DTMonoBehaviour
 {
 	[System.NonSerialized]
-	public static int State_KillShot;
+	public static int State_KillShot = 19;
 	[System.NonSerialized]
-	public static int State_BackToAiming;
+	public static int State_BackToAiming = 20;
 	[System.NonSerialized]
-	public static int Mode_Progression;
+	public static int Mode_Progression = 0;
 	[System.NonSerialized]
-	public static int Mode_HeadShots;
+	public static int Mode_HeadShots = 1;
 	[System.NonSerialized]
-	public static int Mode_LimitedAmmo;
+	public static int Mode_LimitedAmmo = 2;
 	[System.NonSerialized]
-	public static int Mode_Influence;
+	public static int Mode_Influence = 3;
 	[System.NonSerialized]
-	public static int Mode_BodyParts;
+	public static int Mode_BodyParts = 4;
 	[System.NonSerialized]
-	public static int Mode_Hardcore;
+	public static int Mode_Hardcore = 5;
 	[System.NonSerialized]
-	public static int Mode_Grenade;
+	public static int Mode_Grenade = 6;
 	[System.NonSerialized]
-	public static int Target_Head;
+	public static int Target_Head = 0;
 	[System.NonSerialized]
-	public static int Target_Torso;
+	public static int Target_Torso = 1;
 	[System.NonSerialized]
-	public static int Target_LeftArm;
+	public static int Target_LeftArm = 2;
 	[System.NonSerialized]
-	public static int Target_RightArm;
+	public static int Target_RightArm = 3;
 	[System.NonSerialized]
-	public static int Target_LeftLeg;
+	public static int Target_LeftLeg = 4;
 	[System.NonSerialized]
-	public static int Target_RightLeg;
+	public static int Target_RightLeg = 5;
 	[System.NonSerialized]
-	public static int NbProgressionLevels;
+	public static int NbProgressionLevels = 100;
 	[System.NonSerialized]
-	public static int NbInfluenceLevels;
+	public static int NbInfluenceLevels = 10;
 	[System.NonSerialized]
-	public static int BulletsPerKill;
+	public static int BulletsPerKill = 2;
 	[System.NonSerialized]
-	public static int BulletsPerKillPlus;
+	public static int BulletsPerKillPlus = 3;
+	[System.NonSerialized] public static int State_Start = 0;
+	[System.NonSerialized] public static int State_MainMenu = 1;
+	[System.NonSerialized] public static int State_ChallengesMenu = 2;
+	[System.NonSerialized] public static int State_InGameMenu = 3;
+	[System.NonSerialized] public static int State_Achievements = 4;
+	[System.NonSerialized] public static int State_Highscores = 5;
+	[System.NonSerialized] public static int State_Results = 6;
+	[System.NonSerialized] public static int State_Hint = 7;
+	[System.NonSerialized] public static int State_Rate = 8;
+	[System.NonSerialized] public static int State_NewWeaponHint = 9;
+	[System.NonSerialized] public static int State_Confirmation = 10;
+	[System.NonSerialized] public static int State_Gift = 11;
+	[System.NonSerialized] public static int State_SheetDown = 12;
+	[System.NonSerialized] public static int State_Searching = 13;
+	[System.NonSerialized] public static int State_Aiming = 14;
+	[System.NonSerialized] public static int State_CatchUp = 15;
+	[System.NonSerialized] public static int State_BulletCam = 16;
+	[System.NonSerialized] public static int State_InfluenceTutorial = 17;
+	[System.NonSerialized] public static int State_SwitchWeapon = 18;
+	[System.NonSerialized] public static int Hint_Progression = 0;
+	[System.NonSerialized] public static int Hint_LimitedAmmo = 1;
+	[System.NonSerialized] public static int Hint_BodyParts = 2;
+	[System.NonSerialized] public static int Hint_Influence = 3;
+	[System.NonSerialized] public static int Hint_Hardcore = 4;
+	[System.NonSerialized] public static int Hint_Headshots = 5;
+	[System.NonSerialized] public static int Hint_Grenade = 6;
+	[System.NonSerialized] public static int Confirmation_NewProgression = 0;
+	[System.NonSerialized] public static int LimitedAmmoModeBullets = 5;
+	[System.NonSerialized] public static int InfluenceModeBullets = 3;
+	[System.NonSerialized] public static int BodyPartsModeBullets = 3;
+	[System.NonSerialized] public static int HardcoreModeBullets = 3;
+	[System.NonSerialized] public static int GrenadeModeGrenades = 3;
+	[System.NonSerialized] public static int GrenadesPerKill = 1;
+	[System.NonSerialized] public static int GrenadesPerKillPlus = 2;
+	[System.NonSerialized] public static float ZombiePosY = 0;
+	[System.NonSerialized] public static bool IsDebugVersion = false;
+	private static ZGGame m_Instance;
 	public GameObject m_Ground;
 	public ZGRifle m_Rifle;
 	public GameObject m_SkyBox;
@@ -64,6 +101,145 @@ public class ZGGame : DTMonoBehaviour
 	public AudioClip[] m_HeadHitSounds;
 	public AudioClip[] m_MaleZombiePainSounds;
 	public AudioClip[] m_FemaleZombiePainSounds;
+	public Camera m_Camera2D;
+	public Camera m_CameraBG;
+	public GameObject m_Player;
+	public ZGBow m_Bow;
+	public ZGGrenade m_Grenade;
+	public GameObject m_GrenadeProjectile;
+	public GameObject m_GrenadeLight;
+	public DTFlashAnimator2 m_Explosion;
+	public Transform[] m_ExplosionRockPrefabs;
+	public GameObject[] m_ZombiePrefabs;
+	public TextAsset m_AnimContainer;
+	public GameplayParams[] m_GameplayParams;
+	public GameplayParams[] m_GameplayParamsBow;
+	public GameplayParams m_GameplayParamsGrenade;
+	public HSController m_HSController;
+	public UIManager m_UIManager;
+	public EZScreenPlacement m_ScreenPlacement;
+	public GameObject m_Flash;
+	public GameObject m_BlackScreen;
+	public GameObject m_LoadingLabel;
+	public GameObject m_Title;
+	public GameObject m_Sheet;
+	public GameObject m_SheetMainMenu;
+	public GameObject m_SheetChallengesMenu;
+	public GameObject m_SheetInGameMenu;
+	public GameObject m_SheetAchievements;
+	public GameObject m_SheetHighscores;
+	public GameObject m_SheetResults;
+	public GameObject m_SheetHint;
+	public GameObject m_SheetRate;
+	public GameObject m_SheetNewWeaponHint;
+	public GameObject m_SheetConfirmation;
+	public Behaviour m_Gift;
+	public GameObject m_Facebook;
+	public GameObject m_Twitter;
+	public GameObject m_Video;
+	public GameObject m_WatchVideo;
+	public UIScrollList m_AchievementsList;
+	public UIScrollList m_HighscoresList;
+	public UIScrollList m_HighscoresModeList;
+	public UIListItemContainer m_AchievementItemPrefab;
+	public UIListItemContainer m_HighscoreItemPrefab;
+	public UIListItemContainer m_HighscoreLocalItemPrefab;
+	public UIButton m_ButtonMenu;
+	public UIButton m_ButtonSwitchWeapon;
+	public GameObject m_WeaponIndicator;
+	public GameObject m_MessageBox;
+	public PackedSprite m_TutorialLabel;
+	public PackedSprite m_LabelA;
+	public PackedSprite m_LabelB;
+	public SpriteText m_BodyPartLabel;
+	public SpriteText m_Debug;
+	public SpriteText m_DistanceLabel;
+	public SpriteText m_DistanceText;
+	public SpriteText m_WindLabel;
+	public SpriteText m_WindText;
+	public Transform m_WindIndicator;
+	public Transform m_InfluenceIndicator;
+	public GameObject m_InfluenceArrow;
+	public GameObject m_AimArea;
+	public GameObject m_FireArea;
+	public GameObject m_FireAreaFill;
+	public GameObject m_InfluenceArea;
+	public GameObject m_Crosshair;
+	public GameObject m_RulerH;
+	public GameObject m_RulerV;
+	public GameObject m_RulerBarH;
+	public GameObject m_RulerBarV;
+	public SpriteText m_RulerValueH;
+	public SpriteText m_RulerValueV;
+	public GameObject m_RulerHPanel;
+	public GameObject m_RulerVPanel;
+	public GameObject m_LabelsPanel;
+	public AudioSource m_MusicSoundSource;
+	public AudioSource m_SFXSoundSource;
+	public AudioSource m_ZombieSoundSource;
+	public AudioSource m_VoiceSoundSource;
+	public AudioSource m_WindSound;
+	public AudioClip m_BackToAimingSound;
+	public AudioClip m_BackToAimingFastSound;
+	public AudioClip m_BulletAwaySound;
+	public AudioClip m_CamMoveSound;
+	public AudioClip m_CatchUpSound;
+	public AudioClip m_ErrorSound;
+	public AudioClip m_MessageBoxSound;
+	public AudioClip m_WindIndicatorSound;
+	public AudioClip m_ZombieFallSound;
+	public AudioClip m_ZombieSoftFallSound;
+	public AudioClip m_GrenadeBounceLoudSound;
+	public AudioClip m_GrenadeBounceQuietSound;
+	public AudioClip[] m_PaperSounds;
+	public AudioClip[] m_WritingSounds;
+	public AudioClip[] m_GrenadeSounds;
+	public AudioClip[] m_MaleZombieMoanSounds;
+	public AudioClip[] m_FemaleZombieMoanSounds;
+	public AudioClip[] m_DoneVoices;
+	public AudioClip[] m_HitVoices;
+	public AudioClip[] m_MissVoices;
+	public AudioClip[] m_BodyPartsHitVoices;
+	public AudioClip[] m_BodyPartsMissVoices;
+	public AudioClip[] m_GrenadeHitVoices;
+	public AudioClip[] m_GrenadeMissVoices;
+	public AudioClip[] m_GrenadeThrowGrunts;
+	public AudioClip[] m_NewZombieVoices;
+	public AudioClip[] m_SearchVoices;
+	public AudioClip[] m_RetryVoices;
+	public float m_fBaseFOV;
+	public float m_fAimFOV;
+	public float m_fClosestZoomFOV;
+	public float m_fFarthestZoomFOV;
+	public float m_fBulletScale;
+	public float m_fBulletRotationSpeed;
+	public float m_fGrenadeDistanceClose;
+	public float m_fGrenadeDistanceFar;
+	public float m_fMinVaryingWindAngleSpeed;
+	public float m_fMaxVaryingWindAngleSpeed;
+	public float m_fMinVaryingWindStrengthSpeed;
+	public float m_fMaxVaryingWindStrengthSpeed;
+	public float m_fRulerBarHRange;
+	public float m_fRulerBarYRange;
+	public Vector3 m_vBulletPos;
+	public Vector3 m_vCameraNoise;
+	public Vector3 m_vCameraNoiseSpeed;
+	public Vector3 m_vFirePos;
+	public float m_fMaxAimingX;
+	public float m_fMaxAimingY;
+	public float m_fMaxTouchAimingX;
+	public float m_fMaxTouchAimingY;
+	public float m_fMaxTouchFireX;
+	public float m_fMaxTouchFireY;
+	public float m_fGunDownPos;
+	public float m_fAimAreaPosX;
+	public float m_fFireAreaPosX;
+	public float m_fFireAreaPosY;
+	public float m_fInfluenceAreaPosX;
+	public float m_fInchRatio = 1;
+	public float m_fRealInchRatio = 1;
+	public float m_fTinyInchRatio = 1;
+	public int m_isCanWatch;
 	private ZGPlayerInfo m_PlayerInfo;
 	private int m_iMode;
 	[System.NonSerialized]
@@ -84,7 +260,7 @@ public class ZGGame : DTMonoBehaviour
 	private bool m_bHitLeftLeg;
 	private bool m_bHitRightLeg;
 	private bool m_bHitTorso;
-	private Array m_Collisions;
+	private Array m_Collisions = new Array();
 	private int m_iInfluenceLevel;
 	private bool m_bWasLimitedAmmoUnlocked;
 	private bool m_bWasBodyPartsUnlocked;
@@ -93,7 +269,123 @@ public class ZGGame : DTMonoBehaviour
 	private bool m_bWasHeadshotsUnlocked;
 	private bool m_bWasGrenadeUnlocked;
 	private ZGWeapon m_Weapon;
-	public override IEnumerator HandleCollisions ()
+	private Array m_AnimData = new Array();
+	private Array m_MessageBoxes = new Array();
+	private Array m_LeftTouches = new Array();
+	private Array m_RightTouches = new Array();
+	private RandomHat m_IdleAnimsPassive;
+	private ZGFlashAnimatorZombie m_LastZombie;
+	private ZGWeapon m_PreGrenadeWeapon;
+	private RandomHat m_Targets;
+	private RandomHat m_ZombiePrefabsHat;
+	private bool m_bBulletCollided;
+	private bool m_bChargingWeapon;
+	private bool m_bChartboostOutro;
+	private bool m_bCheckNewLocalHighscore;
+	private bool m_bDirectOnlineScore;
+	private bool m_bDoCameraNoise;
+	private bool m_bFirstBodyPartsHit;
+	private bool m_bFirstGameModeZombie;
+	private bool m_bFirstZombie;
+	private bool m_bFollowingBullet;
+	private bool m_bForceMissVoice;
+	private bool m_bForceSearchVoice;
+	private bool m_bGameCenterSuccess;
+	private bool m_bGrenadeExploded;
+	private bool m_bHighscoreModeLocal;
+	private bool m_bHighscoresMenu;
+	private bool m_bInfluenceIndicatorVisible;
+	private bool m_bIsTablet;
+	private bool m_bIsTouch;
+	private bool m_bScorePosted;
+	private bool m_bSeenBodyPartsHint;
+	private bool m_bSeenGrenadeHint;
+	private bool m_bSeenHardcoreHint;
+	private bool m_bSeenHeadshotsHint;
+	private bool m_bSeenInfluenceHint;
+	private bool m_bSeenLimitedAmmoHint;
+	private bool m_bWaitForSearchZombie;
+	private float m_fAimX;
+	private float m_fAimY;
+	private float m_fBulletAngle;
+	private float m_fBulletTime;
+	private float m_fCamNoiseStrength;
+	private float m_fCamNoiseValue;
+	private float m_fCrosshairOffset;
+	private float m_fDistanceLabelPosY;
+	private float m_fDistancePosX;
+	private float m_fDistanceValueOffsetY;
+	private float m_fDistanceValuePosY;
+	private float m_fFireTime;
+	private float m_fFlashSpeed;
+	private float m_fGravity;
+	private float m_fGrenadeBounceTime;
+	private float m_fGrenadeTimer;
+	private float m_fInfluenceCloseBonus;
+	private float m_fInfluenceStrength;
+	private float m_fLastWindAngle;
+	private float m_fMaxSpawnDistance;
+	private float m_fMaxWindStrength;
+	private float m_fMinSpawnDistance;
+	private float m_fMinWindStrength;
+	private float m_fScreenRatioH;
+	private float m_fScreenRatioV;
+	private float m_fVaryingWindAngleSpeed;
+	private float m_fVaryingWindAngleValue;
+	private float m_fVaryingWindStrengthSpeed;
+	private float m_fVaryingWindStrengthValue;
+	private float m_fWindAngle;
+	private float m_fWindIndicatorOffsetY;
+	private float m_fWindIndicatorPosY;
+	private float m_fWindLabelOffsetY;
+	private float m_fWindLabelPosY;
+	private float m_fWindPosX;
+	private float m_fWindStrength;
+	private float m_fWindStrengthRatio;
+	private float m_fWindValueOffsetY;
+	private float m_fWindValuePosY;
+	private int m_iConfirmation;
+	private int m_iGrenadeBounce;
+	private int m_iHighscoreMode;
+	private int m_iHint;
+	private int m_iLabelAFrame;
+	private int m_iLabelBFrame;
+	private int m_iPreviousState;
+	private int m_iState = State_Start;
+	private int m_iTutorial = -1;
+	private Quaternion m_qBaseCamRot;
+	private string m_szAnimContainerData;
+	private string m_szBasicAnim;
+	private string m_szBundlePath;
+	private Vector3 m_vAimPos;
+	private Vector3 m_vBulletImpulse;
+	private Vector3 m_vBulletImpulseMin;
+	private Vector3 m_vNewPos;
+	private Vector3 m_vPressPos;
+	private Vector3 m_vWind;
+	public static ZGGame GetInstance()
+	{
+		return m_Instance;
+	}
+	public static AdmobHelp AdmobHelpInstance { get { return AdmobHelp.Instance; } }
+	// Frame -1 means no frame: the object is hidden.
+	public virtual void SetSpriteFrame(GameObject go, int frame)
+	{
+		if (frame == -1)
+			go.SetActiveRecursively(false);
+		else
+			go.GetComponent<PackedSprite>().SetFrame(frame);
+	}
+	public virtual SpriteText GetSpriteText(GameObject go)
+	{
+		SpriteText text = go.GetComponent<SpriteText>();
+		return text ? text : go.GetComponentsInChildren<SpriteText>(true)[0];
+	}
+	public virtual PackedSprite GetPackedSprite(GameObject go, string childName)
+	{
+		return go.transform.Find(childName).GetComponent<PackedSprite>();
+	}
+	public virtual IEnumerator HandleCollisions ()
 	{
 		int i = default(int);
 		// Collisions gathered since the last call are resolved to a single hit: the head when it
@@ -424,21 +716,21 @@ public class ZGGame : DTMonoBehaviour
 			CheckAchievements ();
 		}
 	}
-	public override IEnumerator StartMissBackToAiming ()
+	public virtual IEnumerator StartMissBackToAiming ()
 	{
 		// A clean miss returns to aiming after 0.5 s, while any contact with the zombie waits 1 s
 		// so the reaction can play out.
 		yield return new WaitForSeconds (!(m_bZombieKilled || m_bZombieHit || m_bZombieTouched) ? 0.5f : 1);
 		SetState (State_BackToAiming);
 	}
-	public override void KillShotDone ()
+	public virtual void KillShotDone ()
 	{
 		SetState (State_BackToAiming);
 		// The idle animation is restored only if the zombie is still alive.
 		if (!m_bZombieKilled)
 			PlayIdleAnimation (m_Zombie);
 	}
-	public override IEnumerator SpawnBlood (Transform target, ZGFlashAnimatorZombie zombie, int iCount)
+	public virtual IEnumerator SpawnBlood (Transform target, ZGFlashAnimatorZombie zombie, int iCount)
 	{
 		Transform blood = null;
 		var container = Object.Instantiate (m_EffectContainer);
@@ -464,7 +756,7 @@ public class ZGGame : DTMonoBehaviour
 		yield return new WaitForSeconds (4);
 		Object.Destroy (((Component)container).gameObject);
 	}
-	public override IEnumerator SpawnHitEffect (int iCount)
+	public virtual IEnumerator SpawnHitEffect (int iCount)
 	{
 		var container = Object.Instantiate (m_EffectContainer);
 		container.position = m_Bullet.transform.position;
@@ -488,7 +780,7 @@ public class ZGGame : DTMonoBehaviour
 		yield return new WaitForSeconds (4);
 		Object.Destroy (((Component)container).gameObject);
 	}
-	public override void UpdateCountLabels ()
+	public virtual void UpdateCountLabels ()
 	{
 		if (m_iMode == Mode_Progression)
 			m_ValueA.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition (Boo.Lang.Runtime.RuntimeServices.op_Addition (Mathf.Min (m_PlayerInfo.m_iProgressionLevel, NbProgressionLevels - 1) + 1, "/"), NbProgressionLevels);

@@ -7,7 +7,7 @@ using UnityScript.Lang;
 using Boo.Lang.Runtime;
 public partial class ZGGame : DTMonoBehaviour
 {
-	public override IEnumerator StartSearchZombie()
+	public virtual IEnumerator StartSearchZombie()
 	{
 		int i;
 		float fLevelRatio;
@@ -249,21 +249,21 @@ public partial class ZGGame : DTMonoBehaviour
 		m_bForceMissVoice = true;
 		m_iMissedAShot = false;
 	}
-	public override void OnFOVUpdate(float fFOV)
+	public virtual void OnFOVUpdate(float fFOV)
 	{
 		m_Camera.fieldOfView = fFOV;
 		m_CameraBG.fieldOfView = fFOV;
 	}
-	public override void OnDistanceUpdate(float fDistance)
+	public virtual void OnDistanceUpdate(float fDistance)
 	{
 		// Int plus string concatenates, so 123.6 shows as "124m".
 		m_DistanceText.Text = (string)((RuntimeServices.op_Addition(Mathf.RoundToInt(fDistance), "m")));
 	}
-	public override void OnWindStrengthUpdate(float fWind)
+	public virtual void OnWindStrengthUpdate(float fWind)
 	{
 		m_WindText.Text = (string)((RuntimeServices.op_Addition(Mathf.RoundToInt(fWind), "km")));
 	}
-	public override void OnWindAngleUpdate(float fAngle)
+	public virtual void OnWindAngleUpdate(float fAngle)
 	{
 		IEnumerator children = UnityRuntimeServices.GetEnumerator(m_WindIndicator);
 		while (children.MoveNext())
@@ -283,7 +283,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 
 	}
-	public override void DoCameraNoise(bool bDo)
+	public virtual void DoCameraNoise(bool bDo)
 	{
 		m_bDoCameraNoise = bDo;
 		if (bDo)
@@ -293,25 +293,25 @@ public partial class ZGGame : DTMonoBehaviour
 			m_qBaseCamRot = m_Camera.transform.rotation;
 		}
 	}
-	public override void PunchCameraPosition(bool bFireShot)
+	public virtual void PunchCameraPosition(bool bFireShot)
 	{
 		// A fired shot always kicks along local (-1, 0, 1). Otherwise the kick is a random
 		// diagonal in X and Y.
 		Vector3 vDir = RotateFromViewAngle(new Vector3(!bFireShot ? (UnityEngine.Random.value <= 0.5f ? 1 : -1) : -1, !bFireShot ? (UnityEngine.Random.value <= 0.5f ? 1 : -1) : 0, (!bFireShot ? 0 : 1)));
 		iTween.PunchPosition(m_Camera.gameObject, iTween.Hash("amount", vDir, "time", 0.5f));
 	}
-	public override void PunchCameraPositionExplosion()
+	public virtual void PunchCameraPositionExplosion()
 	{
 		Vector3 vDir = RotateFromViewAngle(new Vector3((UnityEngine.Random.value <= 0.5f ? 5 : -5), (UnityEngine.Random.value <= 0.5f ? 5 : -5), 0));
 		iTween.PunchPosition(m_Camera.gameObject, iTween.Hash("amount", vDir, "time", 1.0f));
 	}
-	public override Vector3 RotateFromViewAngle(Vector3 vDir)
+	public virtual Vector3 RotateFromViewAngle(Vector3 vDir)
 	{
 		// Rotates a view-local offset by -m_fSpawnAngle around Y, the same yaw the player is
 		// turned to, so punches follow the current view.
 		return Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.AngleAxis(-m_fSpawnAngle, Vector3.up), new Vector3(1, 1, 1)).MultiplyVector(vDir);
 	}
-	public override void ShowSheet()
+	public virtual void ShowSheet()
 	{
 		m_Sheet.SetActiveRecursively(true);
 		{
@@ -324,20 +324,20 @@ public partial class ZGGame : DTMonoBehaviour
 		iTween.MoveTo(m_Sheet.gameObject, iTween.Hash("y", 0, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad));
 		PlayPaperSound();
 	}
-	public override void PlayPaperSound()
+	public virtual void PlayPaperSound()
 	{
 		// Indexing needs at least one clip in m_PaperSounds.
 		m_SFXSoundSource.PlayOneShot(m_PaperSounds[Maths.RandomInt(m_PaperSounds.Length)]);
 	}
-	public override void PlayWritingSound()
+	public virtual void PlayWritingSound()
 	{
 		m_SFXSoundSource.PlayOneShot(m_WritingSounds[Maths.RandomInt(m_WritingSounds.Length)]);
 	}
-	public override void OnMenu()
+	public virtual void OnMenu()
 	{
 		StartCoroutine_Auto(OnMainMenu());
 	}
-	public override IEnumerator OnMainMenu()
+	public virtual IEnumerator OnMainMenu()
 	{
 		StartCoroutine_Auto(ShowTutorial(-1));
 		// The buttons slide over 0.25 s, inside the 0.5 s wait before the state change.
@@ -351,7 +351,7 @@ public partial class ZGGame : DTMonoBehaviour
 		AdmobHelpInstance.ShowInterstitial();
 		NativeInterfaceHelper.OnMainMenu();
 	}
-	public override IEnumerator GoToInGameMenu()
+	public virtual IEnumerator GoToInGameMenu()
 	{
 		StartCoroutine_Auto(ShowTutorial(-1));
 		iTween.MoveTo(m_ButtonMenu.gameObject, iTween.Hash("y", -12, "time", 0.25f, "easetype", iTween.EaseType.easeInQuad));
@@ -362,13 +362,13 @@ public partial class ZGGame : DTMonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		StartCoroutine_Auto(SetState(State_InGameMenu,true));
 	}
-	public override void OnResultsMenuRetry()
+	public virtual void OnResultsMenuRetry()
 	{
 		PlayVoiceSound(m_RetryVoices);
 		StartCoroutine_Auto(HideSheet());
 		PunchButton(m_SheetResults.transform.Find("ButtonRetry").gameObject);
 	}
-	public override void OnResultsMenuAbort()
+	public virtual void OnResultsMenuAbort()
 	{
 		PlayVoiceSound(m_DoneVoices);
 		StartCoroutine_Auto(SetState(State_MainMenu,true));
@@ -376,7 +376,7 @@ public partial class ZGGame : DTMonoBehaviour
 		if (m_iMode == Mode_Influence)
 			StartCoroutine_Auto(StopWind());
 	}
-	public override IEnumerator StopWind()
+	public virtual IEnumerator StopWind()
 	{
 		// Fades the volume to 0 over the same 0.2 s that is waited before Stop, so the sound does
 		// not cut off abruptly.
@@ -384,22 +384,22 @@ public partial class ZGGame : DTMonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		m_WindSound.Stop();
 	}
-	public override void OnResultsMenuAchievements()
+	public virtual void OnResultsMenuAchievements()
 	{
 		StartCoroutine_Auto(SetState(State_Achievements,true));
 		PunchButton(m_SheetResults.transform.Find("ButtonAchievements").gameObject);
 	}
-	public override void OnResultsMenuHighscores()
+	public virtual void OnResultsMenuHighscores()
 	{
 		StartCoroutine_Auto(SetState(State_Highscores,true));
 		PunchButton(m_SheetResults.transform.Find("ButtonHighscores").gameObject);
 	}
-	public override void OnExit()
+	public virtual void OnExit()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonExit").gameObject);
 		AdmobHelpInstance.ShowQuitInterstitial();
 	}
-	public override void OnResultsMenuPostScore()
+	public virtual void OnResultsMenuPostScore()
 	{
 		// An empty name or the "Enter name" placeholder both count as missing, and the placeholder
 		// is written back.
@@ -413,7 +413,7 @@ public partial class ZGGame : DTMonoBehaviour
 			StartCoroutine_Auto(PostScore());
 		}
 	}
-	public override IEnumerator PostScore()
+	public virtual IEnumerator PostScore()
 	{
 		PlayWritingSound();
 		// All buttons are hidden while posting, so no second post or navigation can start. They
@@ -457,12 +457,12 @@ public partial class ZGGame : DTMonoBehaviour
 			StartCoroutine_Auto(SetState(State_Highscores,true));
 		}
 	}
-	public override void OnResume()
+	public virtual void OnResume()
 	{
 		StartCoroutine_Auto(HideSheet());
 		PunchButton(m_SheetInGameMenu.transform.Find("ButtonResume").gameObject);
 	}
-	public override void OnAbort()
+	public virtual void OnAbort()
 	{
 		PlayVoiceSound(m_DoneVoices);
 		StartCoroutine_Auto(SetState(State_MainMenu,true));
@@ -472,12 +472,12 @@ public partial class ZGGame : DTMonoBehaviour
 		if (m_iMode == Mode_Influence)
 			StartCoroutine_Auto(StopWind());
 	}
-	public override void OnInGameMenuAchievements()
+	public virtual void OnInGameMenuAchievements()
 	{
 		StartCoroutine_Auto(SetState(State_Achievements,true));
 		PunchButton(m_SheetInGameMenu.transform.Find("ButtonAchievements").gameObject);
 	}
-	public override void OnInGameMenuHighscores()
+	public virtual void OnInGameMenuHighscores()
 	{
 		StartCoroutine_Auto(SetState(State_Highscores,true));
 		PunchButton(m_SheetInGameMenu.transform.Find("ButtonHighscores").gameObject);

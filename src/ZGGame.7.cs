@@ -3,7 +3,7 @@ using UnityEngine;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-	public override void OnInGameMenuMusic()
+	public virtual void OnInGameMenuMusic()
 	{
 		this.PunchButton(this.m_SheetInGameMenu.transform.Find("ButtonMusic").gameObject);
 		this.ToggleMusic();
@@ -11,7 +11,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.UpdateInGameMenuOptions();
 	}
 
-	public override void OnInGameMenuSounds()
+	public virtual void OnInGameMenuSounds()
 	{
 		this.PunchButton(this.m_SheetInGameMenu.transform.Find("ButtonSounds").gameObject);
 		this.ToggleSound();
@@ -19,7 +19,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.UpdateInGameMenuOptions();
 	}
 
-	public override void OnInGameMenuVoices()
+	public virtual void OnInGameMenuVoices()
 	{
 		this.PunchButton(this.m_SheetInGameMenu.transform.Find("ButtonVoices").gameObject);
 		this.ToggleVoices();
@@ -27,7 +27,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.UpdateInGameMenuOptions();
 	}
 
-	public override void OnProgression()
+	public virtual void OnProgression()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonPlay").gameObject);
         this.StartProgressionMode();
@@ -37,7 +37,7 @@ public partial class ZGGame : DTMonoBehaviour
 
     }
 
-    public override void StartProgressionMode()
+    public virtual void StartProgressionMode()
     {
         // First-time flow runs over several presses: the first press only shows the progression
         // hint, the second only enters the new-weapon hint state, and only a later press starts
@@ -60,28 +60,28 @@ public partial class ZGGame : DTMonoBehaviour
         }
     }
 
-	public override void OnMoreGames()
+	public virtual void OnMoreGames()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonMoregames").gameObject);
 
 		NativeInterfaceHelper.DoMoreGame();
 	}
 
-    public override void OnChallenges()
+    public virtual void OnChallenges()
 	{
 		this.PunchButton(this.m_SheetInGameMenu.transform.Find("ButtonChallenges").gameObject);
 		this.StartCoroutine_Auto(this.SetState(ZGGame.State_ChallengesMenu, true));
 		NativeInterfaceHelper.DoChallenges();
     }
 
-    public override void OnMainMenuAchievements()
+    public virtual void OnMainMenuAchievements()
 	{
 		this.PunchButton(this.m_SheetInGameMenu.transform.Find("ButtonAchievements").gameObject);
 		this.StartCoroutine_Auto(this.SetState(ZGGame.State_Achievements, true));
 		NativeInterfaceHelper.DoArchievement();
 	}
 
-	public override void OnMainMenuHighscores()
+	public virtual void OnMainMenuHighscores()
 	{
 		this.PunchButton(this.m_SheetInGameMenu.transform.Find("ButtonHighscores").gameObject);
 		this.StartCoroutine_Auto(this.SetState(ZGGame.State_Highscores, true));
@@ -90,7 +90,7 @@ public partial class ZGGame : DTMonoBehaviour
 		NativeInterfaceHelper.DoHightScores();
 	}
 
-    public override void OnMainMenuMusic()
+    public virtual void OnMainMenuMusic()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonMusic").gameObject);
 		this.ToggleMusic();
@@ -98,13 +98,13 @@ public partial class ZGGame : DTMonoBehaviour
 		this.UpdateMainMenuOptions();
 	}
 
-	public override void OnRemoveAds()
+	public virtual void OnRemoveAds()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonRemoveAds").gameObject);
 		NativeInterfaceHelper.DoRemoveAds();
 	}
 
-	public override void OnMainMenuSounds()
+	public virtual void OnMainMenuSounds()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonSounds").gameObject);
 		this.ToggleSound();
@@ -112,7 +112,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.UpdateMainMenuOptions();
 	}
 
-	public override void OnMainMenuVoices()
+	public virtual void OnMainMenuVoices()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonVoices").gameObject);
 		this.ToggleVoices();
@@ -120,12 +120,12 @@ public partial class ZGGame : DTMonoBehaviour
 		this.UpdateMainMenuOptions();
 	}
 
-	public override void OnWatchEnding()
+	public virtual void OnWatchEnding()
 	{
 		this.StartCoroutine_Auto(this.DoWatchEnding());
 	}
 
-	public override System.Collections.IEnumerator DoWatchEnding()
+	public virtual System.Collections.IEnumerator DoWatchEnding()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonWatchEnding").gameObject);
 		// Until the ending has been seen once, the button only plays the message-box sound and
@@ -163,12 +163,12 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnWatchIntro()
+	public virtual void OnWatchIntro()
 	{
 		this.StartCoroutine_Auto(this.DoWatchIntro());
 	}
 
-	public override System.Collections.IEnumerator DoWatchIntro()
+	public virtual System.Collections.IEnumerator DoWatchIntro()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonWatchIntro").gameObject);
 		this.PlayWritingSound();
@@ -193,7 +193,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 
-	public override void OnHeadShots()
+	public virtual void OnHeadShots()
 	{
 		this.PunchButton(this.m_SheetChallengesMenu.transform.Find("ButtonHeadShots").gameObject);
 		// Locked modes only play the message-box sound. An unlocked mode shows its hint on the
@@ -216,7 +216,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnLimitedAmmo()
+	public virtual void OnLimitedAmmo()
 	{
 		this.PunchButton(this.m_SheetChallengesMenu.transform.Find("ButtonLimitedAmmo").gameObject);
 		if (!this.IsGameModeUnlocked(ZGGame.Mode_LimitedAmmo))
@@ -237,7 +237,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnInfluence()
+	public virtual void OnInfluence()
 	{
 		this.PunchButton(this.m_SheetChallengesMenu.transform.Find("ButtonInfluence").gameObject);
 		if (!this.IsGameModeUnlocked(ZGGame.Mode_Influence))
@@ -258,7 +258,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnBodyParts()
+	public virtual void OnBodyParts()
 	{
 		this.PunchButton(this.m_SheetChallengesMenu.transform.Find("ButtonBodyParts").gameObject);
 		if (!this.IsGameModeUnlocked(ZGGame.Mode_BodyParts))
@@ -279,7 +279,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnHardcore()
+	public virtual void OnHardcore()
 	{
 		this.PunchButton(this.m_SheetChallengesMenu.transform.Find("ButtonHardcore").gameObject);
 		if (!this.IsGameModeUnlocked(ZGGame.Mode_Hardcore))
@@ -299,7 +299,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnGrenade()
+	public virtual void OnGrenade()
 	{
 		this.PunchButton(this.m_SheetChallengesMenu.transform.Find("ButtonGrenade").gameObject);
 		if (!this.IsGameModeUnlocked(ZGGame.Mode_Grenade))
@@ -319,7 +319,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnBack()
+	public virtual void OnBack()
 	{
 		// Back is handled per state; any other state ignores it. Achievements returns to whichever
 		// menu opened it, and its button is punched on that menu's sheet.
@@ -374,7 +374,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// them, so they stay visible. A state with no sheet of its own leaves transform null before
 	/// enumeration.
 	/// </summary>
-	public override void EnableButtons(bool bEnable, int iState)
+	public virtual void EnableButtons(bool bEnable, int iState)
 	{
 		Transform transform = null;
 		if (iState == ZGGame.State_MainMenu)
@@ -425,7 +425,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// -1 marks a counter or HUD label as unused; ShowHud hides a label whose frame is -1.
 	/// Progression uses -1 for both zombie and bullet counts, so neither is limited.
 	/// </summary>
-	public override void StartGameMode()
+	public virtual void StartGameMode()
 	{
 		this.m_ValueA.Text = string.Empty;
 		this.m_ValueB.Text = string.Empty;
@@ -505,16 +505,16 @@ public partial class ZGGame : DTMonoBehaviour
 		this.m_bCheckNewLocalHighscore = true;
 	}
 
-	public override void ResetOldAim()
+	public virtual void ResetOldAim()
 	{
 	}
 
-	public override void OnSheetUp()
+	public virtual void OnSheetUp()
 	{
 		this.EnableButtons(true, this.m_iState);
 	}
 
-	public override void PunchButton(GameObject button)
+	public virtual void PunchButton(GameObject button)
 	{
 		iTween.ScaleFrom(button, iTween.Hash(new object[]
 		{
@@ -527,7 +527,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}));
 	}
 
-	public override void ShowHud(bool bShow)
+	public virtual void ShowHud(bool bShow)
 	{
 		// The value fields stay visible while shown even when their label is hidden, so they must
 		// be blanked (as StartGameMode does) to show nothing.
@@ -564,7 +564,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.m_AimArea.SetActiveRecursively(bShow && this.m_bIsTouch && this.m_iState == ZGGame.State_Aiming);
 	}
 
-	public override void UpdateMainMenuOptions()
+	public virtual void UpdateMainMenuOptions()
 	{
 		// Frame 0 is the checked box and frame 1 the unchecked one, so an enabled option shows
 		// frame 0.
@@ -573,14 +573,14 @@ public partial class ZGGame : DTMonoBehaviour
 		this.SetSpriteFrame(this.m_SheetMainMenu.transform.Find("CheckboxVoices").gameObject, (!this.m_PlayerInfo.m_bVoice) ? 1 : 0);
 	}
 
-	public override void UpdateInGameMenuOptions()
+	public virtual void UpdateInGameMenuOptions()
 	{
 		this.SetSpriteFrame(this.m_SheetInGameMenu.transform.Find("CheckboxMusic").gameObject, (!this.m_PlayerInfo.m_bMusic) ? 1 : 0);
 		this.SetSpriteFrame(this.m_SheetInGameMenu.transform.Find("CheckboxSounds").gameObject, (!this.m_PlayerInfo.m_bSound) ? 1 : 0);
 		this.SetSpriteFrame(this.m_SheetInGameMenu.transform.Find("CheckboxVoices").gameObject, (!this.m_PlayerInfo.m_bVoice) ? 1 : 0);
 	}
 
-	public override void UpdateMessageBox()
+	public virtual void UpdateMessageBox()
 	{
 		// Only one popup is on screen at a time; the next queued message waits until the current
 		// box has gone inactive, which happens only after its fade-out completes.
@@ -626,7 +626,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnMessageBoxIn()
+	public virtual void OnMessageBoxIn()
 	{ 
         // The box holds for 1 s, fades over 2 s, then is deactivated, so each popup lasts about
         // 3.3 s including the 0.3 s scale-in.
@@ -641,19 +641,19 @@ public partial class ZGGame : DTMonoBehaviour
     
 	}
 
-	public override void OnMessageBoxGone()
+	public virtual void OnMessageBoxGone()
 	{ 
 		this.m_MessageBox.SetActiveRecursively(false);
 	}
 
-	public override void ShowMessageBox(string szMessage)
+	public virtual void ShowMessageBox(string szMessage)
 	{
 		ZGMessageBoxInfo info = new ZGMessageBoxInfo();
 		info.m_szMessage = szMessage;
 		this.m_MessageBoxes.Add(info);
 	}
 
-	public override void CompleteAchievement(int iAchievement)
+	public virtual void CompleteAchievement(int iAchievement)
 	{
 		// Marking is idempotent: an achievement already completed is left unchanged.
 		if (!Boo.Lang.Runtime.RuntimeServices.ToBool(this.m_PlayerInfo.m_completedAchievements[iAchievement]))
@@ -666,7 +666,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Disables the collider on this transform and every descendant, depth first, so a killed
 	/// zombie takes no further hits anywhere on its body.
 	/// </summary>
-	public override void DisableZombieCollisions(Transform parent)
+	public virtual void DisableZombieCollisions(Transform parent)
 	{
 		if (parent.GetComponent<Collider>())
 		{
@@ -686,7 +686,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void GoToNextBodyPart()
+	public virtual void GoToNextBodyPart()
 	{
 		// When every body part has been used the target falls back to the head, so a target always
 		// exists.
@@ -703,7 +703,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.m_bForceMissVoice = true;
 	}
 
-	public override string GetTargetName(int iTarget)
+	public virtual string GetTargetName(int iTarget)
 	{
 		if (iTarget == ZGGame.Target_Head)
 		{
@@ -733,7 +733,7 @@ public partial class ZGGame : DTMonoBehaviour
 		return string.Empty;
 	}
 
-	public override void SetGameMode(int iMode)
+	public virtual void SetGameMode(int iMode)
 	{
 		this.m_iMode = iMode;
 		// Mode ids below Mode_Grenade index m_GameplayParams directly and fire the rifle;
@@ -750,7 +750,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.SetGameplayParams(this.m_GameplayParamsGrenade);
 	}
 
-	public override void SetGameplayParams(GameplayParams @params)
+	public virtual void SetGameplayParams(GameplayParams @params)
 	{
 		this.m_fMinSpawnDistance = @params.m_fMinSpawnDistance;
 		this.m_fMaxSpawnDistance = @params.m_fMaxSpawnDistance;
@@ -764,7 +764,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.m_fWindStrengthRatio = @params.m_fWindStrengthRatio;
 	}
 
-	public override void SpawnDecal(GameObject collider, GameObject bullet)
+	public virtual void SpawnDecal(GameObject collider, GameObject bullet)
 	{
 		// Decals live either under the hit collider or under its parent; the collider's own
 		// "decals" child wins when both exist.
@@ -815,7 +815,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void SpawnAllDecals(GameObject collider)
+	public virtual void SpawnAllDecals(GameObject collider)
 	{
 		Transform decals = collider.transform.Find("decals");
 		if (!decals)

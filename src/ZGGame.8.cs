@@ -10,7 +10,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// completes every tier it reached. The completed flag is checked first so an achievement
 	/// already done is not completed again.
 	/// </summary>
-	override public void CheckAchievements()
+	virtual public void CheckAchievements()
 	{
 		if (!m_PlayerInfo.m_completedAchievements[ZGAchievement.TotalHeadShots1] && (m_PlayerInfo.m_iTotalHeadshots >= ZGAchievement.TotalHeadShots1Count)) CompleteAchievement(ZGAchievement.TotalHeadShots1);
 		if (!m_PlayerInfo.m_completedAchievements[ZGAchievement.TotalHeadShots2] && (m_PlayerInfo.m_iTotalHeadshots >= ZGAchievement.TotalHeadShots2Count)) CompleteAchievement(ZGAchievement.TotalHeadShots2);
@@ -53,7 +53,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Returns the player's own score list for the mode, not a copy, so callers change the stored
 	/// scores. An unmatched mode yields null.
 	/// </summary>
-	override public UnityScript.Lang.Array GetLocalScores(int iMode)
+	virtual public UnityScript.Lang.Array GetLocalScores(int iMode)
 	{
 		UnityScript.Lang.Array scores = null;
 
@@ -66,7 +66,7 @@ public partial class ZGGame : DTMonoBehaviour
 		return scores;
 	}
 
-	override public void PostLocalScore()
+	virtual public void PostLocalScore()
 	{
 		// Runs with no kills are never recorded.
 		if (m_iZombies > 0)
@@ -80,7 +80,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	override public void ShowHint(int iHint)
+	virtual public void ShowHint(int iHint)
 	{
 		// Stored so OnHintOK can start the mode this hint belongs to.
 		m_iHint = iHint;
@@ -134,7 +134,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.SetState(State_Hint);
 	}
 
-	override public void OnHintOK()
+	virtual public void OnHintOK()
 	{
 		PunchButton(m_SheetHint.transform.Find("ButtonOk").gameObject);
 
@@ -149,7 +149,7 @@ public partial class ZGGame : DTMonoBehaviour
 		else if (m_iHint == Hint_Grenade) this.OnGrenade();
 	}
 
-	override public void OnNewgame()
+	virtual public void OnNewgame()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonNewgame").gameObject);
 
@@ -167,17 +167,17 @@ public partial class ZGGame : DTMonoBehaviour
 		NativeInterfaceHelper.DoNewGame();
 	}
 
-	override public void OnRateIgnore()
+	virtual public void OnRateIgnore()
 	{
         StartCoroutine(HideSheet());
 	}
 
-	override public void OnTest()
+	virtual public void OnTest()
 	{
 		Application.OpenURL("http://itunes.apple.com/app/idYOUR_APP_ID");
 	}
 
-	override public void OnRateRate()
+	virtual public void OnRateRate()
 	{
         StartCoroutine(HideSheet());
         PunchButton(m_SheetMainMenu.transform.Find("ButtonRate").gameObject);
@@ -187,7 +187,7 @@ public partial class ZGGame : DTMonoBehaviour
 		NativeInterfaceHelper.DoRate();
 	}
 
-	override public void ShowConfirmation(int iConfirmation)
+	virtual public void ShowConfirmation(int iConfirmation)
 	{
 		m_iConfirmation = iConfirmation;
 
@@ -203,7 +203,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.SetState(State_Confirmation);
 	}
 
-	override public void OnConfirmationYes()
+	virtual public void OnConfirmationYes()
 	{
         PunchButton(m_SheetConfirmation.transform.Find("ButtonYes").gameObject);
 
@@ -211,7 +211,7 @@ public partial class ZGGame : DTMonoBehaviour
 		if (m_iConfirmation == Confirmation_NewProgression) this.StartProgressionMode();
 	}
 
-	override public void OnConfirmationNo()
+	virtual public void OnConfirmationNo()
 	{
         PunchButton(m_SheetConfirmation.transform.Find("ButtonNo").gameObject);
 
@@ -226,27 +226,27 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	override public void OnConfirmationBack()
+	virtual public void OnConfirmationBack()
 	{
         PunchButton(m_SheetConfirmation.transform.Find("ButtonBack").gameObject);
  		
         this.HideConfirmation();
 	}
 
-	override public void HideConfirmation()
+	virtual public void HideConfirmation()
 	{
 		// Returns to whatever state was active before the dialog, not to a fixed menu.
 		this.SetState(m_iPreviousState);
 	}
 
-	override public void SetAimZoom(bool bAim)
+	virtual public void SetAimZoom(bool bAim)
 	{
         // The tween starts from the current field of view, so reversing the zoom mid-tween
         // continues from where it is instead of jumping. OnFOVUpdate receives each value.
         iTween.ValueTo(gameObject, iTween.Hash("from", m_Camera.fieldOfView, "to", (!bAim) ? m_fBaseFOV : m_fAimFOV, "time", 0.5f, "onupdate", "OnFOVUpdate", "easetype", iTween.EaseType.easeInOutQuad));
 	}
 	
-	override public void UpdateAimingValues(bool bForce)
+	virtual public void UpdateAimingValues(bool bForce)
 	{
 		// A forced update snaps straight to the new position. Otherwise the aim point eases toward
 		// it at rate 10, scaled by the frame time.
@@ -281,7 +281,7 @@ public partial class ZGGame : DTMonoBehaviour
 		m_fAimY = Mathf.Clamp((m_vAimPos.y - m_vPressPos.y) / fRangeY, -1.0f, 1.0f);
 	}
 
-	override public void UpdateCrosshair()
+	virtual public void UpdateCrosshair()
 	{
 		if (m_bIsTouch)
 		{
@@ -315,7 +315,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	override public bool IsGameModeUnlocked(int iMode)
+	virtual public bool IsGameModeUnlocked(int iMode)
 	{
 		// The stored level is zero-based. A stored 9 counts as level 10 and unlocks Limited Ammo.
 		int iLevel = m_PlayerInfo.m_iProgressionLevel + 1;
@@ -330,7 +330,7 @@ public partial class ZGGame : DTMonoBehaviour
 				false;
 	}
 
-	override public Vector3 GetScreenPos(int x, int y, float z, EZScreenPlacement.HORIZONTAL_ALIGN h, EZScreenPlacement.VERTICAL_ALIGN v)
+	virtual public Vector3 GetScreenPos(int x, int y, float z, EZScreenPlacement.HORIZONTAL_ALIGN h, EZScreenPlacement.VERTICAL_ALIGN v)
 	{
 		// This changes the shared placement's alignment, which stays set for later users. The z
 		// passed in replaces the computed depth.
@@ -343,7 +343,7 @@ public partial class ZGGame : DTMonoBehaviour
 		return vPos;
 	}
 
-	override public IEnumerator ShowTutorial(int iTutorial)
+	virtual public IEnumerator ShowTutorial(int iTutorial)
 	{
 		// A running pulse is stopped and given a moment to settle before the label is changed.
 		if (m_iTutorial != -1)
@@ -359,7 +359,7 @@ public partial class ZGGame : DTMonoBehaviour
 		this.DoTutorialScalePulse();
 	}
 
-	override public void DoTutorialScalePulse()
+	virtual public void DoTutorialScalePulse()
 	{
 		// The label rests at 0.4. ScaleFrom starts it at 0.425 and shrinks it back over 0.5 s,
 		// then calls this method again, so the pulse loops until iTween.Stop.
@@ -374,7 +374,7 @@ public partial class ZGGame : DTMonoBehaviour
 		iTween.ScaleFrom(m_TutorialLabel.gameObject, iTween.Hash("x", 0.425f, "y", 0.425f, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoTutorialScalePulse"));
 	}
 
-	override public void DoInfluenceIndicatorPulse()
+	virtual public void DoInfluenceIndicatorPulse()
 	{
 		var val = 1.0f;
 		Vector3 tempVar = m_InfluenceIndicator.localScale;
@@ -394,22 +394,22 @@ public partial class ZGGame : DTMonoBehaviour
 		iTween.FadeFrom(m_InfluenceIndicator.gameObject, iTween.Hash("alpha", (!m_bInfluenceIndicatorVisible) ? 0.0f : 0.5f, "time", 0.1f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoInfluenceIndicatorPulse"));
 	}
 
-	override public void AddDebug(string szDebug)
+	virtual public void AddDebug(string szDebug)
 	{
 		m_Debug.Text = m_Debug.Text + szDebug + "\n";
 	}
 
-	override public void OnResultNamePressed()
+	virtual public void OnResultNamePressed()
 	{
 	}
 
-	override public void OnSwitchWeapon()
+	virtual public void OnSwitchWeapon()
 	{
 		// No switch while the grenade is equipped.
 		if (m_Weapon != m_Grenade) StartCoroutine(this.DoSwitchWeapon());
 	}
 
-	override public IEnumerator DoSwitchWeapon()
+	virtual public IEnumerator DoSwitchWeapon()
 	{
 		PlaySFXSound(m_MessageBoxSound);
 
@@ -427,6 +427,6 @@ public partial class ZGGame : DTMonoBehaviour
 
 		this.SetState(State_Aiming);
 
-		NativeInterfaceHelper.DoSwitchWeapon(m_Rifle + string.Empty);
+		NativeInterfaceHelper.DoSwitchWeapon(m_Weapon + string.Empty);
 	}
 }

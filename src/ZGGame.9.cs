@@ -8,7 +8,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Three bands by horizontal distance: under the close threshold kills outright, under the far
 	/// threshold takes one arm and breaks the streak, anything farther is a miss.
 	/// </summary>
-	public override void DealGrenadeDamage()
+	public virtual void DealGrenadeDamage()
 	{
 		GameObject head = m_Zombie.transform.Find("Parts/zombie_head_angle1").gameObject;
 		GameObject upperTorso = m_Zombie.transform.Find("Parts/zombie_uppertorso").gameObject;
@@ -138,7 +138,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override IEnumerator SpawnExplosionDirt()
+	public virtual IEnumerator SpawnExplosionDirt()
 	{
 		Transform container = UnityEngine.Object.Instantiate(m_EffectContainer) as Transform;
 		container.position = m_GrenadeProjectile.transform.position;
@@ -160,12 +160,12 @@ public partial class ZGGame : DTMonoBehaviour
 		UnityEngine.Object.Destroy(container.gameObject);
 	}
 
-	public override void SetWeapon(ZGWeapon weapon)
+	public virtual void SetWeapon(ZGWeapon weapon)
 	{
 		m_Weapon = weapon;
 	}
 
-	public override void UpdateWeaponIndicator()
+	public virtual void UpdateWeaponIndicator()
 	{
 		GameObject rifleIcon = m_WeaponIndicator.transform.Find("RifleIcon").gameObject;
 		GameObject bowIcon = m_WeaponIndicator.transform.Find("BowIcon").gameObject;
@@ -177,7 +177,7 @@ public partial class ZGGame : DTMonoBehaviour
 		grenadeIcon.active = ((UnityEngine.Object)m_Weapon == (UnityEngine.Object)m_Grenade);
 	}
 
-	public override void UpdateTouches()
+	public virtual void UpdateTouches()
 	{
 		// The lists are rebuilt from scratch each call, so indices passed to GetLeftTouch and
 		// GetRightTouch are valid only until the next call.
@@ -203,24 +203,24 @@ public partial class ZGGame : DTMonoBehaviour
 	/// <summary>
 	/// The index must be below the left touch count from the last UpdateTouches.
 	/// </summary>
-	public override Touch GetLeftTouch(int i)
+	public virtual Touch GetLeftTouch(int i)
 	{
 		return (Touch)m_LeftTouches[i];
 	}
 
-	public override Touch GetRightTouch(int i)
+	public virtual Touch GetRightTouch(int i)
 	{
 		return (Touch)m_RightTouches[i];
 	}
 
-	public override void OnNewWeaponOK()
+	public virtual void OnNewWeaponOK()
 	{
 		SetGameMode(Mode_Progression);
 		m_bFirstGameModeZombie = true;
 		StartCoroutine(HideSheet());
 	}
 
-	public override bool isTablet()
+	public virtual bool isTablet()
 	{
 		// Screen size in inches from pixels and dpi; e.g. 2048x1536 at 264 dpi gives about 7.76 by
 		// 5.82, a diagonal near 9.7, which counts as a tablet.
@@ -231,23 +231,23 @@ public partial class ZGGame : DTMonoBehaviour
 		return diagonal > 5f;
 	}
 
-	public override void OnActionShare()
+	public virtual void OnActionShare()
 	{
 	}
 
-	public override void OnActionLab()
+	public virtual void OnActionLab()
 	{
 	}
 
-	public override void OnActionQallamath()
+	public virtual void OnActionQallamath()
 	{
 	}
 
-	public override void OnActionChinese()
+	public virtual void OnActionChinese()
 	{
 	}
 
-	public override void StartChartboostOutro()
+	public virtual void StartChartboostOutro()
 	{
 		// The screen is made fully black and input locked before the timeout starts, so the player
 		// sees nothing while the interstitial is awaited.
@@ -264,7 +264,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// <summary>
 	/// After three seconds the application quits whether or not an interstitial arrived.
 	/// </summary>
-	public override IEnumerator StartTimeout()
+	public virtual IEnumerator StartTimeout()
 	{
 		yield return new WaitForSeconds(3f);
 		MonoBehaviour.print("TIME OUT!");
@@ -279,30 +279,30 @@ public partial class ZGGame : DTMonoBehaviour
 	{
 	}
 
-	public override void didFinishInterstitialEvent(string param)
+	public virtual void didFinishInterstitialEvent(string param)
 	{
 		Application.Quit();
 	}
 
-	public override void didFailToLoadInterstitialEvent()
-	{
-		MonoBehaviour.print("failed");
-		Application.Quit();
-	}
-
-	public override void didFailToLoadInterstitialEventIOS(string param)
+	public virtual void didFailToLoadInterstitialEvent()
 	{
 		MonoBehaviour.print("failed");
 		Application.Quit();
 	}
 
-	public override void OnAchievements()
+	public virtual void didFailToLoadInterstitialEventIOS(string param)
+	{
+		MonoBehaviour.print("failed");
+		Application.Quit();
+	}
+
+	public virtual void OnAchievements()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonAchievements").gameObject);
 		NativeInterfaceHelper.ShowAchievement();
 	}
 
-	public override void Add10Ammo()
+	public virtual void Add10Ammo()
 	{
 		ShowMessageBox("Get 40 Ammmo!");
 		m_PlayerInfo.m_ammos = m_PlayerInfo.m_ammos + 40;
@@ -311,7 +311,7 @@ public partial class ZGGame : DTMonoBehaviour
 		CommitAchievementAmmo();
 	}
 
-	public override void Add10AmmoDaily()
+	public virtual void Add10AmmoDaily()
 	{
 		ShowMessageBox("Daily Reward: Get 40 Ammo!");
 		m_PlayerInfo.m_ammos = m_PlayerInfo.m_ammos + 40;
@@ -320,17 +320,17 @@ public partial class ZGGame : DTMonoBehaviour
 		CommitAchievementAmmo();
 	}
 
-	public override void CommitAchievementAndScores()
+	public virtual void CommitAchievementAndScores()
 	{
 		NativeInterfaceHelper.CommitHighScores(m_PlayerInfo.m_iProgressionLevel);
 	}
 
-	public override void CommitAchievementAmmo()
+	public virtual void CommitAchievementAmmo()
 	{
 		NativeInterfaceHelper.CommitAchievement(m_PlayerInfo.m_ammos);
 	}
 
-	public override void OnFacebook()
+	public virtual void OnFacebook()
 	{
 		// The Facebook reward is granted only once; the lock flag is saved so the button stays
 		// disabled across sessions, and later presses just close the gift sheet.
@@ -348,45 +348,45 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnHighScores()
+	public virtual void OnHighScores()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonHighScores").gameObject);
 		NativeInterfaceHelper.ShowHighScores();
 	}
 
-	public override void OnGplus()
+	public virtual void OnGplus()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonGplus").gameObject);
 		NativeInterfaceHelper.DoGplus();
 	}
 
-	public override void OnShare()
+	public virtual void OnShare()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonShare").gameObject);
 		NativeInterfaceHelper.DoShare();
 	}
 
-	public override void OnRate()
+	public virtual void OnRate()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonRate").gameObject);
 		Application.OpenURL("https://play.google.com/store/apps/details?id=com.sniper.zombie.assault");
 		NativeInterfaceHelper.DoRate();
 	}
 
-	public override void OnMore()
+	public virtual void OnMore()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonMore").gameObject);
 		NativeInterfaceHelper.DoMoreGame();
 	}
 
-	public override void OnGift()
+	public virtual void OnGift()
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonGift").gameObject);
 		StartCoroutine(SetState(State_Gift, true));
 		NativeInterfaceHelper.DoGift();
 	}
 
-	public override IEnumerator OnGiftIngame()
+	public virtual IEnumerator OnGiftIngame()
 	{
 		m_Crosshair.SetActiveRecursively(false);
 		m_RulerH.active = false;
@@ -409,15 +409,15 @@ public partial class ZGGame : DTMonoBehaviour
 		NativeInterfaceHelper.DoGift();
 	}
 
-	public override void OnGiftLike()
+	public virtual void OnGiftLike()
 	{
 	}
 
-	public override void OnGiftRate()
+	public virtual void OnGiftRate()
 	{
 	}
 
-	public override void OnMainMenuGiftClose()
+	public virtual void OnMainMenuGiftClose()
 	{
 		// Returns to the main menu only if that is where the gift sheet was opened from; any other
 		// previous state goes back to searching.
@@ -432,13 +432,13 @@ public partial class ZGGame : DTMonoBehaviour
 		m_Gift.enabled = false;
 	}
 
-	public override void OnGiftWatchVideo()
+	public virtual void OnGiftWatchVideo()
 	{
 		NativeInterfaceHelper.DoVideo();
 		m_isCanWatch--;
 	}
 
-	public override void OnGiftTwitter()
+	public virtual void OnGiftTwitter()
 	{
 		if (!m_PlayerInfo.m_bLockTwitter)
 		{
@@ -454,7 +454,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void ProcessAuthentication(bool success)
+	public virtual void ProcessAuthentication(bool success)
 	{
 		if (success)
 		{
@@ -467,7 +467,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void ProcessLoadedAchievements(UnityEngine.SocialPlatforms.IAchievement[] achievements)
+	public virtual void ProcessLoadedAchievements(UnityEngine.SocialPlatforms.IAchievement[] achievements)
 	{
 		// The achievement progress below is reported whether or not any achievements were loaded.
 		if (achievements.Length == 0)

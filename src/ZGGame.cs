@@ -227,10 +227,13 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public override void Start()
 	{	
+		DoInfluenceIndicatorPulse();
+		SetWeapon(m_Rifle);
+		ApplyOptions();
 		StartCoroutine(StartGame());
 	}
 
-	public override IEnumerator StartGame()
+	public virtual IEnumerator StartGame()
 	{
 		// The loop body always ends with yield break, so the coroutine runs exactly once.
 		while (true) // To hold the enumerator; ex: waiting for callback
@@ -252,7 +255,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 	
 
-	public override void HandleShowResult (ShowResult result)
+	public virtual void HandleShowResult (ShowResult result)
 	{
 		switch (result)
 		{
@@ -267,7 +270,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void OnVideoAdCanShow(System.Object arg0, System.Object arg1)
+	public virtual void OnVideoAdCanShow(System.Object arg0, System.Object arg1)
 	{
 		// The message is shown only on the transition from no available video to one. Later
 		// notifications only raise the count.
@@ -278,12 +281,12 @@ public partial class ZGGame : DTMonoBehaviour
 		m_WatchVideo.active = false;
 	}
 
-	public override void OnDailyReward(System.Object arg0, System.Object arg1)
+	public virtual void OnDailyReward(System.Object arg0, System.Object arg1)
 	{
 		Add10AmmoDaily();
 	}
 
-	public override void OnReward(System.Object arg0, System.Object arg1)
+	public virtual void OnReward(System.Object arg0, System.Object arg1)
 	{
 		Add10Ammo();
 
@@ -342,7 +345,7 @@ public partial class ZGGame : DTMonoBehaviour
 		StartCoroutine(HandleCollisions());
 	}
 
-	public override void UpdateAudioMixing()
+	public virtual void UpdateAudioMixing()
 	{
 		// Music ducks to 75% while a voice plays, at 2 units per second, and recovers at 1 unit
 		// per second. When music is off, the volume set by ApplyOptions is left untouched.
@@ -356,7 +359,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void UnloadLastZombie()
+	public virtual void UnloadLastZombie()
 	{
 		// The listeners are removed before the object is destroyed, so events from the destroyed
 		// zombie are no longer delivered to this controller.
@@ -367,7 +370,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override ZGFlashAnimatorZombie LoadZombie(int iZombie)
+	public virtual ZGFlashAnimatorZombie LoadZombie(int iZombie)
 	{	
 		GameObject prefab = m_ZombiePrefabs[iZombie] as GameObject;
 		
@@ -420,17 +423,17 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void DoFlash()
+	public virtual void DoFlash()
 	{
 		DoFlash(1, 0.5f);
 	}
 
-	public override void DoFlash(float fOpacity)
+	public virtual void DoFlash(float fOpacity)
 	{
 		DoFlash(fOpacity, 1);
 	}
 
-	public override void DoFlash(float fOpacity, float fDuration)
+	public virtual void DoFlash(float fOpacity, float fDuration)
 	{
 		if (m_Flash) {
 			m_Flash.SetActiveRecursively(true);
@@ -443,14 +446,14 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void HideFlash()
+	public virtual void HideFlash()
 	{
 		if (m_Flash) {
 			m_Flash.SetActiveRecursively(false);
 		}
 	}
 
-	public override void UpdateFlash()
+	public virtual void UpdateFlash()
 	{
 		if (m_Flash && m_Flash.active) {
 			Color color = m_Flash.GetComponent<Renderer>().material.color;
@@ -464,43 +467,43 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void ToggleMusic()
+	public virtual void ToggleMusic()
 	{
 		SetMusicOn(!m_PlayerInfo.m_bMusic);
 	}
 
-	public override void ToggleSound()
+	public virtual void ToggleSound()
 	{
 		SetSoundsOn(!m_PlayerInfo.m_bSound);
 	}
 
-	public override void ToggleVoices()
+	public virtual void ToggleVoices()
 	{
 		SetVoicesOn(!m_PlayerInfo.m_bVoice);
 	}
 
-	public override void SetMusicOn(bool bOn)
+	public virtual void SetMusicOn(bool bOn)
 	{
 		m_PlayerInfo.m_bMusic = bOn;
 		SavePlayerInfo();
 		ApplyOptions();
 	}
 	
-	public override void SetSoundsOn(bool bOn)
+	public virtual void SetSoundsOn(bool bOn)
 	{
 		m_PlayerInfo.m_bSound = bOn;
 		SavePlayerInfo();
 		ApplyOptions();
 	}
 
-	public override void SetVoicesOn(bool bOn)
+	public virtual void SetVoicesOn(bool bOn)
 	{
 		m_PlayerInfo.m_bVoice = bOn;
 		SavePlayerInfo();
 		ApplyOptions();
 	}
 
-	public override void ApplyOptions()
+	public virtual void ApplyOptions()
 	{
 		m_MusicSoundSource.volume = m_PlayerInfo.m_bMusic ? 1 : 0;
 		m_SFXSoundSource.volume = m_PlayerInfo.m_bSound ? 1 : 0;
@@ -511,22 +514,22 @@ public partial class ZGGame : DTMonoBehaviour
 		m_VoiceSoundSource.volume = m_PlayerInfo.m_bVoice ? 1 : 0;
 	}
 
-	public override void SavePlayerInfo()
+	public virtual void SavePlayerInfo()
 	{
 		m_PlayerInfo.SavePlayerInfo();
 	}
 
-	public override void PlayItemSound(AudioClip sound)
+	public virtual void PlayItemSound(AudioClip sound)
 	{
 		m_SFXSoundSource.PlayOneShot(sound);
 	}
 	
-	public override void PlaySFXSound(AudioClip[] sounds)
+	public virtual void PlaySFXSound(AudioClip[] sounds)
 	{
 		PlaySFXSound(sounds[Maths.RandomInt(sounds.Length)], 0);
 	}
 	
-	public override void PlaySFXSound(AudioClip sound)
+	public virtual void PlaySFXSound(AudioClip sound)
 	{
 		PlaySFXSound(sound, 0);
 	}
@@ -534,22 +537,22 @@ public partial class ZGGame : DTMonoBehaviour
 	/// <summary>
 	/// fFade is accepted but not used here. The clip always plays at once as a one-shot.
 	/// </summary>
-	public override void PlaySFXSound(AudioClip sound, float fFade)
+	public virtual void PlaySFXSound(AudioClip sound, float fFade)
 	{
 		m_SFXSoundSource.PlayOneShot(sound);
 	}
 
-	public override void PlayZombieSound(AudioClip[] sounds)
+	public virtual void PlayZombieSound(AudioClip[] sounds)
 	{
 		PlayZombieSound(sounds[Maths.RandomInt(sounds.Length)], 0);
 	}
 	
-	public override void PlayZombieSound(AudioClip sound)
+	public virtual void PlayZombieSound(AudioClip sound)
 	{
 		PlayZombieSound(sound, 0);
 	}
 	
-	public override void PlayZombieSound(AudioClip sound, float fFade)
+	public virtual void PlayZombieSound(AudioClip sound, float fFade)
 	{
 		// Assigning the clip and calling Play replaces any zombie sound already playing, unlike
 		// the SFX one-shots, which overlap.
@@ -557,46 +560,46 @@ public partial class ZGGame : DTMonoBehaviour
 		m_ZombieSoundSource.Play();
 	}
 
-	public override void StopZombieVoice()
+	public virtual void StopZombieVoice()
 	{
 		m_ZombieSoundSource.Stop();
 	}
 
-	public override AudioClip PlayVoiceSound(AudioClip[] sounds)
+	public virtual AudioClip PlayVoiceSound(AudioClip[] sounds)
 	{
 		AudioClip sound = sounds[Maths.RandomInt(sounds.Length)] as AudioClip;
 		PlayVoiceSound(sound, 0);
 		return sound;
 	}
 	
-	public override void PlayVoiceSound(AudioClip sound)
+	public virtual void PlayVoiceSound(AudioClip sound)
 	{
 		PlayVoiceSound(sound, 0);
 	}
 	
-	public override void PlayVoiceSound(AudioClip sound, float fFade)
+	public virtual void PlayVoiceSound(AudioClip sound, float fFade)
 	{
 		m_VoiceSoundSource.clip = sound;
 		m_VoiceSoundSource.Play();
 	}
 
-	public override void StopVoiceVoice()
+	public virtual void StopVoiceVoice()
 	{
 		m_VoiceSoundSource.Stop();
 	}
 
-    public override void PlaySFXSoundSource(AudioSource sound, float fFade, bool bLoop)
+    public virtual void PlaySFXSoundSource(AudioSource sound, float fFade, bool bLoop)
 	{
 		sound.loop = bLoop;
 		sound.Play();
 	}	
 
-	public override void StopSFXSoundSource(AudioSource sound, float fFade)
+	public virtual void StopSFXSoundSource(AudioSource sound, float fFade)
 	{
 		sound.Stop();
 	}	
 
-	public override bool IsZombieMale(ZGFlashAnimatorZombie zombie)
+	public virtual bool IsZombieMale(ZGFlashAnimatorZombie zombie)
 	{
 		// The returned flag is true only for prefab indices 0, 1 and 7 to 11. The list must change
 		// together with m_ZombiePrefabs order.
@@ -609,7 +612,7 @@ public partial class ZGGame : DTMonoBehaviour
 			   zombie.m_iZombie == 11;
 	}
 
-	public override void PlayIdleAnimation(ZGFlashAnimatorZombie zombie)
+	public virtual void PlayIdleAnimation(ZGFlashAnimatorZombie zombie)
 	{	// Different idle animation for every zombie
 		RandomHat _IdleAnimsPassive = m_IdleAnimsPassive as RandomHat;
 		// The chosen name is stored in m_szBasicAnim, so it holds the animation most recently
@@ -624,7 +627,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public override void PlayAnimation(ZGFlashAnimatorZombie zombie,String szAnim)
+	public virtual void PlayAnimation(ZGFlashAnimatorZombie zombie,String szAnim)
 	{	// specific animation for specitic zombie
 		m_szBasicAnim = szAnim;
 		UnityScript.Lang.Array data = GetAnimFromData(m_szBasicAnim);
@@ -634,7 +637,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 	
-	public override UnityScript.Lang.Array GetAnimFromData(System.String szAnim)
+	public virtual UnityScript.Lang.Array GetAnimFromData(System.String szAnim)
 	{
 		// m_AnimData is shared and cleared on every call, so the array returned by an earlier call
 		// is emptied and refilled by the next one. Callers must use it before asking for another

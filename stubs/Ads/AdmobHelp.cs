@@ -1,0 +1,22 @@
+// Stand-in for the AdMob ad helper (AdmobHelp): no ads here; each call is reported to the engine's log.
+using UnityEngine;
+
+public class AdmobHelp
+{
+	public static AdmobHelp Instance { get; } = new AdmobHelp();
+
+	public void Init() { Engine.Log("Ad Init"); }
+
+	public void ShowBanner() { Engine.Log("Ad ShowBanner"); }
+
+	public void HideBanner() { Engine.Log("Ad HideBanner"); }
+
+	public void ShowInterstitial() { Engine.Log("Ad ShowInterstitial"); }
+
+	// Closing the quit ad ends the program.
+	public void ShowQuitInterstitial()
+	{
+		Engine.Log("Ad ShowQuitInterstitial");
+		Application.Quit();
+	}
+}

@@ -133,6 +133,11 @@ public static class Scene
 		game.m_Rifle = Node("Rifle", weapons, 0, 0, 0).AddComponent<ZGRifle>();
 		game.m_Bow = Node("Bow", weapons, 0, 0, 0).AddComponent<ZGBow>();
 		game.m_Bow.gameObject.AddComponent<AudioSource>().clip = Clip("BowBend");
+		// Its frame shows how far the string is drawn (SetBend).
+		game.m_Bow.gameObject.AddComponent<PackedSprite>();
+		// Holstered weapons are out of view, as the grenade's holster pose is.
+		game.m_Rifle.m_vHolsterPosition = new Vector2(0, -16);
+		game.m_Bow.m_vHolsterPosition = new Vector2(0, -16);
 		game.m_Grenade = Node("Grenade", weapons, 0, 0, 0).AddComponent<ZGGrenade>();
 		game.m_Grenade.m_Anim = Animator(Node("GrenadeHand", game.m_Grenade.gameObject, 0, 0, 0), new string[] { "idle", "charge" }, new int[] { 1, 10 });
 		game.m_Grenade.m_vIdlePos = new Vector2(8, -7);
@@ -151,9 +156,10 @@ public static class Scene
 		game.m_ButtonMenu = Button("ButtonMenu", null, -14, -12, "GoToInGameMenu", false);
 		game.m_ButtonSwitchWeapon = Button("ButtonSwitchWeapon", null, -11, -12, "OnSwitchWeapon", false);
 		game.m_WeaponIndicator = Node("WeaponIndicator", null, 14, -12, 0);
-		Sprite("RifleIcon", game.m_WeaponIndicator);
-		Sprite("BowIcon", game.m_WeaponIndicator);
-		Sprite("GrenadeIcon", game.m_WeaponIndicator);
+		// The game deactivates the indicator and shows only its icons, so after the first menu its
+		// tweens never run and it stays at y -12: the icons sit where the aiming HUD shows.
+		foreach (string icon in new string[] { "RifleIcon", "BowIcon", "GrenadeIcon" })
+			Sprite(icon, game.m_WeaponIndicator).transform.localPosition = new Vector3(0, 3, 0);
 		game.m_MessageBox = Text("MessageBox", null, 0, 3, string.Empty).gameObject;
 		game.m_MessageBox.AddComponent<Renderer>();
 		Hidden(game.m_MessageBox);

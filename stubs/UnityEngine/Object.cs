@@ -23,6 +23,8 @@ namespace UnityEngine
 		public static implicit operator bool(Object exists) { return exists != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
+		// As Unity writes an object: its name and its type.
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// Removed at the end of the frame (OnDisable, OnDestroy on its behaviours first).
 		public static void Destroy(Object obj)

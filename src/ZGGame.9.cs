@@ -33,9 +33,9 @@ public partial class ZGGame : DTMonoBehaviour
 		float side = Vector3.Dot(m_Zombie.transform.right, position - zombiePosition);
 		bool isLeft = side < 0f;
 		float distance = (zombiePosition - position).magnitude;
-		// Written as a negated >= so a NaN distance falls through every band to the miss branch
-		// rather than counting as a close kill.
-		if (!(distance >= m_fGrenadeDistanceClose))
+		// Written as < so a NaN distance falls through every band to the miss branch rather than
+		// counting as a close kill.
+		if (distance < m_fGrenadeDistanceClose)
 		{
 			m_Zombie.m_HeadDamageInfo.m_iHealth = 0;
 			SpawnAllDecals(lowerTorso);
@@ -102,7 +102,7 @@ public partial class ZGGame : DTMonoBehaviour
 				m_PlayerInfo.m_iBestGrenade = Mathf.Max(m_PlayerInfo.m_iBestGrenade, m_iZombies);
 			}
 		}
-		else if (!(distance >= m_fGrenadeDistanceFar))
+		else if (distance < m_fGrenadeDistanceFar)
 		{
 			SpawnAllDecals(lowerTorso);
 			SpawnAllDecals(upperTorso);

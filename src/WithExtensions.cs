@@ -13,14 +13,14 @@ public static class WithExtensions
 	/// <summary>
 	/// The components of a rotation are its Euler angles in degrees.
 	/// </summary>
-	public static Quaternion With(this Quaternion q, float? x = null, float? y = null, float? z = null)
+	public static Quaternion With(this Quaternion q, float z)
 	{
 		Vector3 vAngles = q.eulerAngles;
-		return Quaternion.Euler(x ?? vAngles.x, y ?? vAngles.y, z ?? vAngles.z);
+		return Quaternion.Euler(vAngles.x, vAngles.y, z);
 	}
-	public static Color With(this Color c, float? a = null)
+	public static Color With(this Color c, float a)
 	{
-		c.a = a ?? c.a;
+		c.a = a;
 		return c;
 	}
 }

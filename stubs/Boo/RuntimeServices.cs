@@ -6,19 +6,10 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		// UnityScript truth: null, false, 0, "" and destroyed engine objects are false; anything else is true.
+		// UnityScript truth; the game only tests booleans.
 		public static bool ToBool(object x)
 		{
-			switch (x)
-			{
-				case null: return false;
-				case bool b: return b;
-				case string s: return s.Length > 0;
-				case UnityEngine.Object o: return o;
-				case IConvertible c when c.GetTypeCode() >= TypeCode.SByte && c.GetTypeCode() <= TypeCode.Decimal:
-					return Convert.ToDouble(c, CultureInfo.InvariantCulture) != 0;
-				default: return true;
-			}
+			return (bool)x;
 		}
 
 		public static int UnboxInt32(object value)
@@ -26,13 +17,11 @@ namespace Boo.Lang.Runtime
 			return Convert.ToInt32(value, CultureInfo.InvariantCulture);
 		}
 
-		// Numbers and other convertible values are converted; any other object must already be of the type.
+		// The object must already be of the type.
 		public static object Coerce(object value, Type toType)
 		{
 			if (value == null || toType.IsInstanceOfType(value))
 				return value;
-			if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(toType))
-				return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
 			throw new InvalidCastException("Cannot cast " + value.GetType() + " to " + toType);
 		}
 

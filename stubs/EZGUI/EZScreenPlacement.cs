@@ -5,7 +5,7 @@ using UnityEngine;
 public class EZScreenPlacement : MonoBehaviour
 {
 	public enum HORIZONTAL_ALIGN { LEFT, RIGHT, CENTER, SCREEN_CENTER }
-	public enum VERTICAL_ALIGN { TOP, BOTTOM, CENTER, SCREEN_CENTER }
+	public enum VERTICAL_ALIGN { TOP, BOTTOM, SCREEN_CENTER }
 
 	[Serializable]
 	public class RelativeTo

@@ -31,12 +31,7 @@ public class UIScrollList : MonoBehaviour
 	public void ClearList(bool destroy)
 	{
 		foreach (UIListItemContainer item in m_Items)
-		{
-			if (destroy)
-				Destroy(item.gameObject);
-			else
-				item.transform.parent = null;
-		}
+			Destroy(item.gameObject);
 		m_Items.Clear();
 		SelectedItem = null;
 	}

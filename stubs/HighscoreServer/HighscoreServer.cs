@@ -16,7 +16,7 @@ public class HighscoreServer
 	public int Port { get; }
 
 	// port 0 takes any free port.
-	public HighscoreServer(int port = 0)
+	public HighscoreServer(int port)
 	{
 		m_Listener = new TcpListener(IPAddress.Loopback, port);
 		m_Listener.Start();

@@ -8,7 +8,7 @@ namespace UnityEngine
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5;
 		public float fieldOfView { get; set; } = 60;
-		public float nearClipPlane { get; set; } = 0.3f;
+		public float nearClipPlane { get; } = 0.3f;
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 
@@ -70,13 +70,12 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Color color { get; set; } = new Color { r = 1, g = 1, b = 1, a = 1 };
+		public Color color { get; set; } = new Color { a = 1 };
 	}
 
 	public class Renderer : Component
 	{
 		Material m_Material;
-		public bool enabled { get; set; } = true;
 		public Material material { get { return m_Material ?? (m_Material = new Material()); } }
 	}
 
@@ -90,12 +89,7 @@ namespace UnityEngine
 	{
 		public static ScriptableObject CreateInstance(Type type)
 		{
-			ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true);
-			Engine.Send(o, "Awake");
-			Engine.Send(o, "OnEnable");
-			return o;
+			return (ScriptableObject)Activator.CreateInstance(type, true);
 		}
-
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 	}
 }

@@ -99,8 +99,8 @@ namespace UnityEngine
 
 	public struct Matrix4x4
 	{
-		// The rotation-and-scale part (rows) and the translation.
-		Vector3 r0, r1, r2, t;
+		// The rotation-and-scale part (rows).
+		Vector3 r0, r1, r2;
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -109,7 +109,6 @@ namespace UnityEngine
 			m.r0 = new Vector3(c0.x, c1.x, c2.x);
 			m.r1 = new Vector3(c0.y, c1.y, c2.y);
 			m.r2 = new Vector3(c0.z, c1.z, c2.z);
-			m.t = pos;
 			return m;
 		}
 
@@ -118,7 +117,7 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		public float a;
 	}
 
 	public struct Bounds

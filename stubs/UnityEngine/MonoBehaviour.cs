@@ -6,18 +6,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	// A running coroutine: a stack of enumerators (nested ones on top) and what it waits for.
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal string method;
@@ -56,7 +52,6 @@ namespace UnityEngine
 			if (frame >= Engine.frame) return false;
 			if (wait is WaitForSeconds) return Time.time >= until - 1e-4f;
 			if (wait is WWW www) { www.task.Wait(); return true; }
-			if (wait is Coroutine c) return c.done;
 			return true;
 		}
 	}
@@ -199,7 +194,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour b)
 				{
 					if (b.live) { b.live = false; Send(b, "OnDisable"); }
-					if (b.awoken) Send(b, "OnDestroy");
 					b.StopAllCoroutines();
 					behaviours.Remove(b);
 				}

@@ -26,7 +26,7 @@ namespace UnityEngine
 		// As Unity writes an object: its name and its type.
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		// Removed at the end of the frame (OnDisable, OnDestroy on its behaviours first).
+		// Removed at the end of the frame (OnDisable on its behaviours first).
 		public static void Destroy(Object obj)
 		{
 			if (obj != null && !Engine.doomed.Contains(obj)) Engine.doomed.Add(obj);
@@ -253,7 +253,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -271,7 +270,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -281,9 +280,9 @@ namespace UnityEngine
 		[NonSerialized] internal Transform m_Parent;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 
-		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
+		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
 
-		public void SetParent(Transform parent, bool worldPositionStays = true)
+		public void SetParent(Transform parent)
 		{
 			Vector3 p = position, s = lossyScale;
 			Quaternion r = rotation;
@@ -293,15 +292,12 @@ namespace UnityEngine
 				m_Parent = parent;
 				if (parent != null) parent.children.Add(this);
 			});
-			if (!worldPositionStays) return;
 			position = p;
 			rotation = r;
 			Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
 			localScale = new Vector3(ps.x == 0 ? 0 : s.x / ps.x, ps.y == 0 ? 0 : s.y / ps.y, ps.z == 0 ? 0 : s.z / ps.z);
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		// Follows a "a/b/c" path of direct children by name; inactive children are found too.
@@ -366,8 +362,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
-			if (relativeTo == Space.World) rotation = q * rotation;
-			else m_LocalRotation = m_LocalRotation * q;
+			rotation = q * rotation;
 		}
 	}
 }

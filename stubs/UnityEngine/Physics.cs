@@ -39,8 +39,8 @@ namespace UnityEngine
 				Vector3 force = rb.force, torque = rb.torque;
 				rb.force = rb.torque = Vector3.zero;
 				if (rb.isKinematic) continue;
-				rb.velocity = (rb.velocity + ((rb.useGravity ? gravity : Vector3.zero) + force / rb.mass) * dt) * Math.Max(0, 1 - rb.drag * dt);
-				rb.angularVelocity = rb.angularVelocity + torque / rb.mass * dt;
+				rb.velocity = rb.velocity + (gravity + force) * dt;
+				rb.angularVelocity = rb.angularVelocity + torque * dt;
 				t.position = t.position + rb.velocity * dt;
 				float w = rb.angularVelocity.magnitude;
 				if (w > 0) t.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, rb.angularVelocity) * t.rotation;
@@ -103,21 +103,18 @@ namespace UnityEngine
 				if (!c.enabled) continue;
 				Bounds b = c.bounds;
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
-				int face = 0;
 				bool miss = false;
 				for (int i = 0; i < 3 && !miss; i++)
 				{
 					if (Math.Abs(direction[i]) < 1e-8f) { miss = origin[i] < b.min[i] || origin[i] > b.max[i]; continue; }
 					float t0 = (b.min[i] - origin[i]) / direction[i], t1 = (b.max[i] - origin[i]) / direction[i];
 					if (t0 > t1) { float k = t0; t0 = t1; t1 = k; }
-					if (t0 > near) { near = t0; face = i; }
+					if (t0 > near) near = t0;
 					far = Math.Min(far, t1);
 					miss = near > far;
 				}
 				if (miss || near < 0 || near > maxDistance || (hit && near >= hitInfo.distance)) continue;
-				Vector3 normal = Vector3.zero;
-				normal[face] = direction[face] > 0 ? -1 : 1;
-				hitInfo = new RaycastHit { point = origin + direction * near, distance = near, normal = normal, collider = c };
+				hitInfo = new RaycastHit { point = origin + direction * near, distance = near, collider = c };
 				hit = true;
 			}
 			return hit;
@@ -128,7 +125,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public Collider collider { get; internal set; }
 	}
 
@@ -141,9 +137,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public float mass { get; set; } = 1;
-		public float drag { get; set; }
-		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
@@ -165,7 +158,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
+		public Vector3 center { get; }
 		public Vector3 size { get; set; } = Vector3.one;
 
 		// The world axis-aligned box around the eight corners of the collider's box.

@@ -32,9 +32,9 @@ namespace UnityEngine
 		internal static List<Touch> touchList = new List<Touch>();
 
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool GetMouseButton(int button) { return button == 0 && Input.button; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && buttonUp; }
+		public static bool GetMouseButton(int button) { return Input.button; }
+		public static bool GetMouseButtonDown(int button) { return buttonDown; }
+		public static bool GetMouseButtonUp(int button) { return buttonUp; }
 		public static bool GetKey(string name) { return keys.Contains(name); }
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
 		public static int touchCount { get { return touchList.Count; } }
@@ -77,12 +77,10 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return m_Platform; } }
 		public static string dataPath { get { return m_DataPath; } }
 		public static string persistentDataPath { get { return m_DataPath; } }
-		public static string loadedLevelName { get; private set; } = "";
 
 		public static void LoadLevel(string name)
 		{
 			Engine.Log("LoadLevel " + name);
-			loadedLevelName = name;
 			Engine.PendingLevel = name;
 		}
 
@@ -169,9 +167,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0) { return Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 	}
 
 	// A real HTTP GET run in the background; a coroutine that yields it resumes once it is done.
@@ -221,9 +216,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IAchievement
 	{
-		string id { get; set; }
-		double percentCompleted { get; set; }
-		bool completed { get; }
 	}
 }
 

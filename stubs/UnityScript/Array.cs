@@ -5,31 +5,14 @@ namespace UnityScript.Lang
 {
 	public class Array : CollectionBase
 	{
-		public Array()
-		{
-		}
-
-		public Array(params object[] items)
-		{
-			foreach (object item in items)
-				InnerList.Add(item);
-		}
-
 		public int length
 		{
 			get { return InnerList.Count; }
 		}
 
-		// Setting past the end grows the array with nulls, as a UnityScript array does.
 		public object this[int index]
 		{
 			get { return InnerList[index]; }
-			set
-			{
-				while (index >= InnerList.Count)
-					InnerList.Add(null);
-				InnerList[index] = value;
-			}
 		}
 
 		public void Add(object value)

@@ -57,10 +57,10 @@ public class iTween : MonoBehaviour
 		tween.m_szProp = prop;
 		tween.m_szHow = how;
 		tween.m_szKind = prop == "value" ? "value " + args["onupdate"] : how == "by" || how == "punch" ? prop + " " + how : prop;
-		tween.m_fTime = args.Contains("time") ? tween.F("time") : 1;
+		tween.m_fTime = tween.F("time");
 		tween.m_fDelay = args.Contains("delay") ? tween.F("delay") : 0;
 		object ease = args["easetype"];
-		tween.m_Ease = ease == null ? EaseType.linear : ease is EaseType ? (EaseType)ease : (EaseType)Enum.Parse(typeof(EaseType), (string)ease);
+		tween.m_Ease = ease == null ? EaseType.linear : (EaseType)ease;
 		tween.m_bLocal = args.Contains("islocal") && (bool)args["islocal"];
 		if (prop == "alpha")
 			tween.m_Renderers = target.GetComponentsInChildren<Renderer>(true);
@@ -141,7 +141,7 @@ public class iTween : MonoBehaviour
 		for (int i = 0; i < values.Length; i++)
 			values[i] = m_From[i] + (m_To[i] - m_From[i]) * e;
 		if (m_szProp == "value")
-			((GameObject)(m_Args["onupdatetarget"] ?? gameObject)).SendMessage((string)m_Args["onupdate"], values[0].x);
+			gameObject.SendMessage((string)m_Args["onupdate"], values[0].x);
 		else
 			Write(values);
 	}

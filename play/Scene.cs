@@ -136,8 +136,14 @@ public static class Scene
 		// Its frame shows how far the string is drawn (SetBend).
 		game.m_Bow.gameObject.AddComponent<PackedSprite>();
 		// Holstered weapons are out of view, as the grenade's holster pose is.
-		game.m_Rifle.m_vHolsterPosition = new Vector2(0, -16);
-		game.m_Bow.m_vHolsterPosition = new Vector2(0, -16);
+		foreach (ZGWeapon weapon in new ZGWeapon[] { game.m_Rifle, game.m_Bow })
+		{
+			weapon.m_vHolsterPosition = new Vector2(0, -16);
+			weapon.m_DrawSound = Clip(weapon.name + "Draw");
+			weapon.m_RaiseSound = Clip(weapon.name + "Raise");
+			weapon.m_ChargeSound = Clip(weapon.name + "Charge");
+			weapon.m_FireSound = Clip(weapon.name + "Fire");
+		}
 		game.m_Grenade = Node("Grenade", weapons, 0, 0, 0).AddComponent<ZGGrenade>();
 		game.m_Grenade.m_Anim = Animator(Node("GrenadeHand", game.m_Grenade.gameObject, 0, 0, 0), new string[] { "idle", "charge" }, new int[] { 1, 10 });
 		game.m_Grenade.m_vIdlePos = new Vector2(8, -7);

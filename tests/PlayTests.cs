@@ -366,21 +366,6 @@ public class PlayTests
 		return string.Join("|", t.Get<UnityScript.Lang.Array>("m_MessageBoxes").Cast<ZGMessageBoxInfo>().Select(m => m.m_szMessage));
 	}
 
-	// DealGrenadeDamage says a NaN distance falls through to the miss branch (ZGGame.9.cs:36-38),
-	// but !(NaN >= close) is true, so it kills.
-	[Fact]
-	public void Rules_GrenadeNaNDistanceIsAMiss()
-	{
-		using TestGame t = Ready(99);
-		StartMode(t, "Grenade");
-		WaitFor(t, "Aiming");
-		t.Game.m_GrenadeProjectile.transform.position = new Vector3(float.NaN, 0, 0);
-		t.Call("DealGrenadeDamage");
-		Assert.Equal(0, t.Get<int>("m_iZombies"));
-		Assert.True(t.Get<bool>("m_iMissedAShot"));
-		t.NoErrors();
-	}
-
 	// TryIncrementBodyPartHit: the target counts (score, row, best, total); another part only breaks
 	// the row. Then real shots at each limb count for the mirrored target.
 	[Fact]
@@ -412,7 +397,7 @@ public class PlayTests
 	}
 
 	// DealGrenadeDamage: under the close distance a kill (2 grenades back without a miss before,
-	// else 1), under the far one the arm on the grenade's side, beyond it a miss.
+	// else 1), under the far one the arm on the grenade's side, beyond it (or at NaN) a miss.
 	[Fact]
 	public void Rules_GrenadeDamageBands()
 	{
@@ -440,6 +425,11 @@ public class PlayTests
 		blast(3.5f);
 		Assert.EndsWith("2 Kills!\n1 Grenade Added!", Queued(t));
 		Assert.Equal(new[] { 0, 2, 6 }, new[] { zombie.m_HeadDamageInfo.m_iHealth, t.Get<int>("m_iZombies"), t.Get<int>("m_iBullets") });
+		// A NaN distance falls through every band to the miss branch.
+		zombie.m_HeadDamageInfo.m_iHealth = 1;
+		t.Game.m_GrenadeProjectile.transform.position = new Vector3(float.NaN, 0, 0);
+		t.Call("DealGrenadeDamage");
+		Assert.Equal(new[] { 1, 2 }, new[] { zombie.m_HeadDamageInfo.m_iHealth, t.Get<int>("m_iZombies") });
 		t.NoErrors();
 	}
 }

@@ -14,20 +14,8 @@ public class MenuTests
 	static TestGame Player(int iLevel)
 	{
 		TestGame t = new TestGame();
-		ZGPlayerInfo p = t.Player;
-		p.m_iProgressionLevel = iLevel;
-		p.m_bSeenProgressionHint = p.m_bSeenNewWeapon = true;
-		p.m_bSeenAimTutorial = p.m_bSeenNewAimTutorial = p.m_bSeenFireTutorial = p.m_bSeenNewFireTutorial = true;
-		p.m_bSeenInfluenceTutorial = p.m_bSeenNewInfluenceTutorial = true;
+		t.SeenHints(iLevel);
 		return t;
-	}
-
-	// Runs the game until it reaches that state (at most 30 s).
-	static void Until(TestGame t, string state)
-	{
-		for (int i = 0; i < 60 && t.State != state; i++)
-			t.Do("wait 0.5");
-		Assert.Equal(state, t.State);
 	}
 
 	// Progression from the main menu to aiming at the first zombie.
@@ -35,7 +23,7 @@ public class MenuTests
 	{
 		t.ToMainMenu();
 		t.Do("click ButtonPlay");
-		Until(t, "Aiming");
+		t.Until("Aiming");
 		t.Do("wait 0.5");
 	}
 
@@ -103,11 +91,11 @@ public class MenuTests
 		using TestGame t = Player(99);
 		t.ToMainMenu();
 		t.Do("click ButtonChallenges", "wait 1", "click ButtonHeadShots", "wait 1", "click ButtonOk");
-		Until(t, "Aiming");
+		t.Until("Aiming");
 		t.Set("m_iZombies", 3);
 		// Aimed low, the shot misses and HeadShots ends.
 		t.Do("mouse 400 130", "wait 0.3", "down", "up");
-		Until(t, "Results");
+		t.Until("Results");
 		t.Do("wait 1");
 		GameObject page = t.Game.m_SheetResults;
 		Assert.Equal("3 Headshots", PageText(page, "Result"));
@@ -138,10 +126,10 @@ public class MenuTests
 			t.Player.m_iTotalHeadshots = ZGAchievement.TotalHeadShots1Count - 1;
 			PlayToAiming(t);
 			Fire(t);
-			Until(t, "Searching");
+			t.Until("Searching");
 			Assert.True(t.Player.m_completedAchievements[ZGAchievement.TotalHeadShots1]);
 			Assert.False(t.Player.m_completedAchievements[ZGAchievement.TotalHeadShots2]);
-			Until(t, "Aiming");
+			t.Until("Aiming");
 			t.Do("wait 0.5", "click ButtonMenu", "wait 1", "click ButtonAbort", "wait 1", "click ButtonGameAchievements", "wait 1");
 			Assert.Equal("Achievements", t.State);
 			UIScrollList list = t.Game.m_AchievementsList;
@@ -190,7 +178,7 @@ public class MenuTests
 			Assert.Equal(iAmmo - 1, t.Player.m_ammos);
 			Assert.False(t.Game.m_Bow.GetComponent<AudioSource>().isPlaying);
 			t.Do("wait 1");
-			Until(t, "Aiming");
+			t.Until("Aiming");
 			t.Do("wait 0.5", "click ButtonSwitchWeapon", "wait 1.5");
 			Assert.Contains("weapon: Rifle", t.Screen);
 			Assert.Contains("RifleIcon=", t.Screen);
@@ -200,7 +188,7 @@ public class MenuTests
 		{
 			t.ToMainMenu();
 			t.Do("click ButtonChallenges", "wait 1", "click ButtonGrenade", "wait 1", "click ButtonOk");
-			Until(t, "Aiming");
+			t.Until("Aiming");
 			t.Do("wait 0.5", "click ButtonSwitchWeapon", "wait 1.5");
 			Assert.Equal("Aiming", t.State);
 			Assert.Contains("weapon: Grenade", t.Screen);
@@ -283,19 +271,19 @@ public class MenuTests
 		{
 			PlayToAiming(t);
 			Fire(t);
-			Until(t, "Searching");
+			t.Until("Searching");
 			Assert.Equal(2, t.Player.m_iProgressionLevel);
-			Until(t, "Aiming");
+			t.Until("Aiming");
 			t.Do("wait 0.5");
 			Fire(t);
-			Until(t, "Rate");
+			t.Until("Rate");
 			Assert.Equal(3, t.Player.m_iProgressionLevel);
 			t.Do("wait 1", "click ButtonIgnore", "wait 1.5");
 			Assert.Equal("Searching", t.State);
-			Until(t, "Aiming");
+			t.Until("Aiming");
 			t.Do("wait 0.5");
 			Fire(t);
-			Until(t, "Searching");
+			t.Until("Searching");
 			Assert.Equal(4, t.Player.m_iProgressionLevel);
 			Assert.DoesNotContain(t.Log, l => l.StartsWith("OpenURL"));
 			t.NoErrors();
@@ -304,7 +292,7 @@ public class MenuTests
 		{
 			PlayToAiming(t);
 			Fire(t);
-			Until(t, "Rate");
+			t.Until("Rate");
 			t.Do("wait 1", "click ButtonRate", "wait 1.5");
 			Assert.Contains(t.Log, l => l.StartsWith("OpenURL https://play.google.com/store/apps/details?id="));
 			Assert.Contains("Native DoRate", t.Log);

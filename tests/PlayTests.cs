@@ -14,16 +14,13 @@ public class PlayTests
 	// Every message box the game has shown while the test waited.
 	readonly List<string> m_Messages = new List<string>();
 
-	// A player who has seen every hint and tutorial, at that level, in a world with no gravity and
+	// A player who has seen every hint, tutorial and the rate sheet, at that level, in a world with no gravity and
 	// no wind, so a shot flies where it is aimed.
 	static TestGame Ready(int iLevel)
 	{
 		TestGame t = new TestGame();
-		ZGPlayerInfo p = t.Player;
-		p.m_iProgressionLevel = iLevel;
-		p.m_bSeenProgressionHint = p.m_bSeenNewWeapon = p.m_bSeenRate = true;
-		p.m_bSeenAimTutorial = p.m_bSeenNewAimTutorial = p.m_bSeenFireTutorial = p.m_bSeenNewFireTutorial = true;
-		p.m_bSeenInfluenceTutorial = p.m_bSeenNewInfluenceTutorial = true;
+		t.SeenHints(iLevel);
+		t.Player.m_bSeenRate = true;
 		foreach (GameplayParams g in t.Game.m_GameplayParams)
 			g.m_fGravity = g.m_fMinWindStrength = g.m_fMaxWindStrength = 0;
 		t.Game.m_GameplayParamsGrenade.m_fMaxWindStrength = 0;

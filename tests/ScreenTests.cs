@@ -24,16 +24,8 @@ public class ScreenTests
 		t.Player.m_bSeenNewWeapon = true;
 		t.ToMainMenu();
 		t.Do("click ButtonPlay");
-		WaitFor(t, "Aiming");
+		t.Until("Aiming");
 		t.Do("wait 1");
-	}
-
-	// Runs the game until it reaches the state (the search waits for the queued message boxes).
-	static void WaitFor(TestGame t, string state)
-	{
-		for (int i = 0; i < 60 && t.State != state; i++)
-			t.Do("wait 0.5");
-		Assert.Equal(state, t.State);
 	}
 
 	// The zombie animations the game asks for while it runs for that many seconds.
@@ -136,7 +128,7 @@ public class ScreenTests
 		t.Player.m_bSeenProgressionHint = true;
 		t.Player.m_bSeenNewWeapon = true;
 		t.Do("click ButtonPlay");
-		WaitFor(t, "Aiming");
+		t.Until("Aiming");
 		t.Do("back", "wait 1.5");
 		Assert.Equal("MainMenu", t.State);
 		Assert.Equal(2, Count(t, "Native DoBackpress"));
@@ -167,7 +159,7 @@ public class ScreenTests
 		Assert.Equal(0, t.Player.m_iProgressionLevel);
 		Assert.False(zombie.m_bDead);
 		Assert.Equal(new[] { "decal1" }, torsoDecals.GetComponentsInChildren<PackedSprite>().Select(s => s.name));
-		WaitFor(t, "Aiming");
+		t.Until("Aiming");
 
 		recorder.Events.Clear();
 		t.Do("mouse 400 240", "wait 1", "down", "wait 0.5", "up", "wait 3");
@@ -226,13 +218,13 @@ public class ScreenTests
 
 		t.Call("ShowConfirmation", ZGGame.Confirmation_NewProgression);
 		t.Do("wait 1", "click ButtonYes");
-		WaitFor(t, "Aiming");
+		t.Until("Aiming");
 		Assert.Equal("5/100", t.Text("ValueA"));
 		t.Do("back", "wait 1.5");
 		Assert.Equal("MainMenu", t.State);
 		t.Call("ShowConfirmation", ZGGame.Confirmation_NewProgression);
 		t.Do("wait 1", "click ButtonNo");
-		WaitFor(t, "Aiming");
+		t.Until("Aiming");
 		Assert.Equal(0, t.Player.m_iProgressionLevel);
 		Assert.Equal("1/100", t.Text("ValueA"));
 		Assert.Equal(iAmmo, t.Player.m_ammos);

@@ -45,6 +45,24 @@ public class TestGame : IDisposable
 		}
 	}
 
+	/// <summary>A player who has seen every first-time hint and tutorial, at that progression level.</summary>
+	public void SeenHints(int iLevel)
+	{
+		ZGPlayerInfo p = Player;
+		p.m_iProgressionLevel = iLevel;
+		p.m_bSeenProgressionHint = p.m_bSeenNewWeapon = true;
+		p.m_bSeenAimTutorial = p.m_bSeenNewAimTutorial = p.m_bSeenFireTutorial = p.m_bSeenNewFireTutorial = true;
+		p.m_bSeenInfluenceTutorial = p.m_bSeenNewInfluenceTutorial = true;
+	}
+
+	/// <summary>Runs the game until it reaches that state (at most 30 s).</summary>
+	public void Until(string state)
+	{
+		for (int i = 0; i < 60 && State != state; i++)
+			Do("wait 0.5");
+		Assert.Equal(state, State);
+	}
+
 	/// <summary>Start button, then the main menu is up and answers.</summary>
 	public void ToMainMenu()
 	{

@@ -158,7 +158,8 @@ public static class Scene
 
 		// The HUD.
 		game.m_Title = Node("Title", null, 0, 16, 0);
-		Button("ButtonStart", null, 0, -6, "OnMenu", false);
+		UIButton start = Button("ButtonStart", null, 0, -6, "OnStart", false);
+		start.scriptWithMethodToInvoke = start.gameObject.AddComponent<StartScreen>();
 		game.m_ButtonMenu = Button("ButtonMenu", null, -14, -12, "GoToInGameMenu", false);
 		game.m_ButtonSwitchWeapon = Button("ButtonSwitchWeapon", null, -11, -12, "OnSwitchWeapon", false);
 		game.m_WeaponIndicator = Node("WeaponIndicator", null, 14, -12, 0);
@@ -425,9 +426,10 @@ public static class Scene
 		}
 	}
 
+	// A list in the visible part of its page, below the buttons.
 	static UIScrollList List(string name, GameObject page, string method)
 	{
-		UIScrollList list = Node(name, page, 0, 0, 0).AddComponent<UIScrollList>();
+		UIScrollList list = Node(name, page, 0, 10, 0).AddComponent<UIScrollList>();
 		if (method != null)
 		{
 			list.scriptWithMethodToInvoke = s_Game;
@@ -544,6 +546,16 @@ public static class Scene
 			Sprite("decal2", group).transform.localPosition = new Vector3(0.05f, -0.05f, 0);
 			Sprite("zarrow1", group);
 		}
+	}
+}
+
+/// <summary>The start screen's button: it calls the game's OnMenu and leaves with the start screen.</summary>
+public class StartScreen : MonoBehaviour
+{
+	void OnStart()
+	{
+		gameObject.active = false;
+		ZGGame.GetInstance().OnMenu();
 	}
 }
 

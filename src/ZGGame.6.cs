@@ -398,6 +398,7 @@ public partial class ZGGame : DTMonoBehaviour
 	{
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonExit").gameObject);
 		AdmobHelpInstance.ShowQuitInterstitial();
+		StartChartboostOutro();
 	}
 	public virtual void OnResultsMenuPostScore()
 	{

@@ -30,7 +30,8 @@ public partial class ZGGame : DTMonoBehaviour
 	public virtual void OnProgression()
 	{
 		this.PunchButton(this.m_SheetMainMenu.transform.Find("ButtonPlay").gameObject);
-        this.StartProgressionMode();
+        if (this.m_PlayerInfo.m_iProgressionLevel > 0) this.ShowConfirmation(ZGGame.Confirmation_NewProgression);
+        else this.StartProgressionMode();
         
 		NativeInterfaceHelper.DoPlay();
        

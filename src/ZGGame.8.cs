@@ -182,7 +182,7 @@ public partial class ZGGame : DTMonoBehaviour
         StartCoroutine(HideSheet());
         PunchButton(m_SheetMainMenu.transform.Find("ButtonRate").gameObject);
 
-		Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_PACKAGE_ID");
+		Application.OpenURL("https://play.google.com/store/apps/details?id=com.sniper.zombie.assault");
 		
 		NativeInterfaceHelper.DoRate();
 	}

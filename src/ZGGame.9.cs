@@ -460,6 +460,7 @@ public partial class ZGGame : DTMonoBehaviour
 		{
 			Debug.Log("Authenticated, checking achievements");
 			m_bGameCenterSuccess = true;
+			Social.LoadAchievements(ProcessLoadedAchievements);
 		}
 		else
 		{

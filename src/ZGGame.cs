@@ -230,6 +230,7 @@ public partial class ZGGame : DTMonoBehaviour
 		DoInfluenceIndicatorPulse();
 		SetWeapon(m_Rifle);
 		ApplyOptions();
+		Social.localUser.Authenticate(ProcessAuthentication);
 		StartCoroutine(StartGame());
 	}
 

@@ -18,11 +18,13 @@ public class MenuTests
 		return t;
 	}
 
-	// Progression from the main menu to aiming at the first zombie.
+	// Progression from the main menu to aiming at the first zombie; with progress, Yes keeps the level.
 	static void PlayToAiming(TestGame t)
 	{
 		t.ToMainMenu();
 		t.Do("click ButtonPlay");
+		if (t.Player.m_iProgressionLevel > 0)
+			t.Do("wait 1", "click ButtonYes");
 		t.Until("Aiming");
 		t.Do("wait 0.5");
 	}
@@ -134,12 +136,10 @@ public class MenuTests
 			Assert.Equal("Achievements", t.State);
 			UIScrollList list = t.Game.m_AchievementsList;
 			Assert.Equal(ZGAchievement.Max, list.Count);
+			string screen = t.Screen;
 			for (int i = 0; i < list.Count; i++)
-			{
-				Transform item = list.GetItem(i).transform;
-				Assert.Equal(ZGAchievement.m_Hints[i], item.Find("Name").GetComponent<SpriteText>().Text);
-				Assert.Equal(i == ZGAchievement.TotalHeadShots1 ? 0 : 1, item.Find("Checkbox").GetComponent<PackedSprite>().GetFrame());
-			}
+				Assert.Contains("AchievementItem(Clone)/Name: " + ZGAchievement.m_Hints[i], screen);
+			Assert.Contains(string.Concat(Enumerable.Range(0, list.Count).Select(i => " AchievementItem(Clone)/Checkbox=" + (i == ZGAchievement.TotalHeadShots1 ? 0 : 1))) + "\n", screen);
 			t.NoErrors();
 		}
 		using (TestGame again = new TestGame(saveDir: dir))
@@ -245,12 +245,23 @@ public class MenuTests
 			Assert.Contains("Native DoFacebook", t.Log);
 			Assert.Contains("Native DoTwitter", t.Log);
 			Assert.Contains("Native DoVideo", t.Log);
-			Assert.DoesNotContain("ButtonFacebook", t.Screen);
+			string screen = t.Screen;
+			Assert.DoesNotContain("ButtonFacebook", screen);
+			Assert.DoesNotContain("ButtonVideo", screen);
+			Assert.Contains("VideoNotReady", screen);
+			// The next video loads a few seconds later; its message waits behind the reward messages.
+			t.Do("wait 6");
+			Assert.Contains("ButtonVideo", t.Screen);
+			for (int i = 0; i < 30 && !t.Screen.Contains("message: You can watch video to earn ammo now!"); i++)
+				t.Do("wait 0.5");
+			Assert.Contains("message: You can watch video to earn ammo now!", t.Screen);
+			t.Do("click ButtonVideo");
+			Assert.Equal(210, t.Player.m_ammos);
 			t.Do("click ButtonClose", "wait 1");
 			Assert.Equal("MainMenu", t.State);
 			Assert.DoesNotContain("gift panel", t.Screen);
 			t.Do("click ButtonGift", "wait 1");
-			string screen = t.Screen;
+			screen = t.Screen;
 			Assert.DoesNotContain("ButtonFacebook", screen);
 			Assert.DoesNotContain("ButtonTwitter", screen);
 			Assert.Contains("ButtonClose", screen);
@@ -258,7 +269,7 @@ public class MenuTests
 		}
 		using (TestGame again = new TestGame(saveDir: dir))
 		{
-			Assert.Equal(170, again.Player.m_ammos);
+			Assert.Equal(210, again.Player.m_ammos);
 			Assert.True(again.Player.m_bLockFacebook && again.Player.m_bLockTwitter);
 		}
 	}
@@ -294,7 +305,7 @@ public class MenuTests
 			Fire(t);
 			t.Until("Rate");
 			t.Do("wait 1", "click ButtonRate", "wait 1.5");
-			Assert.Contains(t.Log, l => l.StartsWith("OpenURL https://play.google.com/store/apps/details?id="));
+			Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.sniper.zombie.assault", t.Log);
 			Assert.Contains("Native DoRate", t.Log);
 			Assert.Equal("Searching", t.State);
 			t.NoErrors();

@@ -113,9 +113,11 @@ public class PlayTests
 		Assert.Equal(7, t.Player.m_iProgressionLevel);
 		Assert.Equal(0, t.Game.m_MusicSoundSource.volume);
 		Assert.Contains("sheet: none", t.Screen);
+		Assert.Contains("ButtonStart", t.Screen);
 		t.Do("click ButtonStart", "wait 1");
 		Assert.Equal("MainMenu", t.State);
 		Assert.Contains("sheet: SheetMainMenu", t.Screen);
+		Assert.DoesNotContain("ButtonStart", t.Screen);
 		Assert.Contains("CheckboxMusic=1 CheckboxSounds=0 CheckboxVoices=0", t.Screen);
 		Assert.Contains("Native OnMainMenu", t.Log);
 		t.NoErrors();
@@ -196,7 +198,7 @@ public class PlayTests
 	{
 		TestGame t = Ready(99);
 		t.ToMainMenu();
-		t.Do("click ButtonPlay");
+		t.Do("click ButtonPlay", "wait 1", "click ButtonYes");
 		WaitFor(t, "Aiming");
 		ShootAt(t, 0, 0);
 		for (int i = 0; i < 100 && !t.Log.Any(l => l.StartsWith("level Ending")); i++)

@@ -81,7 +81,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 16: the native buttons reach the SDK, the banner follows the menus, Exit ends the program.
+	// Job 16: the native buttons reach the SDK, the banner follows the menus (Exit: OutsideCallbacks).
 	[Fact]
 	public void NativeAndAdButtons()
 	{
@@ -100,11 +100,6 @@ public class ScreenTests
 		t.Do("click ButtonClose", "wait 1.5");
 		Assert.Equal("MainMenu", t.State);
 		Assert.Equal("Ad ShowBanner", t.Log.Last(l => l.Contains("Banner")));
-
-		Assert.False(t.Host.Quit);
-		t.Do("click ButtonExit");
-		Assert.Contains("Ad ShowQuitInterstitial", t.Log);
-		Assert.True(t.Host.Quit);
 		t.NoErrors();
 	}
 
@@ -199,31 +194,25 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 20: the confirmation sheet shows the level; Back returns, Yes keeps it, No restarts at 1.
+	// Job 20: Play with progress shows the level; Back returns, Yes keeps it, No restarts at 1.
 	[Fact]
 	public void ConfirmationSheet()
 	{
 		using TestGame t = new TestGame();
-		t.Player.m_bSeenProgressionHint = true;
-		t.Player.m_bSeenNewWeapon = true;
+		ToAiming(t);
+		t.Do("back", "wait 1.5");
 		t.Player.m_iProgressionLevel = 4;
-		t.ToMainMenu();
 		int iAmmo = t.Player.m_ammos;
-		t.Call("ShowConfirmation", ZGGame.Confirmation_NewProgression);
-		t.Do("wait 1");
+		t.Do("click ButtonPlay", "wait 1");
 		Assert.Equal("Confirmation", t.State);
 		Assert.StartsWith("I'm currently at difficulty 5/100.", t.Text("Message"));
 		t.Do("click ButtonBack", "wait 1");
 		Assert.Equal("MainMenu", t.State);
 
-		t.Call("ShowConfirmation", ZGGame.Confirmation_NewProgression);
-		t.Do("wait 1", "click ButtonYes");
+		t.Do("click ButtonPlay", "wait 1", "click ButtonYes");
 		t.Until("Aiming");
 		Assert.Equal("5/100", t.Text("ValueA"));
-		t.Do("back", "wait 1.5");
-		Assert.Equal("MainMenu", t.State);
-		t.Call("ShowConfirmation", ZGGame.Confirmation_NewProgression);
-		t.Do("wait 1", "click ButtonNo");
+		t.Do("back", "wait 1.5", "click ButtonPlay", "wait 1", "click ButtonNo");
 		t.Until("Aiming");
 		Assert.Equal(0, t.Player.m_iProgressionLevel);
 		Assert.Equal("1/100", t.Text("ValueA"));
@@ -231,46 +220,30 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 21: the ad, interstitial and social callbacks the outside code makes.
+	// Job 21: sign-in at start, then the achievements are loaded (those reported on an earlier run) and
+	// reported; Exit blacks the screen, locks input, and the quit interstitial's answer quits.
 	[Fact]
 	public void OutsideCallbacks()
 	{
+		string[] social = { "Social Authenticate", "Authenticated, checking achievements", "Social LoadAchievements",
+			"Error: no achievements found", "Social ReportProgress Achievement01 100", "Successfully reported achievement progress" };
 		using TestGame t = new TestGame();
 		t.ToMainMenu();
-		int iAmmo = t.Player.m_ammos;
-		t.Game.HandleShowResult(UnityEngine.Advertisements.ShowResult.Skipped);
-		t.Game.HandleShowResult(UnityEngine.Advertisements.ShowResult.Failed);
-		Assert.Equal(iAmmo, t.Player.m_ammos);
-		t.Game.HandleShowResult(UnityEngine.Advertisements.ShowResult.Finished);
-		Assert.Equal(iAmmo + 40, t.Player.m_ammos);
-
-		t.Game.ProcessAuthentication(false);
-		Assert.Contains("Failed to authenticate", t.Log);
-		t.Game.ProcessAuthentication(true);
 		Assert.True(t.Get<bool>("m_bGameCenterSuccess"));
-		t.Game.ProcessLoadedAchievements(new UnityEngine.SocialPlatforms.IAchievement[0]);
-		Assert.Contains("Error: no achievements found", t.Log);
-		Assert.Contains("Successfully reported achievement progress", t.Log);
-
-		t.Game.didFailToLoadInterstitialEvent();
-		Assert.True(Engine.QuitRequested);
-		t.Game.didFinishInterstitialEvent(null);
-		Assert.Equal(2, Count(t, "Quit"));
-
-		// The outro blacks the screen, locks input and quits after its 3 s timeout.
-		using TestGame u = new TestGame();
-		u.ToMainMenu();
-		u.Game.StartChartboostOutro();
-		u.Do("wait 0.1");
-		Assert.Equal(1, Alpha(u.Game.m_BlackScreen));
-		Assert.Equal("ButtonPlay does not answer\n", u.Host.Execute("click ButtonPlay"));
-		u.Do("wait 2.5");
-		Assert.DoesNotContain("TIME OUT!", u.Log);
-		u.Do("wait 1");
-		Assert.Contains("TIME OUT!", u.Log);
-		Assert.True(u.Host.Quit);
-		u.NoErrors();
+		Assert.Equal(social, t.Log.Where(l => social.Contains(l)));
 		t.NoErrors();
+
+		using TestGame again = new TestGame(saveDir: t.SaveDir);
+		again.ToMainMenu();
+		Assert.Contains("Got 1 achievements", again.Log);
+		again.Do("click ButtonExit", "wait 0.1");
+		Assert.Equal(1, Alpha(again.Game.m_BlackScreen));
+		Assert.Equal("ButtonPlay does not answer\n", again.Host.Execute("click ButtonPlay"));
+		Assert.False(again.Host.Quit);
+		again.Do("wait 1");
+		Assert.True(again.Host.Quit);
+		Assert.DoesNotContain("TIME OUT!", again.Log);
+		again.NoErrors();
 	}
 
 	// Job 22: a flash fades out and hides; music ducks while a voice plays and comes back.

@@ -13,10 +13,14 @@ public class AdmobHelp
 
 	public void ShowInterstitial() { Engine.Log("Ad ShowInterstitial"); }
 
-	// Closing the quit ad ends the program.
+	// The quit ad is closed a second later; the SDK's message then reaches every active object, the game among them.
 	public void ShowQuitInterstitial()
 	{
 		Engine.Log("Ad ShowQuitInterstitial");
-		Application.Quit();
+		Engine.Later(1, () =>
+		{
+			foreach (GameObject go in Engine.AllObjects)
+				if (go.activeInHierarchy) go.SendMessage("didFinishInterstitialEvent", string.Empty);
+		});
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for EZ GUI's UIScrollList: a list of items; selecting one sends methodToInvoke like a button.
+// Stand-in for EZ GUI's UIScrollList: a list of items placed at the list's own place, so they move with it;
+// selecting one sends methodToInvoke like a button.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,6 +25,7 @@ public class UIScrollList : MonoBehaviour
 	public void AddItem(UIListItemContainer item)
 	{
 		item.transform.parent = transform;
+		item.transform.localPosition = Vector3.zero;
 		item.gameObject.SetActive(true);
 		m_Items.Add(item);
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the publisher's native SDK bridge (analytics, store, social, leaderboards, rewarded video):
-// each call is reported to the engine's log, and the SDK's answers are sent back to the game.
+// each call is reported to the engine's log, and the SDK's answers are sent back to the game on later frames.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -35,29 +35,30 @@ public static class NativeInterfaceHelper
 	public static void ShowAchievement() { Call("ShowAchievement"); }
 	public static void ShowHighScores() { Call("ShowHighScores"); }
 
-	// No video plays here: it counts as watched to its end, and the next one is ready at once.
+	// No video plays here: it counts as watched to its end, rewarded on the next frame; the next one loads in 5 s.
 	public static void DoVideo()
 	{
 		Call("DoVideo");
-		Answer("OnReward");
-		Answer("OnVideoAdCanShow");
+		Engine.Later(0f, () => Answer("OnReward"));
+		Engine.Later(5f, () => Answer("OnVideoAdCanShow"));
 	}
 
 	// A video is ready from the first main menu on; the daily reward comes at the first main menu of each day.
+	// Both answers arrive on the next frame.
 	public static void OnMainMenu()
 	{
 		Call("OnMainMenu");
 		if (!s_bMainMenuSeen)
 		{
 			s_bMainMenuSeen = true;
-			Answer("OnVideoAdCanShow");
+			Engine.Later(0f, () => Answer("OnVideoAdCanShow"));
 		}
 		string szToday = DateTime.Now.ToString("yyyy-MM-dd");
 		if (PlayerPrefs.GetString(DailyRewardKey, string.Empty) != szToday)
 		{
 			PlayerPrefs.SetString(DailyRewardKey, szToday);
 			PlayerPrefs.Save();
-			Answer("OnDailyReward");
+			Engine.Later(0f, () => Answer("OnDailyReward"));
 		}
 	}
 

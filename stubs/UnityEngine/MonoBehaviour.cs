@@ -123,6 +123,7 @@ namespace UnityEngine
 		internal static List<MonoBehaviour> waiting = new List<MonoBehaviour>();
 		internal static List<Coroutine> routines = new List<Coroutine>();
 		internal static List<Object> doomed = new List<Object>();
+		static List<(int frame, Action action)> later = new List<(int, Action)>();
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool loading;
 
@@ -158,6 +159,13 @@ namespace UnityEngine
 			frame++;
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.live && !b.started && !b.destroyed) { b.started = true; Send(b, "Start"); }
+			foreach (var message in later.ToArray())
+				if (message.frame <= frame)
+				{
+					later.Remove(message);
+					try { message.action(); }
+					catch (Exception e) { Log((e is TargetInvocationException t ? t.InnerException : e).ToString()); }
+				}
 			Each("FixedUpdate");
 			Physics.Step(FrameTime);
 			Each("Update");
@@ -203,6 +211,12 @@ namespace UnityEngine
 			else o.destroyed = true;
 		}
 
+		// An outside SDK's message: it arrives that many seconds later, never in the frame of the call.
+		public static void Later(float seconds, Action action)
+		{
+			later.Add((frame + Math.Max(1, (int)Math.Round(seconds / FrameTime)), action));
+		}
+
 		// Frames for that long; returns early once the game asks to quit or to load a level.
 		public static void Run(float seconds)
 		{
@@ -223,6 +237,7 @@ namespace UnityEngine
 			waiting.Clear();
 			routines.Clear();
 			doomed.Clear();
+			later.Clear();
 			loading = false;
 			frame = 0;
 			PendingLevel = null;

@@ -202,11 +202,43 @@ namespace UnityEngine
 		public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
 	}
 
+	// A plain sign-in stand-in: the local user is signed in on the frame after asking. The achievements
+	// reported are kept with the saved preferences, as the platform keeps them for its player.
 	public static class Social
 	{
+		const string ReportedKey = "SocialReportedAchievements";
+
+		class LocalUser : SocialPlatforms.ILocalUser
+		{
+			public void Authenticate(Action<bool> callback)
+			{
+				Engine.Log("Social Authenticate");
+				Engine.Later(0, () => callback(true));
+			}
+		}
+
+		class Achievement : SocialPlatforms.IAchievement
+		{
+		}
+
+		public static SocialPlatforms.ILocalUser localUser { get; } = new LocalUser();
+
+		static string[] Reported()
+		{
+			return PlayerPrefs.GetString(ReportedKey).Split('\n', StringSplitOptions.RemoveEmptyEntries);
+		}
+
+		public static void LoadAchievements(Action<SocialPlatforms.IAchievement[]> callback)
+		{
+			Engine.Log("Social LoadAchievements");
+			Engine.Later(0, () => callback(Array.ConvertAll(Reported(), id => (SocialPlatforms.IAchievement)new Achievement())));
+		}
+
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			Engine.Log("Social ReportProgress " + achievementID + " " + progress.ToString(CultureInfo.InvariantCulture));
+			if (Array.IndexOf(Reported(), achievementID) < 0)
+				PlayerPrefs.SetString(ReportedKey, PlayerPrefs.GetString(ReportedKey) + achievementID + "\n");
 			if (callback != null) callback(true);
 		}
 	}
@@ -216,6 +248,11 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IAchievement
 	{
+	}
+
+	public interface ILocalUser
+	{
+		void Authenticate(Action<bool> callback);
 	}
 }
 

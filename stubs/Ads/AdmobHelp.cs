@@ -1,4 +1,5 @@
-// Stand-in for the AdMob ad helper (AdmobHelp): no ads here; each call is reported to the engine's log.
+// Stand-in for the AdMob ad helper (AdmobHelp): no ads here; each call is reported to the engine's log, and the
+// quit ad's closing is sent back to the game as the SDK's message.
 using UnityEngine;
 
 public class AdmobHelp

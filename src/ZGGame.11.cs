@@ -395,7 +395,8 @@ public partial class ZGGame : DTMonoBehaviour
 							this.m_Game.PlayVoiceSound(this.m_Game.m_BodyPartsMissVoices);
 							this.m_Game.m_bForceMissVoice = false;
 						}
-						yield return new UnityEngine.WaitForSeconds(Mathf.Max(this.m_Clip.length + 0.5f, 1f));
+						// Only the hit branch sets m_Clip; a kill without a body-part hit waits 1 s.
+						yield return new UnityEngine.WaitForSeconds(Mathf.Max((this.m_Clip != null ? this.m_Clip.length : 0) + 0.5f, 1f));
 					}
 					else
 					{

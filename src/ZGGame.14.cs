@@ -69,7 +69,7 @@ public partial class ZGGame : DTMonoBehaviour
 		UpdateWeaponIndicator();
 		m_Weapon.SetState(ZGWeapon.State_Draw);
 		SetState(State_Aiming);
-		NativeInterfaceHelper.DoSwitchWeapon((RuntimeServices.op_Addition(((ZGWeapon)(m_Rifle)), string.Empty)));
+		NativeInterfaceHelper.DoSwitchWeapon((RuntimeServices.op_Addition(((ZGWeapon)(m_Weapon)), string.Empty)));
 	}
 	/// <summary>
 	/// Hides the aiming HUD and slides the buttons to y -12 over 0.25 s. The 0.5 s wait lets these

@@ -223,9 +223,8 @@ public partial class ZGGame : DTMonoBehaviour
 					if (m_Weapon == m_Bow)
 						m_Bow.SetBend(fBend);
 					
-					// A shot leaves only when fully charged and the button or right touch is
-					// released in the same frame. With no ammo left, the in-game gift is offered
-					// instead.
+					// A fully charged shot leaves in the frame the button or right touch is
+					// released. With no ammo left, the in-game gift is offered instead.
 					if (m_fFireTime >= m_Weapon.m_fFireTime && (Input.GetMouseButtonUp(0) ||
 						(m_RightTouches.length > 0 && GetRightTouch(0).phase == TouchPhase.Ended)) &&
 						m_PlayerInfo.m_ammos > 0)
@@ -239,9 +238,15 @@ public partial class ZGGame : DTMonoBehaviour
 						StartCoroutine(OnGiftIngame());
 					}
 				}
-				else if(m_bChargingWeapon)
+				// A release before full charge fires on the next frame with the charge reached; with
+				// no ammo left the gift is offered instead.
+				else if(m_bChargingWeapon && m_PlayerInfo.m_ammos > 0)
 				{
 					DoFire();
+				}
+				else if(m_bChargingWeapon)
+				{
+					StartCoroutine(OnGiftIngame());
 				}
 			}
 		}

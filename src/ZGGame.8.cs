@@ -123,7 +123,7 @@ public partial class ZGGame : DTMonoBehaviour
 		else if (m_iHint == Hint_Grenade)
 		{
 			szTitle = "How To Play";
-			szHint = (!m_bIsTouch) ? GrenadeModeGrenades + " grenades.\n" + GrenadesPerKill + " grenade per kill.\n" + GrenadesPerKillPlus + " grenades per one-shot kill.\n\nTouch & hold on the left to aim.\nTouch & hold on the right to throw.\nTouch and hold to influence the grenade's trajectory." : GrenadeModeGrenades + " grenades.\n" + GrenadesPerKill + " grenade per kill.\n" + GrenadesPerKillPlus + " grenades per one-shot kill.\n\nTouch & hold on the left to aim.\nTouch & hold on the right to throw.\nTouch & hold to influence the trajectory.";
+			szHint = (!m_bIsTouch) ? GrenadeModeGrenades + " grenades.\n" + GrenadesPerKill + " grenade per kill.\n" + GrenadesPerKillPlus + " grenades per one-shot kill.\n\nClick and hold to aim.\nRelease to throw.\nClick and hold or use WASD/Arrows to influence the grenade's trajectory." : GrenadeModeGrenades + " grenades.\n" + GrenadesPerKill + " grenade per kill.\n" + GrenadesPerKillPlus + " grenades per one-shot kill.\n\nTouch & hold on the left to aim.\nTouch & hold on the right to throw.\nTouch & hold to influence the trajectory.";
 		}
 
 		(m_SheetHint.transform.Find("Title").GetComponent(typeof(SpriteText)) as SpriteText).Text = szTitle;

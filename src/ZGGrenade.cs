@@ -127,7 +127,7 @@ public class ZGGrenade : ZGWeapon
 	}
 	/// <summary>
 	/// The state becomes Down only after the 0.25 s tween, so Update doesn't fight the tween
-	/// meanwhile.
+	/// meanwhile; a state set during the tween stays.
 	/// </summary>
 	public override IEnumerator Draw()
 	{
@@ -137,7 +137,8 @@ public class ZGGrenade : ZGWeapon
 		iTween.MoveTo(gameObject, iTween.Hash("x", m_vIdlePos.x, "y", m_vIdlePos.y, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad));
 		iTween.RotateTo(gameObject, iTween.Hash("z", m_fIdleRot, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad));
 		yield return new WaitForSeconds(0.25f);
-		m_iState = ZGWeapon.State_Down;
+		if (m_iState == ZGWeapon.State_Draw)
+			m_iState = ZGWeapon.State_Down;
 	}
 	public override int GetState()
 	{

@@ -109,7 +109,8 @@ public class ZGWeapon : DTMonoBehaviour
 		iTween.MoveTo(gameObject, iTween.Hash("x", m_vDownPosition.x, "y", m_vDownPosition.y, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad));
 		iTween.RotateTo(gameObject, iTween.Hash("z", m_fDownRotation, "time", 0.25f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad));
 		yield return new WaitForSeconds(0.25f);
-		m_iState = State_Down;
+		if (m_iState == State_Draw)
+			m_iState = State_Down;
 	}
 	public virtual int GetState()
 	{

@@ -35,6 +35,16 @@ public class MenuTests
 		t.Do("mouse 400 240", "wait 0.3", "down", "up");
 	}
 
+	// Resume, then the menu again as soon as its button is back, while the weapon is still being drawn.
+	static void MenuDuringDraw(TestGame t)
+	{
+		t.Do("click ButtonResume");
+		for (int i = 0; i < 75 && !t.Screen.Contains("ButtonMenu"); i++)
+			t.Do("wait 0.02");
+		Assert.Equal("Aiming", t.State);
+		t.Do("click ButtonMenu", "wait 1");
+	}
+
 	static string PageText(GameObject page, string name)
 	{
 		return page.transform.Find(name).GetComponent<SpriteText>().Text;
@@ -179,6 +189,12 @@ public class MenuTests
 			Assert.False(t.Game.m_Bow.GetComponent<AudioSource>().isPlaying);
 			t.Do("wait 1");
 			t.Until("Aiming");
+			// Out of ammo, a bow released before full charge offers the gift and shoots nothing.
+			t.Player.m_ammos = 0;
+			t.Do("wait 0.5", "down", "wait 0.2", "up", "wait 1");
+			Assert.Equal("Gift", t.State);
+			t.Do("click ButtonClose");
+			t.Until("Aiming");
 			t.Do("wait 0.5", "click ButtonSwitchWeapon", "wait 1.5");
 			Assert.Contains("weapon: Rifle", t.Screen);
 			Assert.Contains("RifleIcon=", t.Screen);
@@ -193,6 +209,9 @@ public class MenuTests
 			Assert.Equal("Aiming", t.State);
 			Assert.Contains("weapon: Grenade", t.Screen);
 			Assert.Contains("GrenadeIcon=", t.Screen);
+			t.Do("click ButtonMenu", "wait 1");
+			MenuDuringDraw(t);
+			Assert.Equal(ZGWeapon.State_Holstered, t.Game.m_Grenade.GetState());
 			t.NoErrors();
 		}
 	}
@@ -215,10 +234,9 @@ public class MenuTests
 		t.Do("click ButtonMusic", "wait 0.5");
 		Assert.False(t.Player.m_bMusic);
 		Assert.Contains("CheckboxMusic=1", t.Screen);
-		t.Do("click ButtonResume", "wait 1.5");
-		Assert.Equal("Aiming", t.State);
-		Assert.Contains("ButtonMenu", t.Screen);
-		t.Do("click ButtonMenu", "wait 1", "click ButtonAbort", "wait 1");
+		MenuDuringDraw(t);
+		Assert.Equal(ZGWeapon.State_Holstered, t.Game.m_Rifle.GetState());
+		t.Do("click ButtonAbort", "wait 1");
 		Assert.Equal("MainMenu", t.State);
 		Assert.Contains("sheet: SheetMainMenu", t.Screen);
 		t.NoErrors();

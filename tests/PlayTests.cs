@@ -392,6 +392,11 @@ public class PlayTests
 		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { zombie.m_RightArmDamageInfo.m_iRifleShots, zombie.m_LeftArmDamageInfo.m_iRifleShots,
 			zombie.m_RightLegDamageInfo.m_iRifleShots, zombie.m_LeftLegDamageInfo.m_iRifleShots });
 		Assert.Equal(3, t.Get<int>("m_iBullets"));
+		// A head shot kills but is no body-part hit when the head is not the target.
+		WaitFor(t, "Aiming");
+		t.Set("m_iTarget", ZGGame.Target_Torso);
+		Fire(t, 'H');
+		Assert.Equal(6, t.Get<int>("m_iZombies"));
 		t.NoErrors();
 	}
 

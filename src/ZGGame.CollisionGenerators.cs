@@ -6,9 +6,9 @@ using Boo.Lang.Runtime;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-    internal sealed partial class al : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed partial class HandleCollisionsGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
-        internal sealed partial class am : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
             /// <summary>
             /// Each resume starts from _state. State 1 means finished. State 2 follows the
@@ -507,22 +507,22 @@ public partial class ZGGame : DTMonoBehaviour
     /// This generator waits, then returns to aiming.
     /// </summary>
     [Serializable]
-    internal sealed class an : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class StartMissBackToAimingGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal ZGGame fz;
-        public an(ZGGame self_)
+        public StartMissBackToAimingGenerator(ZGGame self_)
         {
             fz = self_;
         }
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.an.ao(fz);
+            return new ZGGame.StartMissBackToAimingGenerator.Enumerator(fz);
         }
         [Serializable]
-        internal sealed class ao : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
             internal ZGGame ga;
-            public ao(ZGGame self_)
+            public Enumerator(ZGGame self_)
             {
                 ga = self_;
             }
@@ -548,22 +548,22 @@ public partial class ZGGame : DTMonoBehaviour
         }
     }
     [Serializable]
-    internal sealed partial class au : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed partial class StartSearchZombieGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal ZGGame gx;
 
-        public au(ZGGame self_)
+        public StartSearchZombieGenerator(ZGGame self_)
         {
             gx = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.au.av(gx);
+            return new ZGGame.StartSearchZombieGenerator.Enumerator(gx);
         }
 
         [Serializable]
-        internal sealed partial class av : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
 
             internal int gy;
@@ -586,7 +586,7 @@ public partial class ZGGame : DTMonoBehaviour
             internal UnityEngine.Vector3 hp;
             internal ZGGame hq;
             
-            public av(ZGGame self_)
+            public Enumerator(ZGGame self_)
             {
                 hq = self_;
             }

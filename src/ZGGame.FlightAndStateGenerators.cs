@@ -4,9 +4,9 @@ using UnityEngine;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-    internal sealed partial class w
+    internal sealed partial class StartBulletFlightGenerator
     {
-        internal sealed partial class aa : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal Vector3 di;
             internal float dj;
@@ -183,13 +183,13 @@ public partial class ZGGame : DTMonoBehaviour
     /// applies the transition again from the start.
     /// </summary>
     [Serializable]
-    internal sealed class ab : Boo.Lang.GenericGenerator<WaitForSeconds>
+    internal sealed class SetStateGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
     {
         internal int newState;
 
         internal ZGGame game;
 
-        public ab(int iState, ZGGame self_)
+        public SetStateGenerator(int iState, ZGGame self_)
         {
             this.newState = iState;
             this.game = self_;
@@ -197,11 +197,11 @@ public partial class ZGGame : DTMonoBehaviour
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ac(this.newState, this.game);
+            return new Enumerator(this.newState, this.game);
         }
 
         [Serializable]
-        internal sealed class ac : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal int index;
 
@@ -221,7 +221,7 @@ public partial class ZGGame : DTMonoBehaviour
 
             internal ZGGame game;
 
-            public ac(int iState, ZGGame self_)
+            public Enumerator(int iState, ZGGame self_)
             {
                 this.newState = iState;
                 this.game = self_;
@@ -700,16 +700,16 @@ public partial class ZGGame : DTMonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class ad : Boo.Lang.GenericGenerator<WWW>
+    internal sealed partial class ShowHighscoresGenerator : Boo.Lang.GenericGenerator<WWW>
     {
         internal bool dz;
 
         internal ZGGame ea;
 
         /// <summary>
-        /// bMenu is stored here and handed to each new ae.
+        /// bMenu is stored here and handed to each new Enumerator.
         /// </summary>
-        public ad(bool bMenu, ZGGame self_)
+        public ShowHighscoresGenerator(bool bMenu, ZGGame self_)
         {
             this.dz = bMenu;
             this.ea = self_;
@@ -717,11 +717,11 @@ public partial class ZGGame : DTMonoBehaviour
 
         public override IEnumerator<WWW> GetEnumerator()
         {
-            return new ae(this.dz, this.ea);
+            return new Enumerator(this.dz, this.ea);
         }
 
         [Serializable]
-        internal sealed partial class ae : Boo.Lang.GenericGeneratorEnumerator<WWW>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WWW>, System.Collections.IEnumerator
         {
             internal int eb;
 
@@ -741,7 +741,7 @@ public partial class ZGGame : DTMonoBehaviour
 
             internal ZGGame ej;
 
-            public ae(bool bMenu, ZGGame self_)
+            public Enumerator(bool bMenu, ZGGame self_)
             {
                 this.ei = bMenu;
                 this.ej = self_;

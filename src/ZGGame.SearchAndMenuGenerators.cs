@@ -6,9 +6,9 @@ using UnityScript.Lang;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-    internal sealed partial class au : Boo.Lang.GenericGenerator<WaitForSeconds>
+    internal sealed partial class StartSearchZombieGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
     {
-        internal sealed partial class av : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             /// <summary>
             /// This coroutine runs the start of each round: spawn, close-up, pull-back with
@@ -388,19 +388,19 @@ public partial class ZGGame : DTMonoBehaviour
     /// buttons off-screen, holsters the weapon, then switches state.
     /// </summary>
     [Serializable]
-    internal sealed class aw : Boo.Lang.GenericGenerator<WaitForSeconds>
+    internal sealed class OnMainMenuGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
     {
         internal ZGGame game;
-        public aw(ZGGame self_) { game = self_; }
+        public OnMainMenuGenerator(ZGGame self_) { game = self_; }
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.aw.ax(game);
+            return new ZGGame.OnMainMenuGenerator.Enumerator(game);
         }
         [Serializable]
-        internal sealed class ax : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal ZGGame game;
-            public ax(ZGGame self_) { game = self_; }
+            public Enumerator(ZGGame self_) { game = self_; }
             public override bool MoveNext()
             {
                 switch (_state)
@@ -439,19 +439,19 @@ public partial class ZGGame : DTMonoBehaviour
     /// This is the same exit sequence, but it ends in the in-game menu with no interstitial.
     /// </summary>
     [Serializable]
-    internal sealed class ay : Boo.Lang.GenericGenerator<WaitForSeconds>
+    internal sealed class GoToInGameMenuGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
     {
         internal ZGGame game;
-        public ay(ZGGame self_) { game = self_; }
+        public GoToInGameMenuGenerator(ZGGame self_) { game = self_; }
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.ay.az(game);
+            return new ZGGame.GoToInGameMenuGenerator.Enumerator(game);
         }
         [Serializable]
-        internal sealed class az : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal ZGGame game;
-            public az(ZGGame self_) { game = self_; }
+            public Enumerator(ZGGame self_) { game = self_; }
             public override bool MoveNext()
             {
                 switch (_state)
@@ -486,20 +486,20 @@ public partial class ZGGame : DTMonoBehaviour
     /// failure.
     /// </summary>
     [Serializable]
-    internal sealed class bc : Boo.Lang.GenericGenerator<System.Object>
+    internal sealed class PostScoreGenerator : Boo.Lang.GenericGenerator<System.Object>
     {
         internal ZGGame game;
-        public bc(ZGGame self_) { game = self_; }
+        public PostScoreGenerator(ZGGame self_) { game = self_; }
         public override System.Collections.Generic.IEnumerator<System.Object> GetEnumerator()
         {
-            return new ZGGame.bc.bd(game);
+            return new ZGGame.PostScoreGenerator.Enumerator(game);
         }
         [Serializable]
-        internal sealed class bd : Boo.Lang.GenericGeneratorEnumerator<System.Object>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<System.Object>, System.Collections.IEnumerator
         {
             internal UITextField nameField;
             internal ZGGame game;
-            public bd(ZGGame self_) { game = self_; }
+            public Enumerator(ZGGame self_) { game = self_; }
             public override bool MoveNext()
             {
                 switch (_state)
@@ -577,22 +577,22 @@ public partial class ZGGame : DTMonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class be : Boo.Lang.GenericGenerator<WaitForSeconds>
+    internal sealed partial class FadeToLevelGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
     {
         internal ZGGame ia;
-        public be(ZGGame self_) { ia = self_; }
+        public FadeToLevelGenerator(ZGGame self_) { ia = self_; }
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.be.bf(ia);
+            return new ZGGame.FadeToLevelGenerator.Enumerator(ia);
         }
         [Serializable]
-        internal sealed partial class bf : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal string ib;
             internal int ic;
             internal Color id;
             internal ZGGame ie;
-            public bf(ZGGame self_) { ie = self_; }
+            public Enumerator(ZGGame self_) { ie = self_; }
         }
     }
 }

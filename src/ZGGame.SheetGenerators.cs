@@ -5,9 +5,9 @@ using UnityEngine;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-	internal sealed partial class ad : Boo.Lang.GenericGenerator<UnityEngine.WWW>
+	internal sealed partial class ShowHighscoresGenerator : Boo.Lang.GenericGenerator<UnityEngine.WWW>
 	{
-		internal sealed partial class ae : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WWW>, System.Collections.IEnumerator
+		internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WWW>, System.Collections.IEnumerator
 		{
 			private IEnumerator<UnityEngine.WWW> m_Steps;
 
@@ -117,28 +117,28 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class af : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+	internal sealed class HideSheetGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
 	{
 		internal ZGGame m_Game;
 
-		public af(ZGGame self_)
+		public HideSheetGenerator(ZGGame self_)
 		{
 			this.m_Game = self_;
 		}
 
 		override public System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
 		{
-			return new ZGGame.af.ag(this.m_Game);
+			return new ZGGame.HideSheetGenerator.Enumerator(this.m_Game);
 		}
 
 		[System.Serializable]
-		internal sealed class ag : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal ZGGame m_Game;
 
 			private IEnumerator<UnityEngine.WaitForSeconds> m_Steps;
 
-			public ag(ZGGame self_)
+			public Enumerator(ZGGame self_)
 			{
 				this.m_Game = self_;
 			}
@@ -178,28 +178,28 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class ah : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+	internal sealed class OnSheetDownGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
 	{
 		internal ZGGame m_Game;
 
-		public ah(ZGGame self_)
+		public OnSheetDownGenerator(ZGGame self_)
 		{
 			this.m_Game = self_;
 		}
 
 		override public System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
 		{
-			return new ZGGame.ah.ai(this.m_Game);
+			return new ZGGame.OnSheetDownGenerator.Enumerator(this.m_Game);
 		}
 
 		[System.Serializable]
-		internal sealed class ai : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal ZGGame m_Game;
 
 			private IEnumerator<UnityEngine.WaitForSeconds> m_Steps;
 
-			public ai(ZGGame self_)
+			public Enumerator(ZGGame self_)
 			{
 				this.m_Game = self_;
 			}
@@ -260,22 +260,22 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class aj : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+	internal sealed class OnBackToAimingDoneGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
 	{
 		internal ZGGame m_Game;
 
-		public aj(ZGGame self_)
+		public OnBackToAimingDoneGenerator(ZGGame self_)
 		{
 			this.m_Game = self_;
 		}
 
 		override public System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
 		{
-			return new ZGGame.aj.ak(this.m_Game);
+			return new ZGGame.OnBackToAimingDoneGenerator.Enumerator(this.m_Game);
 		}
 
 		[System.Serializable]
-		internal sealed class ak : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal AudioClip m_Clip;
 
@@ -289,7 +289,7 @@ public partial class ZGGame : DTMonoBehaviour
 
 			private IEnumerator<UnityEngine.WaitForSeconds> m_Steps;
 
-			public ak(ZGGame self_)
+			public Enumerator(ZGGame self_)
 			{
 				this.m_Game = self_;
 			}
@@ -451,22 +451,22 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed partial class al : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+	internal sealed partial class HandleCollisionsGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
 	{
 		internal ZGGame eu;
 
-		public al(ZGGame self_)
+		public HandleCollisionsGenerator(ZGGame self_)
 		{
 			this.eu = self_;
 		}
 
 		override public System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
 		{
-			return new ZGGame.al.am(this.eu);
+			return new ZGGame.HandleCollisionsGenerator.Enumerator(this.eu);
 		}
 
 		[System.Serializable]
-		internal sealed partial class am : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal int ev;
 
@@ -528,7 +528,7 @@ public partial class ZGGame : DTMonoBehaviour
 
 			internal ZGGame fy;
 
-			public am(ZGGame self_)
+			public Enumerator(ZGGame self_)
 			{
 				this.fy = self_;
 			}

@@ -453,84 +453,84 @@ public partial class ZGGame : DTMonoBehaviour
 	[System.Serializable]
 	internal sealed partial class HandleCollisionsGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
 	{
-		internal ZGGame eu;
+		internal ZGGame game;
 
 		public HandleCollisionsGenerator(ZGGame self_)
 		{
-			this.eu = self_;
+			this.game = self_;
 		}
 
 		override public System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
 		{
-			return new ZGGame.HandleCollisionsGenerator.Enumerator(this.eu);
+			return new ZGGame.HandleCollisionsGenerator.Enumerator(this.game);
 		}
 
 		[System.Serializable]
 		internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
-			internal int ev;
+			internal int i;
 
-			internal Collision ew;
+			internal Collision collisionInfo;
 
-			internal Collision ex;
+			internal Collision currentCollision;
 
-			internal bool ey;
+			internal bool bFoundHead;
 
-			internal GameObject ez;
+			internal GameObject zombieHead;
 
-			internal int fa;
+			internal int j;
 
-			internal float fb;
+			internal float fClosestDistance;
 
-			internal float fc;
+			internal float fDist;
 
-			internal GameObject fd;
+			internal GameObject zombieJaw;
 
-			internal GameObject fe;
+			internal GameObject zombieUpperTorso;
 			
-			internal GameObject ff;
+			internal GameObject zombieLowerTorso;
 
-			internal GameObject fg;
+			internal GameObject zombieHip;
 
-			internal GameObject fh;
+			internal GameObject zombieLeftArm;
 
-			internal GameObject fi;
+			internal GameObject zombieLeftForearm;
 
-			internal GameObject fj;
+			internal GameObject zombieLeftHand;
 
-			internal GameObject fk;
+			internal GameObject zombieRightArm;
 
-			internal GameObject fl;
+			internal GameObject zombieRightForearm;
 
-			internal GameObject fm;
+			internal GameObject zombieRightHand;
 
-			internal GameObject fn;
+			internal GameObject zombieLeftLeg;
 
-			internal GameObject fo;
+			internal GameObject zombieLeftThigh;
 
-			internal GameObject fp;
+			internal GameObject zombieLeftFoot;
 
-			internal GameObject fq;
+			internal GameObject zombieRightLeg;
 
-			internal GameObject fr;
+			internal GameObject zombieRightThigh;
 
-			internal GameObject fs;
+			internal GameObject zombieRightFoot;
 
-			internal Vector3 ft;
+			internal Vector3 vBestPos;
 
-			internal int fu;
+			internal int iBulletsToAdd;
 
-			internal string fv;
+			internal string szMessage;
 
-			internal bool fw;
+			internal bool bDoGibSound;
 
-			internal int fx;
+			internal int iBloods;
 
-			internal ZGGame fy;
+			internal ZGGame game;
 
 			public Enumerator(ZGGame self_)
 			{
-				this.fy = self_;
+				this.game = self_;
 			}
 		}
 	}

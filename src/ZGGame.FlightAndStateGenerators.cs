@@ -8,166 +8,166 @@ public partial class ZGGame : DTMonoBehaviour
     {
         internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
-            internal Vector3 di;
-            internal float dj;
-            internal Vector3 dk;
-            internal float dl;
-            internal ZGGame dm;
+            internal Vector3 vDir;
+            internal float fCatchUpTime;
+            internal Vector3 vCamOffset;
+            internal float fChargeRatio;
+            internal ZGGame game;
             public override bool MoveNext()
             {
                 switch (_state)
                 {
                     case 0:
-                        this.di = default(Vector3);
-                        this.dj = default(float);
-                        this.dk = default(Vector3);
-                        this.dl = default(float);
-                        this.dm.SetState(ZGGame.State_CatchUp);
+                        this.vDir = default(Vector3);
+                        this.fCatchUpTime = default(float);
+                        this.vCamOffset = default(Vector3);
+                        this.fChargeRatio = default(float);
+                        this.game.SetState(ZGGame.State_CatchUp);
                         // Enter the catch-up state first, then pause before the projectile
                         // appears: 0.4 s for the rifle and 0.1 s for the bow or grenade.
-                        return Yield(2, new WaitForSeconds(this.dm.m_Weapon != this.dm.m_Rifle ? 0.1f : 0.4f));
+                        return Yield(2, new WaitForSeconds(this.game.m_Weapon != this.game.m_Rifle ? 0.1f : 0.4f));
                     case 2:
                         break;
                     default:
                         return false;
                 }
-                this.dm.m_fBulletTime = 0;
-                if (this.dm.m_Weapon == this.dm.m_Grenade)
+                this.game.m_fBulletTime = 0;
+                if (this.game.m_Weapon == this.game.m_Grenade)
                 {
-                    this.dm.m_GrenadeProjectile.SetActiveRecursively(true);
-                    this.dm.m_GrenadeLight.gameObject.SetActiveRecursively(true);
+                    this.game.m_GrenadeProjectile.SetActiveRecursively(true);
+                    this.game.m_GrenadeLight.gameObject.SetActiveRecursively(true);
                     // Gravity is zeroed so the projectile hangs still during the catch-up move.
                     // The change to State_BulletCam turns gravity back on, and that is where the
                     // force is applied.
                     Physics.gravity = new Vector3(00f, 00f, 00f);
                     // The grenade has to be non-kinematic, or the later AddForce and AddTorque
                     // would have no effect.
-                    this.dm.m_GrenadeProjectile.GetComponent<Rigidbody>().isKinematic = false;
-                    this.dm.m_GrenadeProjectile.GetComponent<Rigidbody>().velocity = Vector3.zero;
-                    this.dm.m_GrenadeProjectile.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+                    this.game.m_GrenadeProjectile.GetComponent<Rigidbody>().isKinematic = false;
+                    this.game.m_GrenadeProjectile.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                    this.game.m_GrenadeProjectile.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
                     // The charge ratio is held fire time over the weapon's full fire time. For
                     // example, 0.5 / 1.0 gives 0.5, which puts the forward (z) impulse halfway
                     // between m_vBulletImpulseMin.z and m_vBulletImpulse.z.
-                    this.dl = (this.dm.m_fFireTime / this.dm.m_Weapon.m_fFireTime);
-                    this.di = new Vector3((this.dm.m_fAimX * this.dm.m_vBulletImpulse.x), (this.dm.m_fAimY * this.dm.m_vBulletImpulse.y), Mathf.Lerp(this.dm.m_vBulletImpulseMin.z, this.dm.m_vBulletImpulse.z, this.dl));
+                    this.fChargeRatio = (this.game.m_fFireTime / this.game.m_Weapon.m_fFireTime);
+                    this.vDir = new Vector3((this.game.m_fAimX * this.game.m_vBulletImpulse.x), (this.game.m_fAimY * this.game.m_vBulletImpulse.y), Mathf.Lerp(this.game.m_vBulletImpulseMin.z, this.game.m_vBulletImpulse.z, this.fChargeRatio));
                     // Only the direction is used here. The grenade is placed 1 unit along it from
                     // m_vBulletPos, and the state change recomputes the unnormalized impulse for
                     // the actual force.
-                    this.di.Normalize();
-                    this.dm.m_GrenadeProjectile.transform.position = this.dm.RotateFromViewAngle(this.dm.m_vBulletPos + this.di * 1f);
+                    this.vDir.Normalize();
+                    this.game.m_GrenadeProjectile.transform.position = this.game.RotateFromViewAngle(this.game.m_vBulletPos + this.vDir * 1f);
                     // MovePosition repeats the position that was just set, so the rigidbody agrees
                     // with the transform before physics resumes.
-                    this.dm.m_GrenadeProjectile.GetComponent<Rigidbody>().MovePosition(this.dm.m_GrenadeProjectile.transform.position);
-                    DontGoThroughThings component = this.dm.m_GrenadeProjectile.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings;
+                    this.game.m_GrenadeProjectile.GetComponent<Rigidbody>().MovePosition(this.game.m_GrenadeProjectile.transform.position);
+                    DontGoThroughThings component = this.game.m_GrenadeProjectile.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings;
                     // The component is reset at the new spawn point, so no movement left over from
                     // the previous shot is carried in.
                     component.Reset();
-                    this.dj = 0.1f;
+                    this.fCatchUpTime = 0.1f;
                     // The same offset, rotated into the view angle, is used for both the camera
                     // and the skybox, so the skybox stays centred on the camera.
-                    this.dk = this.dm.RotateFromViewAngle(this.dm.m_vBulletCamOffset);
+                    this.vCamOffset = this.game.RotateFromViewAngle(this.game.m_vBulletCamOffset);
                     // OnCatchUpDone is sent to the game object once the camera arrives, which
                     // makes this tween's time the length of the catch-up.
-                    iTween.MoveTo(this.dm.m_Camera.gameObject, iTween.Hash(new object[]
+                    iTween.MoveTo(this.game.m_Camera.gameObject, iTween.Hash(new object[]
                     {
                         "position",
-                        this.dm.m_GrenadeProjectile.transform.position + this.dk,
+                        this.game.m_GrenadeProjectile.transform.position + this.vCamOffset,
                         "time",
-                        this.dj,
+                        this.fCatchUpTime,
                         "easetype",
                         iTween.EaseType.easeInQuad,
                         "oncompletetarget",
-                        this.dm.gameObject,
+                        this.game.gameObject,
                         "oncomplete",
                         "OnCatchUpDone"
                     }));
-                    iTween.MoveTo(this.dm.m_SkyBox, iTween.Hash(new object[]
+                    iTween.MoveTo(this.game.m_SkyBox, iTween.Hash(new object[]
                     {
                         "position",
-                        this.dm.m_GrenadeProjectile.transform.position + this.dk,
+                        this.game.m_GrenadeProjectile.transform.position + this.vCamOffset,
                         "time",
-                        this.dj,
+                        this.fCatchUpTime,
                         "easetype",
                         iTween.EaseType.easeInQuad
                     }));
                     // Per-throw grenade counters start again from zero for each throw.
-                    this.dm.m_iGrenadeBounce = 0;
-                    this.dm.m_fGrenadeTimer = 0;
-                    this.dm.m_fGrenadeBounceTime = 0;
-                    this.dm.m_bGrenadeExploded = false;
+                    this.game.m_iGrenadeBounce = 0;
+                    this.game.m_fGrenadeTimer = 0;
+                    this.game.m_fGrenadeBounceTime = 0;
+                    this.game.m_bGrenadeExploded = false;
                 }
                 else
                 {
-                    this.dm.m_Bullet.SetActiveRecursively(true);
+                    this.game.m_Bullet.SetActiveRecursively(true);
                     Physics.gravity = new Vector3(00f, 00f, 00f);
-                    this.dm.m_Bullet.GetComponent<Rigidbody>().velocity = Vector3.zero;
-                    this.dm.m_Bullet.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+                    this.game.m_Bullet.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                    this.game.m_Bullet.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
                     // The bullet starts with zero x/y scale and grows to m_fBulletScale over the
                     // same time as the camera move, so it appears as the camera reaches it.
-                    this.dm.m_Bullet.transform.localScale = new Vector3(00f, 00f, 01f);
+                    this.game.m_Bullet.transform.localScale = new Vector3(00f, 00f, 01f);
                     // The bullet sprite faces the same way as the camera.
-                    this.dm.m_Bullet.transform.rotation = this.dm.m_Camera.transform.rotation;
+                    this.game.m_Bullet.transform.rotation = this.game.m_Camera.transform.rotation;
                     // The rifle always fires at full forward strength (ratio 1). Only the bow
                     // scales its strength by charge time.
-                    this.dl = 1f;
-                    if (this.dm.m_Weapon == this.dm.m_Bow)
+                    this.fChargeRatio = 1f;
+                    if (this.game.m_Weapon == this.game.m_Bow)
                     {
-                        this.dl = (this.dm.m_fFireTime / this.dm.m_Weapon.m_fFireTime);
+                        this.fChargeRatio = (this.game.m_fFireTime / this.game.m_Weapon.m_fFireTime);
                     }
-                    this.di = new Vector3((this.dm.m_fAimX * this.dm.m_vBulletImpulse.x), (this.dm.m_fAimY * this.dm.m_vBulletImpulse.y), Mathf.Lerp(this.dm.m_vBulletImpulseMin.z, this.dm.m_vBulletImpulse.z, this.dl));
-                    this.di.Normalize();
-                    this.dm.m_Bullet.transform.position = this.dm.RotateFromViewAngle(this.dm.m_vBulletPos + this.di * 1f);
-                    this.dm.m_Bullet.GetComponent<Rigidbody>().MovePosition(this.dm.m_Bullet.transform.position);
-                    DontGoThroughThings component = this.dm.m_Bullet.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings;
+                    this.vDir = new Vector3((this.game.m_fAimX * this.game.m_vBulletImpulse.x), (this.game.m_fAimY * this.game.m_vBulletImpulse.y), Mathf.Lerp(this.game.m_vBulletImpulseMin.z, this.game.m_vBulletImpulse.z, this.fChargeRatio));
+                    this.vDir.Normalize();
+                    this.game.m_Bullet.transform.position = this.game.RotateFromViewAngle(this.game.m_vBulletPos + this.vDir * 1f);
+                    this.game.m_Bullet.GetComponent<Rigidbody>().MovePosition(this.game.m_Bullet.transform.position);
+                    DontGoThroughThings component = this.game.m_Bullet.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings;
                     component.Reset();
                     // Frame 0 is the rifle bullet; frame 1 is used for every other non-grenade
                     // weapon.
-                    this.dm.SetSpriteFrame(this.dm.GetPackedSprite(this.dm.m_Bullet, "Bullet").gameObject, (this.dm.m_Weapon == this.dm.m_Rifle) ? 0 : 1);
-                    this.dj = 0.15f;
-                    this.dk = this.dm.RotateFromViewAngle(this.dm.m_vBulletCamOffset);
-                    iTween.ScaleTo(this.dm.m_Bullet.gameObject, iTween.Hash(new object[]
+                    this.game.SetSpriteFrame(this.game.GetPackedSprite(this.game.m_Bullet, "Bullet").gameObject, (this.game.m_Weapon == this.game.m_Rifle) ? 0 : 1);
+                    this.fCatchUpTime = 0.15f;
+                    this.vCamOffset = this.game.RotateFromViewAngle(this.game.m_vBulletCamOffset);
+                    iTween.ScaleTo(this.game.m_Bullet.gameObject, iTween.Hash(new object[]
                     {
                         "scale",
-                        new Vector3(this.dm.m_fBulletScale, this.dm.m_fBulletScale, 1f),
+                        new Vector3(this.game.m_fBulletScale, this.game.m_fBulletScale, 1f),
                         "time",
-                        this.dj,
+                        this.fCatchUpTime,
                         "easetype",
                         iTween.EaseType.easeInQuad
                     }));
-                    iTween.MoveTo(this.dm.m_Camera.gameObject, iTween.Hash(new object[]
+                    iTween.MoveTo(this.game.m_Camera.gameObject, iTween.Hash(new object[]
                     {
                         "position",
-                        this.dm.m_Bullet.transform.position + this.dk,
+                        this.game.m_Bullet.transform.position + this.vCamOffset,
                         "time",
-                        this.dj,
+                        this.fCatchUpTime,
                         "easetype",
                         iTween.EaseType.easeInQuad,
                         "oncompletetarget",
-                        this.dm.gameObject,
+                        this.game.gameObject,
                         "oncomplete",
                         "OnCatchUpDone"
                     }));
-                    iTween.MoveTo(this.dm.m_SkyBox, iTween.Hash(new object[]
+                    iTween.MoveTo(this.game.m_SkyBox, iTween.Hash(new object[]
                     {
                         "position",
-                        this.dm.m_Bullet.transform.position + this.dk,
+                        this.game.m_Bullet.transform.position + this.vCamOffset,
                         "time",
-                        this.dj,
+                        this.fCatchUpTime,
                         "easetype",
                         iTween.EaseType.easeInQuad
                     }));
-                    this.dm.PlaySFXSound(this.dm.m_CatchUpSound);
+                    this.game.PlaySFXSound(this.game.m_CatchUpSound);
                 }
                 // The flight sound starts silent and fades up to full volume over the catch-up
-                // time, dj, so it matches the camera move for either projectile.
-                this.dm.m_BulletSound.Play();
-                this.dm.m_BulletSound.volume = 0f;
-                iTween.AudioTo(this.dm.m_BulletSound.gameObject, iTween.Hash(new object[]
+                // time, fCatchUpTime, so it matches the camera move for either projectile.
+                this.game.m_BulletSound.Play();
+                this.game.m_BulletSound.volume = 0f;
+                iTween.AudioTo(this.game.m_BulletSound.gameObject, iTween.Hash(new object[]
                 {
                     "volume",
                     1,
                     "time",
-                    this.dj,
+                    this.fCatchUpTime,
                     "easetype",
                     iTween.EaseType.easeInQuad
                 }));
@@ -702,49 +702,49 @@ public partial class ZGGame : DTMonoBehaviour
     [Serializable]
     internal sealed partial class ShowHighscoresGenerator : Boo.Lang.GenericGenerator<WWW>
     {
-        internal bool dz;
+        internal bool bMenu;
 
-        internal ZGGame ea;
+        internal ZGGame game;
 
         /// <summary>
         /// bMenu is stored here and handed to each new Enumerator.
         /// </summary>
         public ShowHighscoresGenerator(bool bMenu, ZGGame self_)
         {
-            this.dz = bMenu;
-            this.ea = self_;
+            this.bMenu = bMenu;
+            this.game = self_;
         }
 
         public override IEnumerator<WWW> GetEnumerator()
         {
-            return new Enumerator(this.dz, this.ea);
+            return new Enumerator(this.bMenu, this.game);
         }
 
         [Serializable]
         internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WWW>, System.Collections.IEnumerator
         {
-            internal int eb;
+            internal int i;
 
-            internal string ec;
+            internal string szName;
 
-            internal string ed;
+            internal string szScore;
 
-            internal UIListItemContainer ee;
+            internal UIListItemContainer highscoreItem;
 
-            internal UnityScript.Lang.Array ef;
+            internal UnityScript.Lang.Array scores;
 
-            internal string eg;
+            internal string szHighscores;
 
-            internal string[] eh;
+            internal string[] datas;
 
-            internal bool ei;
+            internal bool bMenu;
 
-            internal ZGGame ej;
+            internal ZGGame game;
 
             public Enumerator(bool bMenu, ZGGame self_)
             {
-                this.ei = bMenu;
-                this.ej = self_;
+                this.bMenu = bMenu;
+                this.game = self_;
             }
         }
     }

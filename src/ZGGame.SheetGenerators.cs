@@ -31,83 +31,83 @@ public partial class ZGGame : DTMonoBehaviour
 
 			private IEnumerator<UnityEngine.WWW> ShowScores()
 			{
-				this.eb = 0;
-				this.ec = null;
-				this.ed = null;
-				this.ee = null;
+				this.i = 0;
+				this.szName = null;
+				this.szScore = null;
+				this.highscoreItem = null;
 				// When the mode list is shown the score list is hidden and left empty, so nothing
 				// below runs for that case.
-				this.ej.m_bHighscoresMenu = this.ei;
-				((UnityEngine.Component)this.ej.m_HighscoresModeList).gameObject.SetActiveRecursively(this.ei);
-				((UnityEngine.Component)this.ej.m_HighscoresList).gameObject.SetActiveRecursively(!this.ei);
+				this.game.m_bHighscoresMenu = this.bMenu;
+				((UnityEngine.Component)this.game.m_HighscoresModeList).gameObject.SetActiveRecursively(this.bMenu);
+				((UnityEngine.Component)this.game.m_HighscoresList).gameObject.SetActiveRecursively(!this.bMenu);
 				// The list is cleared and scrolled to the top before any rows are added, so
 				// entries from an earlier mode or source never remain.
-				this.ej.m_HighscoresList.ClearList(true);
-				this.ej.m_HighscoresList.ScrollListTo(0f);
-				((SpriteText)this.ej.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = string.Empty;
-				if (!this.ei)
+				this.game.m_HighscoresList.ClearList(true);
+				this.game.m_HighscoresList.ScrollListTo(0f);
+				((SpriteText)this.game.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = string.Empty;
+				if (!this.bMenu)
 				{
-					if (this.ej.m_bHighscoreModeLocal)
+					if (this.game.m_bHighscoreModeLocal)
 					{
 						// Local scores are shown in the order returned, ranked from 1; an empty
 						// array shows the empty-table message.
-						this.ef = ((UnityScript.Lang.Array)(this.ej.GetLocalScores(this.ej.m_iHighscoreMode)));
-						if (this.ef.length > 0)
+						this.scores = ((UnityScript.Lang.Array)(this.game.GetLocalScores(this.game.m_iHighscoreMode)));
+						if (this.scores.length > 0)
 						{
-							for (this.eb = 0; this.eb < this.ef.length; this.eb++)
+							for (this.i = 0; this.i < this.scores.length; this.i++)
 							{
-								this.ed = "" + this.ef[this.eb];
-								this.ee = ((UIListItemContainer)(UnityEngine.Object.Instantiate(this.ej.m_HighscoreLocalItemPrefab)));
-								((SpriteText)this.ee.transform.Find("Score").GetComponent(typeof(SpriteText))).Text = this.ed;
-								((SpriteText)this.ee.transform.Find("Rank").GetComponent(typeof(SpriteText))).Text = (this.eb + 1) + ")";
-								this.ej.m_HighscoresList.AddItem(this.ee);
+								this.szScore = "" + this.scores[this.i];
+								this.highscoreItem = ((UIListItemContainer)(UnityEngine.Object.Instantiate(this.game.m_HighscoreLocalItemPrefab)));
+								((SpriteText)this.highscoreItem.transform.Find("Score").GetComponent(typeof(SpriteText))).Text = this.szScore;
+								((SpriteText)this.highscoreItem.transform.Find("Rank").GetComponent(typeof(SpriteText))).Text = (this.i + 1) + ")";
+								this.game.m_HighscoresList.AddItem(this.highscoreItem);
 							}
 						}
 						else
 						{
-							((SpriteText)this.ej.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "No score yet.";
+							((SpriteText)this.game.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "No score yet.";
 						}
 					}
 					else
 					{
-						((SpriteText)this.ej.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "Loading scores...";
-						this.ej.m_HSController.getScores(this.ej.m_iHighscoreMode);
+						((SpriteText)this.game.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "Loading scores...";
+						this.game.m_HSController.getScores(this.game.m_iHighscoreMode);
 						// Yielding the request suspends this sequence until the download finishes;
 						// the error and text below are read only after that.
-						yield return this.ej.m_HSController.m_www;
+						yield return this.game.m_HSController.m_www;
 						// An empty or null error string counts as success; any other value shows
 						// the error message and builds no rows.
-						if (!string.IsNullOrEmpty(this.ej.m_HSController.m_www.error))
+						if (!string.IsNullOrEmpty(this.game.m_HSController.m_www.error))
 						{
-							this.ej.PlaySFXSound(this.ej.m_ErrorSound);
-							((SpriteText)this.ej.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "There was an error getting the scores from the server.";
+							this.game.PlaySFXSound(this.game.m_ErrorSound);
+							((SpriteText)this.game.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "There was an error getting the scores from the server.";
 						}
 						else
 						{
-							((SpriteText)this.ej.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = string.Empty;
-							this.eg = this.ej.m_HSController.m_www.text;
+							((SpriteText)this.game.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = string.Empty;
+							this.szHighscores = this.game.m_HSController.m_www.text;
 							// Split on the first character of "~" yields alternating name and
 							// score fields; a row is built for each complete pair, so a trailing
 							// unpaired field is dropped. With three fields, 3 / 2 = 1 row.
-							this.eh = this.eg.Split((("~")[((int)(0))]));
+							this.datas = this.szHighscores.Split((("~")[((int)(0))]));
 							// One field or none means the server text held no name-score pair, so
 							// the empty-table message is shown.
-							if (this.eh.GetLength(((int)(0))) > ((int)(1)))
+							if (this.datas.GetLength(((int)(0))) > ((int)(1)))
 							{
-								for (this.eb = 0; this.eb < (this.eh.GetLength(0) / 2); this.eb++)
+								for (this.i = 0; this.i < (this.datas.GetLength(0) / 2); this.i++)
 								{
-									this.ec = this.eh[this.eb * 2 + 0];
-									this.ed = this.eh[this.eb * 2 + 1];
-									this.ee = ((UIListItemContainer)(UnityEngine.Object.Instantiate(this.ej.m_HighscoreItemPrefab)));
-									((SpriteText)this.ee.transform.Find("Rank").GetComponent(typeof(SpriteText))).Text = (this.eb + 1) + ")";
-									((SpriteText)this.ee.transform.Find("Name").GetComponent(typeof(SpriteText))).Text = this.ec;
-									((SpriteText)this.ee.transform.Find("Score").GetComponent(typeof(SpriteText))).Text = this.ed;
-									this.ej.m_HighscoresList.AddItem(this.ee);
+									this.szName = this.datas[this.i * 2 + 0];
+									this.szScore = this.datas[this.i * 2 + 1];
+									this.highscoreItem = ((UIListItemContainer)(UnityEngine.Object.Instantiate(this.game.m_HighscoreItemPrefab)));
+									((SpriteText)this.highscoreItem.transform.Find("Rank").GetComponent(typeof(SpriteText))).Text = (this.i + 1) + ")";
+									((SpriteText)this.highscoreItem.transform.Find("Name").GetComponent(typeof(SpriteText))).Text = this.szName;
+									((SpriteText)this.highscoreItem.transform.Find("Score").GetComponent(typeof(SpriteText))).Text = this.szScore;
+									this.game.m_HighscoresList.AddItem(this.highscoreItem);
 								}
 							}
 							else
 							{
-								((SpriteText)this.ej.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "No score yet.";
+								((SpriteText)this.game.m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))).Text = "No score yet.";
 							}
 						}
 					}

@@ -38,8 +38,8 @@ public partial class ZGGame : DTMonoBehaviour
 				// When the mode list is shown the score list is hidden and left empty, so nothing
 				// below runs for that case.
 				this.game.m_bHighscoresMenu = this.bMenu;
-				((UnityEngine.Component)this.game.m_HighscoresModeList).gameObject.SetActiveRecursively(this.bMenu);
-				((UnityEngine.Component)this.game.m_HighscoresList).gameObject.SetActiveRecursively(!this.bMenu);
+				this.game.m_HighscoresModeList.gameObject.SetActiveRecursively(this.bMenu);
+				this.game.m_HighscoresList.gameObject.SetActiveRecursively(!this.bMenu);
 				// The list is cleared and scrolled to the top before any rows are added, so
 				// entries from an earlier mode or source never remain.
 				this.game.m_HighscoresList.ClearList(true);
@@ -51,13 +51,13 @@ public partial class ZGGame : DTMonoBehaviour
 					{
 						// Local scores are shown in the order returned, ranked from 1; an empty
 						// array shows the empty-table message.
-						this.scores = ((UnityScript.Lang.Array)(this.game.GetLocalScores(this.game.m_iHighscoreMode)));
+						this.scores = this.game.GetLocalScores(this.game.m_iHighscoreMode);
 						if (this.scores.length > 0)
 						{
 							for (this.i = 0; this.i < this.scores.length; this.i++)
 							{
 								this.szScore = "" + this.scores[this.i];
-								this.highscoreItem = ((UIListItemContainer)(UnityEngine.Object.Instantiate(this.game.m_HighscoreLocalItemPrefab)));
+								this.highscoreItem = UnityEngine.Object.Instantiate(this.game.m_HighscoreLocalItemPrefab);
 								((SpriteText)this.highscoreItem.transform.Find("Score").GetComponent(typeof(SpriteText))).Text = this.szScore;
 								((SpriteText)this.highscoreItem.transform.Find("Rank").GetComponent(typeof(SpriteText))).Text = (this.i + 1) + ")";
 								this.game.m_HighscoresList.AddItem(this.highscoreItem);
@@ -89,16 +89,16 @@ public partial class ZGGame : DTMonoBehaviour
 							// Split on the first character of "~" yields alternating name and
 							// score fields; a row is built for each complete pair, so a trailing
 							// unpaired field is dropped. With three fields, 3 / 2 = 1 row.
-							this.datas = this.szHighscores.Split((("~")[((int)(0))]));
+							this.datas = this.szHighscores.Split("~"[0]);
 							// One field or none means the server text held no name-score pair, so
 							// the empty-table message is shown.
-							if (this.datas.GetLength(((int)(0))) > ((int)(1)))
+							if (this.datas.GetLength(0) > 1)
 							{
 								for (this.i = 0; this.i < (this.datas.GetLength(0) / 2); this.i++)
 								{
 									this.szName = this.datas[this.i * 2 + 0];
 									this.szScore = this.datas[this.i * 2 + 1];
-									this.highscoreItem = ((UIListItemContainer)(UnityEngine.Object.Instantiate(this.game.m_HighscoreItemPrefab)));
+									this.highscoreItem = UnityEngine.Object.Instantiate(this.game.m_HighscoreItemPrefab);
 									((SpriteText)this.highscoreItem.transform.Find("Rank").GetComponent(typeof(SpriteText))).Text = (this.i + 1) + ")";
 									((SpriteText)this.highscoreItem.transform.Find("Name").GetComponent(typeof(SpriteText))).Text = this.szName;
 									((SpriteText)this.highscoreItem.transform.Find("Score").GetComponent(typeof(SpriteText))).Text = this.szScore;
@@ -361,7 +361,7 @@ public partial class ZGGame : DTMonoBehaviour
 					{
 						this.m_Game.CheckAchievements();
 						this.m_Game.SavePlayerInfo();
-						if ((UnityEngine.Object)this.m_Game.m_Weapon == (UnityEngine.Object)this.m_Game.m_Grenade)
+						if (this.m_Game.m_Weapon == this.m_Game.m_Grenade)
 						{
 							this.m_Clip = this.m_Game.PlayVoiceSound(this.m_Game.m_GrenadeHitVoices);
 						}
@@ -390,7 +390,7 @@ public partial class ZGGame : DTMonoBehaviour
 							this.m_Game.m_bFirstBodyPartsHit = true;
 							this.m_Clip = this.m_Game.PlayVoiceSound(this.m_Game.m_BodyPartsHitVoices);
 						}
-						else if (this.m_Game.m_bForceMissVoice || (!(Random.value >= 0.25f)))
+						else if (this.m_Game.m_bForceMissVoice || Random.value < 0.25f)
 						{
 							this.m_Game.PlayVoiceSound(this.m_Game.m_BodyPartsMissVoices);
 							this.m_Game.m_bForceMissVoice = false;
@@ -409,11 +409,11 @@ public partial class ZGGame : DTMonoBehaviour
 					if (this.m_Game.m_PlayerInfo.m_iProgressionLevel >= 3 && !this.m_Game.m_PlayerInfo.m_bSeenRate)
 					{
 						this.m_Game.m_PlayerInfo.m_bSeenRate = true;
-						((UnityEngine.Component)this.m_Game.m_DistanceLabel).gameObject.SetActiveRecursively(false);
-						((UnityEngine.Component)this.m_Game.m_DistanceText).gameObject.SetActiveRecursively(false);
-						((UnityEngine.Component)this.m_Game.m_WindLabel).gameObject.SetActiveRecursively(false);
-						((UnityEngine.Component)this.m_Game.m_WindIndicator).gameObject.SetActiveRecursively(false);
-						((UnityEngine.Component)this.m_Game.m_WindText).gameObject.SetActiveRecursively(false);
+						this.m_Game.m_DistanceLabel.gameObject.SetActiveRecursively(false);
+						this.m_Game.m_DistanceText.gameObject.SetActiveRecursively(false);
+						this.m_Game.m_WindLabel.gameObject.SetActiveRecursively(false);
+						this.m_Game.m_WindIndicator.gameObject.SetActiveRecursively(false);
+						this.m_Game.m_WindText.gameObject.SetActiveRecursively(false);
 						this.m_Game.SetState(ZGGame.State_Rate);
 					}
 					else
@@ -432,11 +432,11 @@ public partial class ZGGame : DTMonoBehaviour
 				}
 				else
 				{
-					if (this.m_Game.m_bForceMissVoice || (!(Random.value >= 0.25f)))
+					if (this.m_Game.m_bForceMissVoice || Random.value < 0.25f)
 					{
 						// Body-parts mode always uses its own miss voices; in other modes the
 						// grenade has separate miss voices.
-						this.m_Game.PlayVoiceSound((this.m_Game.m_iMode != ZGGame.Mode_BodyParts) ? (((UnityEngine.Object)this.m_Game.m_Weapon != (UnityEngine.Object)this.m_Game.m_Grenade) ? this.m_Game.m_MissVoices : this.m_Game.m_GrenadeMissVoices) : this.m_Game.m_BodyPartsMissVoices);
+						this.m_Game.PlayVoiceSound((this.m_Game.m_iMode != ZGGame.Mode_BodyParts) ? ((this.m_Game.m_Weapon != this.m_Game.m_Grenade) ? this.m_Game.m_MissVoices : this.m_Game.m_GrenadeMissVoices) : this.m_Game.m_BodyPartsMissVoices);
 						this.m_Game.m_bForceMissVoice = false;
 					}
 					this.m_Game.SetState(ZGGame.State_Aiming);

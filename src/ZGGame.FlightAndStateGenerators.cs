@@ -39,7 +39,7 @@ public partial class ZGGame : DTMonoBehaviour
                     // Gravity is zeroed so the projectile hangs still during the catch-up move.
                     // The change to State_BulletCam turns gravity back on, and that is where the
                     // force is applied.
-                    Physics.gravity = new Vector3(00f, 00f, 00f);
+                    Physics.gravity = new Vector3(0f, 0f, 0f);
                     // The grenade has to be non-kinematic, or the later AddForce and AddTorque
                     // would have no effect.
                     this.game.m_GrenadeProjectile.GetComponent<Rigidbody>().isKinematic = false;
@@ -58,10 +58,9 @@ public partial class ZGGame : DTMonoBehaviour
                     // MovePosition repeats the position that was just set, so the rigidbody agrees
                     // with the transform before physics resumes.
                     this.game.m_GrenadeProjectile.GetComponent<Rigidbody>().MovePosition(this.game.m_GrenadeProjectile.transform.position);
-                    DontGoThroughThings component = this.game.m_GrenadeProjectile.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings;
                     // The component is reset at the new spawn point, so no movement left over from
                     // the previous shot is carried in.
-                    component.Reset();
+                    (this.game.m_GrenadeProjectile.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings).Reset();
                     this.fCatchUpTime = 0.1f;
                     // The same offset, rotated into the view angle, is used for both the camera
                     // and the skybox, so the skybox stays centred on the camera.
@@ -99,12 +98,12 @@ public partial class ZGGame : DTMonoBehaviour
                 else
                 {
                     this.game.m_Bullet.SetActiveRecursively(true);
-                    Physics.gravity = new Vector3(00f, 00f, 00f);
+                    Physics.gravity = new Vector3(0f, 0f, 0f);
                     this.game.m_Bullet.GetComponent<Rigidbody>().velocity = Vector3.zero;
                     this.game.m_Bullet.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
                     // The bullet starts with zero x/y scale and grows to m_fBulletScale over the
                     // same time as the camera move, so it appears as the camera reaches it.
-                    this.game.m_Bullet.transform.localScale = new Vector3(00f, 00f, 01f);
+                    this.game.m_Bullet.transform.localScale = new Vector3(0f, 0f, 1f);
                     // The bullet sprite faces the same way as the camera.
                     this.game.m_Bullet.transform.rotation = this.game.m_Camera.transform.rotation;
                     // The rifle always fires at full forward strength (ratio 1). Only the bow
@@ -118,8 +117,7 @@ public partial class ZGGame : DTMonoBehaviour
                     this.vDir.Normalize();
                     this.game.m_Bullet.transform.position = this.game.RotateFromViewAngle(this.game.m_vBulletPos + this.vDir * 1f);
                     this.game.m_Bullet.GetComponent<Rigidbody>().MovePosition(this.game.m_Bullet.transform.position);
-                    DontGoThroughThings component = this.game.m_Bullet.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings;
-                    component.Reset();
+                    (this.game.m_Bullet.GetComponent(typeof(DontGoThroughThings)) as DontGoThroughThings).Reset();
                     // Frame 0 is the rifle bullet; frame 1 is used for every other non-grenade
                     // weapon.
                     this.game.SetSpriteFrame(this.game.GetPackedSprite(this.game.m_Bullet, "Bullet").gameObject, (this.game.m_Weapon == this.game.m_Rifle) ? 0 : 1);
@@ -179,7 +177,7 @@ public partial class ZGGame : DTMonoBehaviour
     }
 
     /// <summary>
-    /// Generator for a state change. Every enumeration creates a new ac, so running it again
+    /// Generator for a state change. Every enumeration creates a new Enumerator, so running it again
     /// applies the transition again from the start.
     /// </summary>
     [Serializable]
@@ -642,11 +640,10 @@ public partial class ZGGame : DTMonoBehaviour
                     while (this.index < ZGAchievement.Max)
                     {
                         this.item = UnityEngine.Object.Instantiate<UIListItemContainer>(this.game.m_AchievementItemPrefab);
-                        SpriteText spriteText = this.item.transform.Find("Name").GetComponent(typeof(SpriteText)) as SpriteText;
-                        spriteText.Text = ZGAchievement.m_Hints[this.index].ToString();
+                        (this.item.transform.Find("Name").GetComponent(typeof(SpriteText)) as SpriteText).Text = ZGAchievement.m_Hints[this.index].ToString();
                         // The stored flag is converted with Boo's truth rules. Frame 0 means
                         // completed and frame 1 means not yet.
-                        this.game.SetSpriteFrame(this.item.transform.Find("Checkbox").gameObject, Boo.Lang.Runtime.RuntimeServices.ToBool((object)this.game.m_PlayerInfo.m_completedAchievements[this.index]) ? 0 : 1);
+                        this.game.SetSpriteFrame(this.item.transform.Find("Checkbox").gameObject, Boo.Lang.Runtime.RuntimeServices.ToBool(this.game.m_PlayerInfo.m_completedAchievements[this.index]) ? 0 : 1);
                         this.game.m_AchievementsList.AddItem(this.item);
                         this.index++;
                     }

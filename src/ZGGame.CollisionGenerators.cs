@@ -509,22 +509,22 @@ public partial class ZGGame : DTMonoBehaviour
     [Serializable]
     internal sealed class StartMissBackToAimingGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
-        internal ZGGame fz;
+        internal ZGGame game;
         public StartMissBackToAimingGenerator(ZGGame self_)
         {
-            fz = self_;
+            game = self_;
         }
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.StartMissBackToAimingGenerator.Enumerator(fz);
+            return new ZGGame.StartMissBackToAimingGenerator.Enumerator(game);
         }
         [Serializable]
         internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
-            internal ZGGame ga;
+            internal ZGGame game;
             public Enumerator(ZGGame self_)
             {
-                ga = self_;
+                game = self_;
             }
             public override bool MoveNext()
             {
@@ -533,14 +533,14 @@ public partial class ZGGame : DTMonoBehaviour
                 case 1:
                     return false;
                 case 2:
-                    ga.SetState(ZGGame.State_BackToAiming);
+                    game.SetState(ZGGame.State_BackToAiming);
                     YieldDefault(1);
                     return false;
                 default:
                     {
                         // A clean miss waits 0.5 s. After a kill, hit or touch it waits 1 s so the
                         // reaction can play before aiming resumes.
-                        bool g = Yield(2, new UnityEngine.WaitForSeconds((!ga.m_bZombieKilled && !ga.m_bZombieHit && !ga.m_bZombieTouched) ? 0.5f : 1));
+                        bool g = Yield(2, new UnityEngine.WaitForSeconds((!game.m_bZombieKilled && !game.m_bZombieHit && !game.m_bZombieTouched) ? 0.5f : 1));
                         return g;
                     }
                 }
@@ -550,45 +550,45 @@ public partial class ZGGame : DTMonoBehaviour
     [Serializable]
     internal sealed partial class StartSearchZombieGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
-        internal ZGGame gx;
+        internal ZGGame game;
 
         public StartSearchZombieGenerator(ZGGame self_)
         {
-            gx = self_;
+            game = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.StartSearchZombieGenerator.Enumerator(gx);
+            return new ZGGame.StartSearchZombieGenerator.Enumerator(game);
         }
 
         [Serializable]
         internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
 
-            internal int gy;
-            internal float gz;
-            internal float ha;
-            internal float hb;
-            internal float hc;
-            internal float hd;
-            internal float he;
-            internal float hf;
-            internal bool hg;
-            internal bool hh;
-            internal bool hi;
-            internal bool hj;
-            internal float hk;
-            internal float hl;
-            internal float hm;
-            internal iTween.EaseType hn;
-            internal float ho;
-            internal UnityEngine.Vector3 hp;
-            internal ZGGame hq;
+            internal int i;
+            internal float fLevelRatio;
+            internal float fWindLevelRatio;
+            internal float fMinDistance;
+            internal float fMaxDistance;
+            internal float fDistanceRatio;
+            internal float fMinWind;
+            internal float fMaxWind;
+            internal bool bNeedNewZombie;
+            internal bool bShowGrenadeMessage;
+            internal bool bDifficultLevel;
+            internal bool bRandomLeft;
+            internal float fAngle;
+            internal float fTargetFOV;
+            internal float fZoomOutTime;
+            internal iTween.EaseType easeType;
+            internal float fZombieY;
+            internal UnityEngine.Vector3 vZombiePos;
+            internal ZGGame game;
             
             public Enumerator(ZGGame self_)
             {
-                hq = self_;
+                game = self_;
             }
         }
     }

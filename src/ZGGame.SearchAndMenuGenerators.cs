@@ -25,89 +25,89 @@ public partial class ZGGame : DTMonoBehaviour
                         return SpawnZombie();
                     case 3:
                         {
-                            this.hj = this.hq.m_bFirstZombie || UnityEngine.Random.value > 0.5f;
+                            this.bRandomLeft = this.game.m_bFirstZombie || UnityEngine.Random.value > 0.5f;
                             // The target yaw is the camera's current yaw plus the shortest signed
                             // turn to -m_fSpawnAngle, so RotateTo never spins the long way round.
                             // Yaw -a faces the point (-sin a, 0, cos a), which is where
                             // SpawnZombie puts the zombie. Example: yaw 350 and m_fSpawnAngle -20
                             // give DeltaAngle(350, 20) = 30, so the target is 380, a 30 degree
                             // turn instead of 330.
-                            this.hk = this.hq.m_Camera.transform.rotation.eulerAngles.y + Mathf.DeltaAngle(this.hq.m_Camera.transform.rotation.eulerAngles.y, -this.hq.m_fSpawnAngle);
+                            this.fAngle = this.game.m_Camera.transform.rotation.eulerAngles.y + Mathf.DeltaAngle(this.game.m_Camera.transform.rotation.eulerAngles.y, -this.game.m_fSpawnAngle);
                             // During the close-up the camera looks 2 units above the zombie's
                             // feet, while the player object turns over the same 1.5 s.
-                            iTween.LookTo(this.hq.m_Camera.gameObject, iTween.Hash("looktarget", this.hq.m_Zombie.transform.position + new Vector3(0f, 2f, 0f), "time", 1.5f, "easetype", iTween.EaseType.easeInOutExpo));
-                            iTween.RotateTo(this.hq.m_Player.gameObject, iTween.Hash("y", this.hk, "time", 1.5f, "easetype", iTween.EaseType.easeInOutExpo));
+                            iTween.LookTo(this.game.m_Camera.gameObject, iTween.Hash("looktarget", this.game.m_Zombie.transform.position + new Vector3(0f, 2f, 0f), "time", 1.5f, "easetype", iTween.EaseType.easeInOutExpo));
+                            iTween.RotateTo(this.game.m_Player.gameObject, iTween.Hash("y", this.fAngle, "time", 1.5f, "easetype", iTween.EaseType.easeInOutExpo));
                             // The close-up field of view is interpolated by where the spawn
                             // distance lies between the minimum and maximum. When min equals max,
                             // the divisor is 1 instead of 0. Example: distances 100 to 500, spawn
                             // 300 and FOVs 30 closest to 10 farthest give 0.5, so 20.
-                            this.hl = this.hq.m_fClosestZoomFOV + (this.hq.m_fSpawnDistance - this.hq.m_fMinSpawnDistance) / (this.hq.m_fMaxSpawnDistance == this.hq.m_fMinSpawnDistance ? 1 : this.hq.m_fMaxSpawnDistance - this.hq.m_fMinSpawnDistance) * (this.hq.m_fFarthestZoomFOV - this.hq.m_fClosestZoomFOV);
-                            iTween.ValueTo(this.hq.gameObject, iTween.Hash("from", this.hq.m_fClosestZoomFOV, "to", this.hl, "time", 1.5f, "onupdate", "OnFOVUpdate", "easetype", iTween.EaseType.easeInOutExpo));
-                            this.hq.PlaySFXSound(this.hq.m_CamMoveSound);
+                            this.fTargetFOV = this.game.m_fClosestZoomFOV + (this.game.m_fSpawnDistance - this.game.m_fMinSpawnDistance) / (this.game.m_fMaxSpawnDistance == this.game.m_fMinSpawnDistance ? 1 : this.game.m_fMaxSpawnDistance - this.game.m_fMinSpawnDistance) * (this.game.m_fFarthestZoomFOV - this.game.m_fClosestZoomFOV);
+                            iTween.ValueTo(this.game.gameObject, iTween.Hash("from", this.game.m_fClosestZoomFOV, "to", this.fTargetFOV, "time", 1.5f, "onupdate", "OnFOVUpdate", "easetype", iTween.EaseType.easeInOutExpo));
+                            this.game.PlaySFXSound(this.game.m_CamMoveSound);
                             return Yield(4, new WaitForSeconds(1.5f));
                         }
                     case 4:
                         {
-                            this.hq.DoCameraNoise(true);
-                            if (this.hq.IsZombieMale(this.hq.m_Zombie))
+                            this.game.DoCameraNoise(true);
+                            if (this.game.IsZombieMale(this.game.m_Zombie))
                             {
-                                this.hq.PlaySFXSound(this.hq.m_MaleZombieMoanSounds);
+                                this.game.PlaySFXSound(this.game.m_MaleZombieMoanSounds);
                             }
                             else
                             {
-                                this.hq.PlaySFXSound(this.hq.m_FemaleZombieMoanSounds);
+                                this.game.PlaySFXSound(this.game.m_FemaleZombieMoanSounds);
                             }
                             return Yield(5, new WaitForSeconds(1f));
                         }
                     case 5:
                         {
-                            this.hq.DoCameraNoise(false);
-                            this.hm = 1.5f;
-                            this.hn = iTween.EaseType.easeInOutQuad;
-                            iTween.ValueTo(this.hq.gameObject, iTween.Hash("from", this.hl, "to", 45, "time", this.hm, "onupdate", "OnFOVUpdate", "easetype", this.hn));
-                            iTween.MoveTo(this.hq.m_Camera.gameObject, iTween.Hash("position", this.hq.m_vCameraPos, "time", this.hm, "easetype", this.hn));
+                            this.game.DoCameraNoise(false);
+                            this.fZoomOutTime = 1.5f;
+                            this.easeType = iTween.EaseType.easeInOutQuad;
+                            iTween.ValueTo(this.game.gameObject, iTween.Hash("from", this.fTargetFOV, "to", 45, "time", this.fZoomOutTime, "onupdate", "OnFOVUpdate", "easetype", this.easeType));
+                            iTween.MoveTo(this.game.m_Camera.gameObject, iTween.Hash("position", this.game.m_vCameraPos, "time", this.fZoomOutTime, "easetype", this.easeType));
                             // The target uses the camera's own height, so the view ends level.
-                            iTween.LookTo(this.hq.m_Camera.gameObject, iTween.Hash("looktarget", new Vector3(this.hq.m_Zombie.transform.position.x, this.hq.m_vCameraPos.y, this.hq.m_Zombie.transform.position.z), "time", this.hm, "easetype", this.hn));
-                            this.hq.PlaySFXSound(this.hq.m_CamMoveSound);
-                            this.hq.m_DistanceLabel.gameObject.SetActiveRecursively(true);
-                            this.hq.m_DistanceText.gameObject.SetActiveRecursively(true);
+                            iTween.LookTo(this.game.m_Camera.gameObject, iTween.Hash("looktarget", new Vector3(this.game.m_Zombie.transform.position.x, this.game.m_vCameraPos.y, this.game.m_Zombie.transform.position.z), "time", this.fZoomOutTime, "easetype", this.easeType));
+                            this.game.PlaySFXSound(this.game.m_CamMoveSound);
+                            this.game.m_DistanceLabel.gameObject.SetActiveRecursively(true);
+                            this.game.m_DistanceText.gameObject.SetActiveRecursively(true);
                             // The distance label sits 160 units from screen centre, scaled by the
                             // screen and inch ratios, and the value keeps a scaled offset from it.
-                            this.hq.m_DistanceLabel.transform.position = this.hq.GetScreenPos(0, (int)(160 * this.hq.m_fScreenRatioV * this.hq.m_fInchRatio), this.hq.m_DistanceLabel.transform.position.z, EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_CENTER, EZScreenPlacement.VERTICAL_ALIGN.SCREEN_CENTER);
-                            this.hq.m_DistanceText.transform.position = this.hq.m_DistanceLabel.transform.position + new Vector3(0f, this.hq.m_fDistanceValueOffsetY * this.hq.m_fInchRatio, 0f);
-                            this.hq.m_DistanceText.Text = "0";
+                            this.game.m_DistanceLabel.transform.position = this.game.GetScreenPos(0, (int)(160 * this.game.m_fScreenRatioV * this.game.m_fInchRatio), this.game.m_DistanceLabel.transform.position.z, EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_CENTER, EZScreenPlacement.VERTICAL_ALIGN.SCREEN_CENTER);
+                            this.game.m_DistanceText.transform.position = this.game.m_DistanceLabel.transform.position + new Vector3(0f, this.game.m_fDistanceValueOffsetY * this.game.m_fInchRatio, 0f);
+                            this.game.m_DistanceText.Text = "0";
                             // The readout counts up from 0 during the 1.5 s pull-back, and the
-                            // wait of hm + 0.5 (2 s) lets it finish.
-                            iTween.ValueTo(this.hq.gameObject, iTween.Hash("from", 0, "to", this.hq.m_fSpawnDistance, "time", this.hm, "onupdate", "OnDistanceUpdate", "easetype", iTween.EaseType.easeInOutExpo));
-                            return Yield(6, new WaitForSeconds(this.hm + 0.5f));
+                            // wait of fZoomOutTime + 0.5 (2 s) lets it finish.
+                            iTween.ValueTo(this.game.gameObject, iTween.Hash("from", 0, "to", this.game.m_fSpawnDistance, "time", this.fZoomOutTime, "onupdate", "OnDistanceUpdate", "easetype", iTween.EaseType.easeInOutExpo));
+                            return Yield(6, new WaitForSeconds(this.fZoomOutTime + 0.5f));
                         }
                     case 6:
                         {
-                            this.hq.m_WindLabel.gameObject.SetActiveRecursively(true);
+                            this.game.m_WindLabel.gameObject.SetActiveRecursively(true);
                             // The indicator is shown only for positive wind, and MoveLabelsAside
                             // moves it only when it is active.
-                            this.hq.m_WindIndicator.gameObject.SetActiveRecursively(this.hq.m_fWindStrength > 0);
-                            this.hq.m_WindText.gameObject.SetActiveRecursively(true);
+                            this.game.m_WindIndicator.gameObject.SetActiveRecursively(this.game.m_fWindStrength > 0);
+                            this.game.m_WindText.gameObject.SetActiveRecursively(true);
                             // The wind widgets are placed relative to the distance label while it
                             // is still centred, before MoveLabelsAside slides everything aside.
-                            this.hq.m_WindLabel.transform.position = this.hq.m_DistanceLabel.transform.position + new Vector3(0f, this.hq.m_fWindLabelOffsetY * this.hq.m_fInchRatio, 0f);
-                            this.hq.m_WindIndicator.transform.position = this.hq.m_DistanceLabel.transform.position + new Vector3(0f, this.hq.m_fWindIndicatorOffsetY * this.hq.m_fInchRatio, 0f);
-                            this.hq.m_WindText.transform.position = this.hq.m_DistanceLabel.transform.position + new Vector3(0f, this.hq.m_fWindValueOffsetY * this.hq.m_fInchRatio, 0f);
-                            this.hq.m_WindText.Text = (this.hq.m_fWindStrength <= 0 ? "None" : "0km");
+                            this.game.m_WindLabel.transform.position = this.game.m_DistanceLabel.transform.position + new Vector3(0f, this.game.m_fWindLabelOffsetY * this.game.m_fInchRatio, 0f);
+                            this.game.m_WindIndicator.transform.position = this.game.m_DistanceLabel.transform.position + new Vector3(0f, this.game.m_fWindIndicatorOffsetY * this.game.m_fInchRatio, 0f);
+                            this.game.m_WindText.transform.position = this.game.m_DistanceLabel.transform.position + new Vector3(0f, this.game.m_fWindValueOffsetY * this.game.m_fInchRatio, 0f);
+                            this.game.m_WindText.Text = (this.game.m_fWindStrength <= 0 ? "None" : "0km");
                             // With no wind there is nothing to animate, so a 1 s pause leads
                             // straight to the slide-out.
-                            if (this.hq.m_fWindStrength <= 0)
+                            if (this.game.m_fWindStrength <= 0)
                             {
-                                this.hq.PlaySFXSound(this.hq.m_MessageBoxSound);
+                                this.game.PlaySFXSound(this.game.m_MessageBoxSound);
                                 return Yield(8, new WaitForSeconds(1f));
                             }
                             // Influence mode skips the count-up tweens and the indicator sound,
                             // but still waits the full 2 s.
-                            if (this.hq.m_iMode != ZGGame.Mode_Influence)
+                            if (this.game.m_iMode != ZGGame.Mode_Influence)
                             {
-                                this.hq.PlaySFXSound(this.hq.m_WindIndicatorSound);
-                                iTween.ValueTo(this.hq.gameObject, iTween.Hash("from", 0, "to", this.hq.m_fWindStrength, "time", 1, "onupdate", "OnWindStrengthUpdate", "easetype", iTween.EaseType.easeInOutQuad));
-                                iTween.ValueTo(this.hq.gameObject, iTween.Hash("from", this.hq.m_fLastWindAngle, "to", this.hq.m_fWindAngle, "time", 1.5f, "onupdate", "OnWindAngleUpdate", "easetype", iTween.EaseType.easeOutElastic));
+                                this.game.PlaySFXSound(this.game.m_WindIndicatorSound);
+                                iTween.ValueTo(this.game.gameObject, iTween.Hash("from", 0, "to", this.game.m_fWindStrength, "time", 1, "onupdate", "OnWindStrengthUpdate", "easetype", iTween.EaseType.easeInOutQuad));
+                                iTween.ValueTo(this.game.gameObject, iTween.Hash("from", this.game.m_fLastWindAngle, "to", this.game.m_fWindAngle, "time", 1.5f, "onupdate", "OnWindAngleUpdate", "easetype", iTween.EaseType.easeOutElastic));
                             }
                             return Yield(7, new WaitForSeconds(2f));
                         }
@@ -117,46 +117,46 @@ public partial class ZGGame : DTMonoBehaviour
                         return MoveLabelsAside();
                     case 9:
                         {
-                            this.hq.UnloadLastZombie();
-                            this.hq.ShowHud(true);
-                            this.hq.UpdateCountLabels();
-                            if (this.hh)
+                            this.game.UnloadLastZombie();
+                            this.game.ShowHud(true);
+                            this.game.UpdateCountLabels();
+                            if (this.bShowGrenadeMessage)
                             {
-                                this.hq.ShowMessageBox("Grenade Training!");
+                                this.game.ShowMessageBox("Grenade Training!");
                             }
-                            this.hq.m_Weapon.SetState(ZGWeapon.State_Draw);
+                            this.game.m_Weapon.SetState(ZGWeapon.State_Draw);
                             // In Body Parts mode this runs once while the flag is set, then clears
                             // it.
-                            if (this.hq.m_bFirstBodyPartsHit && this.hq.m_iMode == ZGGame.Mode_BodyParts)
+                            if (this.game.m_bFirstBodyPartsHit && this.game.m_iMode == ZGGame.Mode_BodyParts)
                             {
-                                this.hq.m_Targets.Reset();
-                                this.hq.GoToNextBodyPart();
-                                this.hq.m_bFirstBodyPartsHit = false;
+                                this.game.m_Targets.Reset();
+                                this.game.GoToNextBodyPart();
+                                this.game.m_bFirstBodyPartsHit = false;
                             }
-                            this.hq.SetState(ZGGame.State_Aiming);
-                            if (!this.hq.m_PlayerInfo.m_bSeenAimTutorial || !this.hq.m_PlayerInfo.m_bSeenNewAimTutorial)
+                            this.game.SetState(ZGGame.State_Aiming);
+                            if (!this.game.m_PlayerInfo.m_bSeenAimTutorial || !this.game.m_PlayerInfo.m_bSeenNewAimTutorial)
                             {
-                                if (this.hq.m_bIsTouch)
+                                if (this.game.m_bIsTouch)
                                 {
-                                    this.hq.StartCoroutine_Auto(this.hq.ShowTutorial(0));
+                                    this.game.StartCoroutine_Auto(this.game.ShowTutorial(0));
                                 }
                                 else
                                 {
-                                    this.hq.StartCoroutine_Auto(this.hq.ShowTutorial(0));
+                                    this.game.StartCoroutine_Auto(this.game.ShowTutorial(0));
                                 }
                             }
                             // m_bFirstGameModeZombie is read in SpawnZombie, so these per-zombie
                             // flags are cleared only once the intro has run.
-                            this.hq.m_bFirstZombie = false;
-                            this.hq.m_bZombieKilled = false;
-                            this.hq.m_bFirstGameModeZombie = false;
-                            this.hq.m_bHitLeftArm = false;
-                            this.hq.m_bHitRightArm = false;
-                            this.hq.m_bHitLeftLeg = false;
-                            this.hq.m_bHitRightLeg = false;
-                            this.hq.m_bHitTorso = false;
-                            this.hq.m_bForceMissVoice = true;
-                            this.hq.m_iMissedAShot = false;
+                            this.game.m_bFirstZombie = false;
+                            this.game.m_bZombieKilled = false;
+                            this.game.m_bFirstGameModeZombie = false;
+                            this.game.m_bHitLeftArm = false;
+                            this.game.m_bHitRightArm = false;
+                            this.game.m_bHitLeftLeg = false;
+                            this.game.m_bHitRightLeg = false;
+                            this.game.m_bHitTorso = false;
+                            this.game.m_bForceMissVoice = true;
+                            this.game.m_iMissedAShot = false;
                             // This ends the generator, so any further MoveNext returns false.
                             YieldDefault(1);
                             return false;
@@ -164,21 +164,21 @@ public partial class ZGGame : DTMonoBehaviour
                     case 0:
                     default:
                         {
-                            gy = default(int);
-                            gz = default(float);
-                            ha = default(float);
-                            hb = default(float);
-                            hc = default(float);
-                            hd = default(float);
-                            he = default(float);
-                            hf = default(float);
-                            this.hq.ShowHud(false);
-                            if (this.hq.m_VoiceSoundSource.isPlaying)
+                            i = default(int);
+                            fLevelRatio = default(float);
+                            fWindLevelRatio = default(float);
+                            fMinDistance = default(float);
+                            fMaxDistance = default(float);
+                            fDistanceRatio = default(float);
+                            fMinWind = default(float);
+                            fMaxWind = default(float);
+                            this.game.ShowHud(false);
+                            if (this.game.m_VoiceSoundSource.isPlaying)
                             {
                                 // If a voice line is still playing, this waits for its remaining
                                 // length plus 0.5 s, so the voice picked in SpawnZombie starts
                                 // after a gap. Example: a 3 s clip at 1.2 s waits 2.3 s.
-                                return Yield(2, new WaitForSeconds(this.hq.m_VoiceSoundSource.clip.length - this.hq.m_VoiceSoundSource.time + 0.5f));
+                                return Yield(2, new WaitForSeconds(this.game.m_VoiceSoundSource.clip.length - this.game.m_VoiceSoundSource.time + 0.5f));
                             }
                             return SpawnZombie();
                         }
@@ -190,59 +190,59 @@ public partial class ZGGame : DTMonoBehaviour
                 // The new-zombie voice plays only for the first zombie of a game mode when an
                 // earlier zombie exists. Otherwise the search voice plays when forced, or when
                 // Random.value is below 0.75.
-                this.hg = this.hq.m_bFirstGameModeZombie && this.hq.m_Zombie != null;
-                if (this.hg)
+                this.bNeedNewZombie = this.game.m_bFirstGameModeZombie && this.game.m_Zombie != null;
+                if (this.bNeedNewZombie)
                 {
-                    this.hq.PlayVoiceSound(this.hq.m_NewZombieVoices);
+                    this.game.PlayVoiceSound(this.game.m_NewZombieVoices);
                 }
                 else
                 {
-                    if (this.hq.m_bForceSearchVoice || !(UnityEngine.Random.value >= 0.75f))
+                    if (this.game.m_bForceSearchVoice || !(UnityEngine.Random.value >= 0.75f))
                     {
-                        this.hq.PlayVoiceSound(this.hq.m_SearchVoices);
-                        this.hq.m_bForceSearchVoice = false;
+                        this.game.PlayVoiceSound(this.game.m_SearchVoices);
+                        this.game.m_bForceSearchVoice = false;
                     }
                 }
-                this.hh = false;
+                this.bShowGrenadeMessage = false;
                 // In Progression a grenade never carries into a new round. The weapon from before
                 // the grenade comes back with its matching gameplay params, and grenade params are
                 // used when it is neither rifle nor bow.
-                if (this.hq.m_iMode == ZGGame.Mode_Progression && this.hq.m_Weapon == this.hq.m_Grenade)
+                if (this.game.m_iMode == ZGGame.Mode_Progression && this.game.m_Weapon == this.game.m_Grenade)
                 {
-                    this.hq.SetWeapon(this.hq.m_PreGrenadeWeapon);
-                    if (this.hq.m_Weapon == this.hq.m_Rifle)
+                    this.game.SetWeapon(this.game.m_PreGrenadeWeapon);
+                    if (this.game.m_Weapon == this.game.m_Rifle)
                     {
-                        this.hq.SetGameplayParams(this.hq.m_GameplayParams[this.hq.m_iMode]);
+                        this.game.SetGameplayParams(this.game.m_GameplayParams[this.game.m_iMode]);
                     }
                     else
                     {
-                        if (this.hq.m_Weapon == this.hq.m_Bow)
+                        if (this.game.m_Weapon == this.game.m_Bow)
                         {
-                            this.hq.SetGameplayParams(this.hq.m_GameplayParamsBow[this.hq.m_iMode]);
+                            this.game.SetGameplayParams(this.game.m_GameplayParamsBow[this.game.m_iMode]);
                         }
                         else
                         {
-                            this.hq.SetGameplayParams(this.hq.m_GameplayParamsGrenade);
+                            this.game.SetGameplayParams(this.game.m_GameplayParamsGrenade);
                         }
                     }
                 }
                 // The new spawn direction is always 90 to 180 degrees from the previous one, on a
                 // random side. m_fSpawnAngle is never wrapped here, so it can drift past 360 over
                 // many rounds; cos, sin and DeltaAngle all accept that.
-                this.hq.m_fSpawnAngle = UnityEngine.Random.value <= 0.5f ? UnityEngine.Random.Range(this.hq.m_fSpawnAngle + 90, this.hq.m_fSpawnAngle + 180) : UnityEngine.Random.Range(this.hq.m_fSpawnAngle - 180, this.hq.m_fSpawnAngle - 90);
-                if (this.hq.m_iMode == ZGGame.Mode_Progression)
+                this.game.m_fSpawnAngle = UnityEngine.Random.value <= 0.5f ? UnityEngine.Random.Range(this.game.m_fSpawnAngle + 90, this.game.m_fSpawnAngle + 180) : UnityEngine.Random.Range(this.game.m_fSpawnAngle - 180, this.game.m_fSpawnAngle - 90);
+                if (this.game.m_iMode == ZGGame.Mode_Progression)
                 {
                     // Once stored in m_PlayerInfo, the distance, wind and wind angle are reused
                     // unchanged for as long as m_bHasPreviousSpawnParams stays set.
-                    if (this.hq.m_PlayerInfo.m_bHasPreviousSpawnParams)
+                    if (this.game.m_PlayerInfo.m_bHasPreviousSpawnParams)
                     {
-                        this.hq.m_fSpawnDistance = this.hq.m_PlayerInfo.m_fSpawnDistance;
-                        this.hq.m_fWindStrength = this.hq.m_PlayerInfo.m_fWindStrength;
+                        this.game.m_fSpawnDistance = this.game.m_PlayerInfo.m_fSpawnDistance;
+                        this.game.m_fWindStrength = this.game.m_PlayerInfo.m_fWindStrength;
                     }
                     else
                     {
-                        this.hi = this.hq.m_PlayerInfo.m_iProgressionLevel % 5 == 0;
-                        if (this.hi)
+                        this.bDifficultLevel = this.game.m_PlayerInfo.m_iProgressionLevel % 5 == 0;
+                        if (this.bDifficultLevel)
                         {
                             // This is the difficulty factor. The level is capped at
                             // NbProgressionLevels - 1, scaled by 1.5 / NbProgressionLevels and
@@ -252,16 +252,16 @@ public partial class ZGGame : DTMonoBehaviour
                             // the raw 0.5 becomes 0.75 for distance and about 0.984 for wind, and
                             // the distance is drawn from 37.5% to 75% of the span above the
                             // minimum.
-                            this.gz = Mathf.Min(UnityBuiltins.parseFloat(Mathf.Min(this.hq.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1)) * 1.5f / UnityBuiltins.parseFloat(ZGGame.NbProgressionLevels), 1f);
-                            this.gz = 1 - Mathf.Pow(1 - this.gz, 2);
-                            this.ha = 1 - Mathf.Pow(1 - this.gz, 3);
-                            this.hb = this.hq.m_fMinSpawnDistance + this.gz * (this.hq.m_fMaxSpawnDistance - this.hq.m_fMinSpawnDistance) * 0.5f;
-                            this.hc = this.hq.m_fMinSpawnDistance + this.gz * (this.hq.m_fMaxSpawnDistance - this.hq.m_fMinSpawnDistance);
-                            this.hq.m_fSpawnDistance = UnityEngine.Random.Range(this.hb, this.hc);
-                            this.hd = (this.hq.m_fSpawnDistance - this.hq.m_fMinSpawnDistance) / (this.hq.m_fMaxSpawnDistance - this.hq.m_fMinSpawnDistance);
-                            this.he = this.hq.m_fMinWindStrength + this.ha * (this.hq.m_fMaxWindStrength - this.hq.m_fMinWindStrength) * 0.5f;
-                            this.hf = this.hq.m_fMinWindStrength + this.ha * (this.hq.m_fMaxWindStrength - this.hq.m_fMinWindStrength);
-                            this.hq.m_fWindStrength = UnityEngine.Random.Range(this.he, this.hf);
+                            this.fLevelRatio = Mathf.Min(UnityBuiltins.parseFloat(Mathf.Min(this.game.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1)) * 1.5f / UnityBuiltins.parseFloat(ZGGame.NbProgressionLevels), 1f);
+                            this.fLevelRatio = 1 - Mathf.Pow(1 - this.fLevelRatio, 2);
+                            this.fWindLevelRatio = 1 - Mathf.Pow(1 - this.fLevelRatio, 3);
+                            this.fMinDistance = this.game.m_fMinSpawnDistance + this.fLevelRatio * (this.game.m_fMaxSpawnDistance - this.game.m_fMinSpawnDistance) * 0.5f;
+                            this.fMaxDistance = this.game.m_fMinSpawnDistance + this.fLevelRatio * (this.game.m_fMaxSpawnDistance - this.game.m_fMinSpawnDistance);
+                            this.game.m_fSpawnDistance = UnityEngine.Random.Range(this.fMinDistance, this.fMaxDistance);
+                            this.fDistanceRatio = (this.game.m_fSpawnDistance - this.game.m_fMinSpawnDistance) / (this.game.m_fMaxSpawnDistance - this.game.m_fMinSpawnDistance);
+                            this.fMinWind = this.game.m_fMinWindStrength + this.fWindLevelRatio * (this.game.m_fMaxWindStrength - this.game.m_fMinWindStrength) * 0.5f;
+                            this.fMaxWind = this.game.m_fMinWindStrength + this.fWindLevelRatio * (this.game.m_fMaxWindStrength - this.game.m_fMinWindStrength);
+                            this.game.m_fWindStrength = UnityEngine.Random.Range(this.fMinWind, this.fMaxWind);
                         }
                         else
                         {
@@ -269,115 +269,115 @@ public partial class ZGGame : DTMonoBehaviour
                             // quarter of the top. Example with 30 levels at level 10: 0.5 becomes
                             // about 0.646 for distance and 0.875 for wind, and the distance is
                             // drawn from about 16% to 65% of the span above the minimum.
-                            this.gz = Mathf.Min(UnityBuiltins.parseFloat(Mathf.Min(this.hq.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1)) * 1.5f / UnityBuiltins.parseFloat(ZGGame.NbProgressionLevels), 1f);
-                            this.gz = 1 - Mathf.Pow(1 - this.gz, 1.5f);
-                            this.ha = 1 - Mathf.Pow(1 - this.gz, 2);
-                            this.hb = this.hq.m_fMinSpawnDistance + this.gz * (this.hq.m_fMaxSpawnDistance - this.hq.m_fMinSpawnDistance) * 0.25f;
-                            this.hc = this.hq.m_fMinSpawnDistance + this.gz * (this.hq.m_fMaxSpawnDistance - this.hq.m_fMinSpawnDistance);
-                            this.hq.m_fSpawnDistance = UnityEngine.Random.Range(this.hb, this.hc);
-                            this.hd = (this.hq.m_fSpawnDistance - this.hq.m_fMinSpawnDistance) / (this.hq.m_fMaxSpawnDistance - this.hq.m_fMinSpawnDistance);
-                            this.he = this.hq.m_fMinWindStrength + this.ha * (this.hq.m_fMaxWindStrength - this.hq.m_fMinWindStrength) * 0.25f;
-                            this.hf = this.hq.m_fMinWindStrength + this.ha * (this.hq.m_fMaxWindStrength - this.hq.m_fMinWindStrength);
-                            this.hq.m_fWindStrength = UnityEngine.Random.Range(this.he, this.hf);
+                            this.fLevelRatio = Mathf.Min(UnityBuiltins.parseFloat(Mathf.Min(this.game.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1)) * 1.5f / UnityBuiltins.parseFloat(ZGGame.NbProgressionLevels), 1f);
+                            this.fLevelRatio = 1 - Mathf.Pow(1 - this.fLevelRatio, 1.5f);
+                            this.fWindLevelRatio = 1 - Mathf.Pow(1 - this.fLevelRatio, 2);
+                            this.fMinDistance = this.game.m_fMinSpawnDistance + this.fLevelRatio * (this.game.m_fMaxSpawnDistance - this.game.m_fMinSpawnDistance) * 0.25f;
+                            this.fMaxDistance = this.game.m_fMinSpawnDistance + this.fLevelRatio * (this.game.m_fMaxSpawnDistance - this.game.m_fMinSpawnDistance);
+                            this.game.m_fSpawnDistance = UnityEngine.Random.Range(this.fMinDistance, this.fMaxDistance);
+                            this.fDistanceRatio = (this.game.m_fSpawnDistance - this.game.m_fMinSpawnDistance) / (this.game.m_fMaxSpawnDistance - this.game.m_fMinSpawnDistance);
+                            this.fMinWind = this.game.m_fMinWindStrength + this.fWindLevelRatio * (this.game.m_fMaxWindStrength - this.game.m_fMinWindStrength) * 0.25f;
+                            this.fMaxWind = this.game.m_fMinWindStrength + this.fWindLevelRatio * (this.game.m_fMaxWindStrength - this.game.m_fMinWindStrength);
+                            this.game.m_fWindStrength = UnityEngine.Random.Range(this.fMinWind, this.fMaxWind);
                         }
                         // These are stored so the branch above can restore the same values.
-                        this.hq.m_PlayerInfo.m_fSpawnDistance = this.hq.m_fSpawnDistance;
-                        this.hq.m_PlayerInfo.m_fWindStrength = this.hq.m_fWindStrength;
+                        this.game.m_PlayerInfo.m_fSpawnDistance = this.game.m_fSpawnDistance;
+                        this.game.m_PlayerInfo.m_fWindStrength = this.game.m_fWindStrength;
                     }
                 }
                 else
                 {
-                    if (this.hq.m_iMode == ZGGame.Mode_Influence)
+                    if (this.game.m_iMode == ZGGame.Mode_Influence)
                     {
-                        this.hq.m_fSpawnDistance = UnityEngine.Random.Range(this.hq.m_fMinSpawnDistance, this.hq.m_fMaxSpawnDistance);
-                        this.hq.m_fVaryingWindAngleSpeed = Mathf.Lerp(this.hq.m_fMinVaryingWindAngleSpeed, this.hq.m_fMaxVaryingWindAngleSpeed, UnityBuiltins.parseFloat(this.hq.m_iInfluenceLevel) / ZGGame.NbInfluenceLevels);
-                        this.hq.m_fVaryingWindStrengthSpeed = Mathf.Lerp(this.hq.m_fMinVaryingWindStrengthSpeed, this.hq.m_fMaxVaryingWindStrengthSpeed, UnityBuiltins.parseFloat(this.hq.m_iInfluenceLevel) / ZGGame.NbInfluenceLevels);
+                        this.game.m_fSpawnDistance = UnityEngine.Random.Range(this.game.m_fMinSpawnDistance, this.game.m_fMaxSpawnDistance);
+                        this.game.m_fVaryingWindAngleSpeed = Mathf.Lerp(this.game.m_fMinVaryingWindAngleSpeed, this.game.m_fMaxVaryingWindAngleSpeed, UnityBuiltins.parseFloat(this.game.m_iInfluenceLevel) / ZGGame.NbInfluenceLevels);
+                        this.game.m_fVaryingWindStrengthSpeed = Mathf.Lerp(this.game.m_fMinVaryingWindStrengthSpeed, this.game.m_fMaxVaryingWindStrengthSpeed, UnityBuiltins.parseFloat(this.game.m_iInfluenceLevel) / ZGGame.NbInfluenceLevels);
                         // A random sample point along the noise line is picked here. PerlinNoise
                         // gives roughly 0 to 1, so the strength lands roughly between the minimum
                         // and maximum. The speeds are lerped by m_iInfluenceLevel /
                         // NbInfluenceLevels, reaching the maximum when the level equals
                         // NbInfluenceLevels.
-                        this.hq.m_fVaryingWindStrengthValue = UnityEngine.Random.value * 9999 * this.hq.m_fVaryingWindStrengthSpeed;
-                        this.hq.m_fWindStrength = this.hq.m_fMinWindStrength + Mathf.PerlinNoise(this.hq.m_fVaryingWindStrengthValue, 0f) * (this.hq.m_fMaxWindStrength - this.hq.m_fMinWindStrength);
+                        this.game.m_fVaryingWindStrengthValue = UnityEngine.Random.value * 9999 * this.game.m_fVaryingWindStrengthSpeed;
+                        this.game.m_fWindStrength = this.game.m_fMinWindStrength + Mathf.PerlinNoise(this.game.m_fVaryingWindStrengthValue, 0f) * (this.game.m_fMaxWindStrength - this.game.m_fMinWindStrength);
                     }
                     else
                     {
-                        this.hq.m_fSpawnDistance = UnityEngine.Random.Range(this.hq.m_fMinSpawnDistance, this.hq.m_fMaxSpawnDistance);
-                        this.hq.m_fWindStrength = UnityEngine.Random.Range(this.hq.m_fMinWindStrength, this.hq.m_fMaxWindStrength);
+                        this.game.m_fSpawnDistance = UnityEngine.Random.Range(this.game.m_fMinSpawnDistance, this.game.m_fMaxSpawnDistance);
+                        this.game.m_fWindStrength = UnityEngine.Random.Range(this.game.m_fMinWindStrength, this.game.m_fMaxWindStrength);
                     }
                 }
                 // Rounding applies to every mode's pick, including the remembered value.
                 // Mathf.RoundToInt rounds halves to even, so anything up to 0.5 becomes 0 and
                 // state 6 treats it as no wind.
-                this.hq.m_fWindStrength = Mathf.RoundToInt(this.hq.m_fWindStrength);
+                this.game.m_fWindStrength = Mathf.RoundToInt(this.game.m_fWindStrength);
                 // This must be saved before a new angle is chosen, because state 6 swings the
                 // indicator from this value to the new m_fWindAngle.
-                this.hq.m_fLastWindAngle = this.hq.m_fWindAngle;
-                if (this.hq.m_iMode == ZGGame.Mode_Progression)
+                this.game.m_fLastWindAngle = this.game.m_fWindAngle;
+                if (this.game.m_iMode == ZGGame.Mode_Progression)
                 {
-                    if (this.hq.m_PlayerInfo.m_bHasPreviousSpawnParams)
+                    if (this.game.m_PlayerInfo.m_bHasPreviousSpawnParams)
                     {
-                        this.hq.m_fWindAngle = this.hq.m_PlayerInfo.m_fWindAngle;
+                        this.game.m_fWindAngle = this.game.m_PlayerInfo.m_fWindAngle;
                     }
                     else
                     {
-                        this.hq.m_fWindAngle = UnityEngine.Random.value * 360;
-                        this.hq.m_PlayerInfo.m_fWindAngle = this.hq.m_fWindAngle;
+                        this.game.m_fWindAngle = UnityEngine.Random.value * 360;
+                        this.game.m_PlayerInfo.m_fWindAngle = this.game.m_fWindAngle;
                     }
                 }
                 else
                 {
-                    if (this.hq.m_iMode == ZGGame.Mode_Influence)
+                    if (this.game.m_iMode == ZGGame.Mode_Influence)
                     {
-                        this.hq.m_fVaryingWindAngleValue = UnityEngine.Random.value * 9999 * this.hq.m_fVaryingWindAngleSpeed;
-                        this.hq.m_fWindAngle = Mathf.PerlinNoise(this.hq.m_fVaryingWindAngleValue, 0f) * 360;
+                        this.game.m_fVaryingWindAngleValue = UnityEngine.Random.value * 9999 * this.game.m_fVaryingWindAngleSpeed;
+                        this.game.m_fWindAngle = Mathf.PerlinNoise(this.game.m_fVaryingWindAngleValue, 0f) * 360;
                     }
                     else
                     {
-                        this.hq.m_fWindAngle = UnityEngine.Random.value * 360;
+                        this.game.m_fWindAngle = UnityEngine.Random.value * 360;
                     }
                 }
                 // This uses the same +90 convention as the spawn position. The vector's length is
                 // the rounded wind strength, and angle 0 blows along +Z. Example: angle 0 and
                 // strength 3 give about (0, 0, 3).
-                this.hq.m_vWind = new Vector3(Mathf.Cos((this.hq.m_fWindAngle + 90) * Mathf.Deg2Rad) * this.hq.m_fWindStrength, 0f, Mathf.Sin((this.hq.m_fWindAngle + 90) * Mathf.Deg2Rad) * this.hq.m_fWindStrength);
-                if (this.hq.m_iMode == ZGGame.Mode_Progression && !this.hq.m_PlayerInfo.m_bHasPreviousSpawnParams)
+                this.game.m_vWind = new Vector3(Mathf.Cos((this.game.m_fWindAngle + 90) * Mathf.Deg2Rad) * this.game.m_fWindStrength, 0f, Mathf.Sin((this.game.m_fWindAngle + 90) * Mathf.Deg2Rad) * this.game.m_fWindStrength);
+                if (this.game.m_iMode == ZGGame.Mode_Progression && !this.game.m_PlayerInfo.m_bHasPreviousSpawnParams)
                 {
-                    this.hq.m_PlayerInfo.m_bHasPreviousSpawnParams = true;
+                    this.game.m_PlayerInfo.m_bHasPreviousSpawnParams = true;
                 }
                 // The previous zombie stays loaded through the camera move and is unloaded only in
                 // state 9.
-                this.hq.m_LastZombie = this.hq.m_Zombie;
-                this.hq.m_Zombie = this.hq.LoadZombie(RuntimeServices.UnboxInt32(this.hq.m_ZombiePrefabsHat.GetRandomValue()));
+                this.game.m_LastZombie = this.game.m_Zombie;
+                this.game.m_Zombie = this.game.LoadZombie(RuntimeServices.UnboxInt32(this.game.m_ZombiePrefabsHat.GetRandomValue()));
                 // The +90 makes angle 0 point along +Z, with positive angles turning toward -X, to
                 // match yaw -angle in state 3. Example: angle 90 at distance 200 gives (-200, 0,
                 // 0) before the height is set.
-                this.hq.m_Zombie.transform.position = new Vector3(Mathf.Cos((this.hq.m_fSpawnAngle + 90) * Mathf.Deg2Rad), 0f, Mathf.Sin((this.hq.m_fSpawnAngle + 90) * Mathf.Deg2Rad)) * this.hq.m_fSpawnDistance;
-                this.ho = ZGGame.ZombiePosY;
-                this.hp = this.hq.m_Zombie.transform.position;
-                this.hp.y = this.ho;
-                this.hq.m_Zombie.transform.position = this.hp;
+                this.game.m_Zombie.transform.position = new Vector3(Mathf.Cos((this.game.m_fSpawnAngle + 90) * Mathf.Deg2Rad), 0f, Mathf.Sin((this.game.m_fSpawnAngle + 90) * Mathf.Deg2Rad)) * this.game.m_fSpawnDistance;
+                this.fZombieY = ZGGame.ZombiePosY;
+                this.vZombiePos = this.game.m_Zombie.transform.position;
+                this.vZombiePos.y = this.fZombieY;
+                this.game.m_Zombie.transform.position = this.vZombiePos;
                 // The look target is held at ZombiePosY, so the zombie turns only about the
                 // vertical axis.
-                this.hq.m_Zombie.transform.LookAt(new Vector3(this.hq.m_Camera.transform.position.x, ZGGame.ZombiePosY, this.hq.m_Camera.transform.position.z));
+                this.game.m_Zombie.transform.LookAt(new Vector3(this.game.m_Camera.transform.position.x, ZGGame.ZombiePosY, this.game.m_Camera.transform.position.z));
                 // The round's FOV runs base to closest here, then to the distance-based value in
                 // state 3, then to 45 in state 5. Each step waits out its 1.5 s, so these tweens
                 // do not overlap on OnFOVUpdate.
-                iTween.ValueTo(this.hq.gameObject, iTween.Hash("from", this.hq.m_fBaseFOV, "to", this.hq.m_fClosestZoomFOV, "time", 1.5f, "onupdate", "OnFOVUpdate", "easetype", iTween.EaseType.easeInOutQuad));
-                this.hq.PlaySFXSound(this.hq.m_CamMoveSound);
+                iTween.ValueTo(this.game.gameObject, iTween.Hash("from", this.game.m_fBaseFOV, "to", this.game.m_fClosestZoomFOV, "time", 1.5f, "onupdate", "OnFOVUpdate", "easetype", iTween.EaseType.easeInOutQuad));
+                this.game.PlaySFXSound(this.game.m_CamMoveSound);
                 return Yield(3, new WaitForSeconds(1.5f));
             }
 
             private bool MoveLabelsAside()
             {
-                iTween.MoveTo(this.hq.m_DistanceLabel.gameObject, iTween.Hash("x", this.hq.m_fDistancePosX, "y", this.hq.m_fDistanceLabelPosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
-                iTween.MoveTo(this.hq.m_DistanceText.gameObject, iTween.Hash("x", this.hq.m_fDistancePosX, "y", this.hq.m_fDistanceValuePosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
-                iTween.MoveTo(this.hq.m_WindLabel.gameObject, iTween.Hash("x", this.hq.m_fWindPosX, "y", this.hq.m_fWindLabelPosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
-                if (this.hq.m_WindIndicator.gameObject.active)
+                iTween.MoveTo(this.game.m_DistanceLabel.gameObject, iTween.Hash("x", this.game.m_fDistancePosX, "y", this.game.m_fDistanceLabelPosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
+                iTween.MoveTo(this.game.m_DistanceText.gameObject, iTween.Hash("x", this.game.m_fDistancePosX, "y", this.game.m_fDistanceValuePosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
+                iTween.MoveTo(this.game.m_WindLabel.gameObject, iTween.Hash("x", this.game.m_fWindPosX, "y", this.game.m_fWindLabelPosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
+                if (this.game.m_WindIndicator.gameObject.active)
                 {
-                    iTween.MoveTo(this.hq.m_WindIndicator.gameObject, iTween.Hash("x", this.hq.m_fWindPosX, "y", this.hq.m_fWindIndicatorPosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
+                    iTween.MoveTo(this.game.m_WindIndicator.gameObject, iTween.Hash("x", this.game.m_fWindPosX, "y", this.game.m_fWindIndicatorPosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
                 }
-                iTween.MoveTo(this.hq.m_WindText.gameObject, iTween.Hash("x", this.hq.m_fWindPosX, "y", this.hq.m_fWindValuePosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
+                iTween.MoveTo(this.game.m_WindText.gameObject, iTween.Hash("x", this.game.m_fWindPosX, "y", this.game.m_fWindValuePosY, "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
                 return Yield(9, new WaitForSeconds(0.25f));
             }
         }
@@ -579,20 +579,20 @@ public partial class ZGGame : DTMonoBehaviour
     [Serializable]
     internal sealed partial class FadeToLevelGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
     {
-        internal ZGGame ia;
-        public FadeToLevelGenerator(ZGGame self_) { ia = self_; }
+        internal ZGGame game;
+        public FadeToLevelGenerator(ZGGame self_) { game = self_; }
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ZGGame.FadeToLevelGenerator.Enumerator(ia);
+            return new ZGGame.FadeToLevelGenerator.Enumerator(game);
         }
         [Serializable]
         internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
-            internal string ib;
-            internal int ic;
-            internal Color id;
-            internal ZGGame ie;
-            public Enumerator(ZGGame self_) { ie = self_; }
+            internal string szLevel;
+            internal int iAlpha;
+            internal Color c;
+            internal ZGGame game;
+            public Enumerator(ZGGame self_) { game = self_; }
         }
     }
 }

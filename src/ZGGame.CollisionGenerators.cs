@@ -100,7 +100,7 @@ public partial class ZGGame : DTMonoBehaviour
                             i++;
                         }
                     }
-                    ((System.Collections.CollectionBase)game.m_Collisions).Clear();
+                    game.m_Collisions.Clear();
 
                     // Only one collider is credited per shot. The list is cleared above, so the
                     // next shot starts from an empty set.
@@ -540,8 +540,7 @@ public partial class ZGGame : DTMonoBehaviour
                     {
                         // A clean miss waits 0.5 s. After a kill, hit or touch it waits 1 s so the
                         // reaction can play before aiming resumes.
-                        bool g = Yield(2, new UnityEngine.WaitForSeconds((!game.m_bZombieKilled && !game.m_bZombieHit && !game.m_bZombieTouched) ? 0.5f : 1));
-                        return g;
+                        return Yield(2, new UnityEngine.WaitForSeconds((!game.m_bZombieKilled && !game.m_bZombieHit && !game.m_bZombieTouched) ? 0.5f : 1));
                     }
                 }
             }

@@ -508,7 +508,7 @@ public partial class ZGGame : DTMonoBehaviour
                         return false;
                     case 2:
                         {
-                            nameField = (game.m_SheetResults.transform.Find("Name") as Transform).GetComponent(typeof(UITextField)) as UITextField;
+                            nameField = game.m_SheetResults.transform.Find("Name").GetComponent(typeof(UITextField)) as UITextField;
                             // This sends the name from the sheet's Name field with the zombie
                             // count and the current mode.
                             game.m_HSController.postScore(nameField.Text, game.m_iZombies, game.m_iMode);
@@ -521,11 +521,11 @@ public partial class ZGGame : DTMonoBehaviour
                             // A null or empty error means success.
                             if (string.IsNullOrEmpty(game.m_HSController.m_www.error))
                             {
-                                ((game.m_SheetResults.transform.Find("Message") as Transform).GetComponent(typeof(SpriteText)) as SpriteText).Text = "Score posted!";
+                                (game.m_SheetResults.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = "Score posted!";
                                 return Yield(5, new WaitForSeconds(1f));
                             }
                             game.PlaySFXSound(game.m_ErrorSound);
-                            ((game.m_SheetResults.transform.Find("Message") as Transform).GetComponent(typeof(SpriteText)) as SpriteText).Text = "There was an error posting the score to the server.";
+                            (game.m_SheetResults.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = "There was an error posting the score to the server.";
                             // The error shows for 3 s, then the controls return so the player can
                             // try again.
                             return Yield(4, new WaitForSeconds(3f));
@@ -533,13 +533,13 @@ public partial class ZGGame : DTMonoBehaviour
                     case 4:
                         {
                             game.PlayWritingSound();
-                            (game.m_SheetResults.transform.Find("Name") as Transform).gameObject.SetActiveRecursively(true);
-                            (game.m_SheetResults.transform.Find("ButtonPostScore") as Transform).gameObject.SetActiveRecursively(true);
-                            (game.m_SheetResults.transform.Find("ButtonAbort") as Transform).gameObject.SetActiveRecursively(true);
-                            (game.m_SheetResults.transform.Find("ButtonAchievements") as Transform).gameObject.SetActiveRecursively(true);
-                            (game.m_SheetResults.transform.Find("ButtonHighscores") as Transform).gameObject.SetActiveRecursively(true);
-                            (game.m_SheetResults.transform.Find("ButtonRetry") as Transform).gameObject.SetActiveRecursively(true);
-                            (game.m_SheetResults.transform.Find("Message") as Transform).gameObject.SetActiveRecursively(false);
+                            game.m_SheetResults.transform.Find("Name").gameObject.SetActiveRecursively(true);
+                            game.m_SheetResults.transform.Find("ButtonPostScore").gameObject.SetActiveRecursively(true);
+                            game.m_SheetResults.transform.Find("ButtonAbort").gameObject.SetActiveRecursively(true);
+                            game.m_SheetResults.transform.Find("ButtonAchievements").gameObject.SetActiveRecursively(true);
+                            game.m_SheetResults.transform.Find("ButtonHighscores").gameObject.SetActiveRecursively(true);
+                            game.m_SheetResults.transform.Find("ButtonRetry").gameObject.SetActiveRecursively(true);
+                            game.m_SheetResults.transform.Find("Message").gameObject.SetActiveRecursively(false);
                             YieldDefault(1);
                             return false;
                         }
@@ -559,14 +559,14 @@ public partial class ZGGame : DTMonoBehaviour
                     default:
                         {
                             game.PlayWritingSound();
-                            (game.m_SheetResults.transform.Find("Name") as Transform).gameObject.SetActiveRecursively(false);
-                            (game.m_SheetResults.transform.Find("ButtonPostScore") as Transform).gameObject.SetActiveRecursively(false);
-                            (game.m_SheetResults.transform.Find("ButtonAbort") as Transform).gameObject.SetActiveRecursively(false);
-                            (game.m_SheetResults.transform.Find("ButtonAchievements") as Transform).gameObject.SetActiveRecursively(false);
-                            (game.m_SheetResults.transform.Find("ButtonHighscores") as Transform).gameObject.SetActiveRecursively(false);
-                            (game.m_SheetResults.transform.Find("ButtonRetry") as Transform).gameObject.SetActiveRecursively(false);
-                            (game.m_SheetResults.transform.Find("Message") as Transform).gameObject.SetActiveRecursively(true);
-                            ((game.m_SheetResults.transform.Find("Message") as Transform).GetComponent(typeof(SpriteText)) as SpriteText).Text = "Posting score...";
+                            game.m_SheetResults.transform.Find("Name").gameObject.SetActiveRecursively(false);
+                            game.m_SheetResults.transform.Find("ButtonPostScore").gameObject.SetActiveRecursively(false);
+                            game.m_SheetResults.transform.Find("ButtonAbort").gameObject.SetActiveRecursively(false);
+                            game.m_SheetResults.transform.Find("ButtonAchievements").gameObject.SetActiveRecursively(false);
+                            game.m_SheetResults.transform.Find("ButtonHighscores").gameObject.SetActiveRecursively(false);
+                            game.m_SheetResults.transform.Find("ButtonRetry").gameObject.SetActiveRecursively(false);
+                            game.m_SheetResults.transform.Find("Message").gameObject.SetActiveRecursively(true);
+                            (game.m_SheetResults.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = "Posting score...";
                             // The short wait lets "Posting score..." appear before the request
                             // starts.
                             return Yield(2, new WaitForSeconds(0.2f));

@@ -7,7 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 14 (highscores, post score, achievements, weapons, in-game menu, gift, rate) and their rules.</summary>
+/// <summary>Highscores, post score, achievements, weapons, in-game menu, gift, rate, and their rules.</summary>
 public class MenuTests
 {
 	// A player who has seen the first hints and tutorials, at that progression level.
@@ -66,7 +66,7 @@ public class MenuTests
 		Assert.Equal("OK", client.GetStringAsync(url).Result);
 	}
 
-	// Job 8: the mode list, a local list or "No score yet.", the server's list, the error text when it is down.
+	// The mode list, a local list or "No score yet.", the server's list, the error text when it is down.
 	[Fact]
 	public void HighscoresListLocalOnlineAndServerDown()
 	{
@@ -96,7 +96,7 @@ public class MenuTests
 		t.NoErrors();
 	}
 
-	// Job 9: an empty or placeholder name is refused; a name posts, "Score posted!", and the online list shows it.
+	// An empty or placeholder name is refused; a name posts, "Score posted!", and the online list shows it.
 	[Fact]
 	public void PostScoreRefusesEmptyNamePostsAndListsIt()
 	{
@@ -127,7 +127,7 @@ public class MenuTests
 		t.NoErrors();
 	}
 
-	// Job 10: a head kill brings the total headshots counter to 10, which completes the first tier, listed checked and saved.
+	// A head kill brings the total headshots counter to 10, which completes the first tier, listed checked and saved.
 	[Fact]
 	public void AchievementCompletedListedAndSaved()
 	{
@@ -159,7 +159,7 @@ public class MenuTests
 		}
 	}
 
-	// Job 11: rifle to bow and back with the indicator icons, the bow's bend and charge, no switch with the grenade.
+	// Rifle to bow and back with the indicator icons, the bow's bend and charge, no switch with the grenade.
 	[Fact]
 	public void WeaponsSwitchBendAndGrenadeStays()
 	{
@@ -216,7 +216,7 @@ public class MenuTests
 		}
 	}
 
-	// Job 12: the in-game menu's Achievements, Highscores and Back, an option, Resume and Abort.
+	// The in-game menu's Achievements, Highscores and Back, an option, Resume and Abort.
 	[Fact]
 	public void InGameMenuResumesAbortsAndOpensSheets()
 	{
@@ -242,7 +242,7 @@ public class MenuTests
 		t.NoErrors();
 	}
 
-	// Job 13: the daily reward, Facebook and Twitter +40 once each (kept locked), the video +40, Close.
+	// The daily reward, Facebook and Twitter +40 once each (kept locked), the video +40, Close.
 	[Fact]
 	public void GiftRewardsAmmoOnceAndCloses()
 	{
@@ -292,7 +292,7 @@ public class MenuTests
 		}
 	}
 
-	// Job 14: the rate sheet comes once, after a kill from level 3; Rate opens the store and Ignore resumes.
+	// The rate sheet comes once, after a kill from level 3; Rate opens the store and Ignore resumes.
 	[Fact]
 	public void RateSheetOnceFromLevelThree()
 	{

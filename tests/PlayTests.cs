@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Start, options, progression, new game, challenges and their rules, results (DESIGN.md §6, jobs 1-7).
+/// Start, options, progression, new game, challenges and their rules, results.
 /// </summary>
 public class PlayTests
 {
@@ -100,7 +100,7 @@ public class PlayTests
 		t.Do("click ButtonChallenges", "wait 1", "click Button" + szMode, "wait 1", "click ButtonOk");
 	}
 
-	// Job 1: the scene loads the saved player, the start button brings the main menu.
+	// The scene loads the saved player, the start button brings the main menu.
 	[Fact]
 	public void Start_LoadsThePlayerAndOpensTheMainMenu()
 	{
@@ -124,7 +124,7 @@ public class PlayTests
 		t.Dispose();
 	}
 
-	// Job 2: Music, Sounds, Voices on both menus toggle, save, set the volumes and the checkboxes.
+	// Music, Sounds, Voices on both menus toggle, save, set the volumes and the checkboxes.
 	[Fact]
 	public void Options_ToggleSaveAndSetVolumes()
 	{
@@ -150,7 +150,7 @@ public class PlayTests
 		Assert.True(Reopen(t).Player.m_bSound);
 	}
 
-	// Job 3: hints, search, aim, fire (one ammo), head kill (level +1, +1 ammo, saved, next zombie),
+	// Hints, search, aim, fire (one ammo), head kill (level +1, +1 ammo, saved, next zombie),
 	// a miss back to aiming, the gift sheet at 0 ammo.
 	[Fact]
 	public void Progression_PlayedThroughRealShots()
@@ -211,7 +211,7 @@ public class PlayTests
 		t.Dispose();
 	}
 
-	// Job 4: a new game goes back to level 1 with 10 ammo and the share locks cleared.
+	// A new game goes back to level 1 with 10 ammo and the share locks cleared.
 	[Fact]
 	public void NewGame_RestartsAtLevelOne()
 	{
@@ -228,7 +228,7 @@ public class PlayTests
 		t.NoErrors();
 	}
 
-	// Job 5: the locks follow the level; a locked mode does nothing, an unlocked one shows its
+	// The locks follow the level; a locked mode does nothing, an unlocked one shows its
 	// hint, then starts.
 	[Fact]
 	public void ChallengesMenu_LocksHintAndStart()
@@ -251,7 +251,7 @@ public class PlayTests
 		t.NoErrors();
 	}
 
-	// Job 6 and the scoring rules: each challenge played to its end; the bullets (grenades) left
+	// Challenges and the scoring rules: each challenge played to its end; the bullets (grenades) left
 	// after every shot and the result show each mode's costs, rewards and end.
 	[Theory]
 	[InlineData("HeadShots", "HT", "-1 -1", "1 Headshot")]
@@ -277,7 +277,7 @@ public class PlayTests
 		t.NoErrors();
 	}
 
-	// Job 7: the result, the local scores best first, "New Local High Score!" only past the best;
+	// The result, the local scores best first, "New Local High Score!" only past the best;
 	// Retry, Achievements, Highscores, Abort.
 	[Fact]
 	public void Results_ScoresAndButtons()

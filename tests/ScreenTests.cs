@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15-22 (screens, native and ad calls, back key, zombie animation, message boxes,
-/// confirmation, outside callbacks, flash and audio mixing), the phone, and their rules.</summary>
+/// <summary>Screens, native and ad calls, back key, zombie animation, message boxes,
+/// confirmation, outside callbacks, flash and audio mixing, the phone, and their rules.</summary>
 public class ScreenTests
 {
 	// Records the animation events a zombie sends, beside the game's own listener.
@@ -50,7 +50,7 @@ public class ScreenTests
 		return t.Log.Count(l => l == line);
 	}
 
-	// Job 15: the intro always loads after fade and label; the ending only once it was seen.
+	// The intro always loads after fade and label; the ending only once it was seen.
 	[Fact]
 	public void WatchIntroAndEnding()
 	{
@@ -81,7 +81,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 16: the native buttons reach the SDK, the banner follows the menus (Exit: OutsideCallbacks).
+	// The native buttons reach the SDK, the banner follows the menus (Exit: OutsideCallbacks).
 	[Fact]
 	public void NativeAndAdButtons()
 	{
@@ -103,7 +103,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 17: back at start and main menu goes native, closes the gift sheet, leaves aiming.
+	// Back at start and main menu goes native, closes the gift sheet, leaves aiming.
 	[Fact]
 	public void BackKey()
 	{
@@ -130,7 +130,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 18: idle animations chain; a body hit plays its animation and shows one decal; a head
+	// Idle animations chain; a body hit plays its animation and shows one decal; a head
 	// kill plays the death animation with its fall-sound event and hides the blown head.
 	[Fact]
 	public void ZombieAnimationAndParts()
@@ -166,7 +166,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 19: queued messages show one at a time, popping in, holding, fading out.
+	// Queued messages show one at a time, popping in, holding, fading out.
 	[Fact]
 	public void MessageBoxes()
 	{
@@ -194,7 +194,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 20: Play with progress shows the level; Back returns, Yes keeps it, No restarts at 1.
+	// Play with progress shows the level; Back returns, Yes keeps it, No restarts at 1.
 	[Fact]
 	public void ConfirmationSheet()
 	{
@@ -220,7 +220,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Job 21: sign-in at start, then the achievements are loaded (those reported on an earlier run) and
+	// Sign-in at start, then the achievements are loaded (those reported on an earlier run) and
 	// reported; Exit blacks the screen, locks input, and the quit interstitial's answer quits.
 	[Fact]
 	public void OutsideCallbacks()
@@ -246,7 +246,7 @@ public class ScreenTests
 		again.NoErrors();
 	}
 
-	// Job 22: a flash fades out and hides; music ducks while a voice plays and comes back.
+	// A flash fades out and hides; music ducks while a voice plays and comes back.
 	[Fact]
 	public void FlashAndAudioMixing()
 	{
@@ -298,7 +298,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Issue 7: GetAnimFromData on a present, an empty and a missing animation.
+	// GetAnimFromData on a present, an empty and a missing animation.
 	[Fact]
 	public void AnimationData()
 	{
@@ -316,7 +316,7 @@ public class ScreenTests
 		t.NoErrors();
 	}
 
-	// Issue 7: body-part targets are drawn without putting back, then the head; a new game refills;
+	// Body-part targets are drawn without putting back, then the head; a new game refills;
 	// the idle animations come each once per round, the hat refilling itself when empty.
 	[Fact]
 	public void BodyPartTargetsDrawnWithoutPuttingBack()

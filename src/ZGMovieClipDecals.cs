@@ -23,10 +23,9 @@ public class ZGMovieClipDecals : ZGMovieClipZombiePart
 	{
 		base.Awake();
 		Transform t;
-		IEnumerator __enumerator4 = UnityRuntimeServices.GetEnumerator(transform);
-		while (__enumerator4.MoveNext()) {
-			object e = __enumerator4.Current;
-			t = ((Transform)(e));
+		IEnumerator children = UnityRuntimeServices.GetEnumerator(transform);
+		while (children.MoveNext()) {
+			t = (Transform)children.Current;
 			m_Decals.Add(t);
 			t.gameObject.SetActiveRecursively(false);
 		}

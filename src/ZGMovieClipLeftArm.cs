@@ -12,13 +12,8 @@ public class ZGMovieClipLeftArm : ZGMovieClipZombieType
 	{
 		bool isBlown;
 		bool isRippedOff;
-		bool bReturnValue;
 		isBlown = m_Zombie.m_LeftArmDamageInfo.m_iHealth == 0;
 		isRippedOff = m_Zombie.m_LeftArmDamageInfo.m_bRippedOff;
-		bReturnValue = isBlown;
-		if (!(bReturnValue)) {
-			bReturnValue = isRippedOff;
-		}
-		return bReturnValue;
+		return isBlown || isRippedOff;
 	}
 }

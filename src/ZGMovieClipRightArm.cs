@@ -13,13 +13,8 @@ public class ZGMovieClipRightArm : ZGMovieClipZombieType
 	{
 		bool isBlown;
 		bool isRippedOff;
-		bool bReturnValue;
 		isBlown = m_Zombie.m_RightArmDamageInfo.m_iHealth == 0;
 		isRippedOff = m_Zombie.m_RightArmDamageInfo.m_bRippedOff;
-		bReturnValue = isBlown;
-		if (!(bReturnValue)) {
-			bReturnValue = isRippedOff;
-		}
-		return bReturnValue;
+		return isBlown || isRippedOff;
 	}
 }

@@ -49,7 +49,7 @@ public static class Scene
 		Hidden(game.m_Bullet);
 		game.m_GrenadeProjectile = Node("GrenadeProjectile", null, 0, 0, 0);
 		game.m_GrenadeProjectile.AddComponent<Rigidbody>();
-		Box(game.m_GrenadeProjectile, new Vector3(0.2f, 0.2f, 0.2f)).bounciness = 0.5f;
+		Box(game.m_GrenadeProjectile, new Vector3(0.2f, 0.2f, 0.2f)).material.bounciness = 0.5f;
 		game.m_GrenadeProjectile.AddComponent<ZGGrenadeCollider>();
 		game.m_GrenadeProjectile.AddComponent<DontGoThroughThings>();
 		Hidden(game.m_GrenadeProjectile);

@@ -54,7 +54,7 @@ namespace UnityEngine
 						{
 							next.Add((a, b));
 							if (!contacts.Contains((a, b))) reports.Add((rb, b));
-							PushOut(rb, ba, bb, Math.Max(a.bounciness, b.bounciness));
+							PushOut(rb, ba, bb, Math.Max(a.material.bounciness, b.material.bounciness));
 						}
 						else if (Overlap(ba, bb, 1e-3f) && contacts.Contains((a, b))) next.Add((a, b));
 					}
@@ -149,9 +149,14 @@ namespace UnityEngine
 		public void MovePosition(Vector3 position) { moveTo = position; }
 	}
 
+	public class PhysicMaterial : Object
+	{
+		public float bounciness { get; set; }
+	}
+
 	public class Collider : Component
 	{
-		public float bounciness;
+		public PhysicMaterial material { get; set; } = new PhysicMaterial();
 		public bool enabled { get; set; } = true;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}

@@ -290,7 +290,7 @@ namespace UnityEngine
 			object result;
 			try { result = m.Invoke(target, args); }
 			catch (TargetInvocationException e) { Log(e.InnerException.ToString()); return; }
-			if (result is IEnumerator e2 && target is MonoBehaviour b) StartRoutine(b, e2, null);
+			if (result is IEnumerator routine && target is MonoBehaviour b) StartRoutine(b, routine, null);
 		}
 
 		public static void SetMousePosition(float x, float y) { Input.mouse = new Vector3(x, y, 0); }

@@ -16,21 +16,17 @@ public partial class ZGGame : DTMonoBehaviour
 		if (m_PlayerInfo.m_bEverSeenEnding) {
 			PlayWritingSound();
 			m_BlackScreen.SetActiveRecursively(true);
-			Color c1;
-			float a;
-			c1 = m_BlackScreen.GetComponent<Renderer>().material.color;
-			a = 0;
-			c1.a = a;
+			Color color = m_BlackScreen.GetComponent<Renderer>().material.color;
+			color.a = 0;
 			// Alpha is forced to 0 so the fade always starts from transparent, even if the
 			// material was left opaque.
-			m_BlackScreen.GetComponent<Renderer>().material.color = c1;
+			m_BlackScreen.GetComponent<Renderer>().material.color = color;
 			iTween.FadeTo(m_BlackScreen, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
 			// Same 0.5 s as the fade, so the screen is fully black before the loading label shows.
 			yield return new WaitForSeconds(0.5f);
 			m_LoadingLabel.SetActiveRecursively(true);
 			yield return new WaitForSeconds(0.2f);
-			string strEndingLevelName;
-			strEndingLevelName = "Ending";
+			string strEndingLevelName = "Ending";
 			Application.LoadLevel(strEndingLevelName);
 		} else {
 			PlaySFXSound(m_MessageBoxSound);
@@ -41,18 +37,14 @@ public partial class ZGGame : DTMonoBehaviour
 		PunchButton(m_SheetMainMenu.transform.Find("ButtonWatchIntro").gameObject);
 		PlayWritingSound();
 		m_BlackScreen.SetActiveRecursively(true);
-		Color c2;
-		float a;
-		c2 = m_BlackScreen.GetComponent<Renderer>().material.color;
-		a = 0;
-		c2.a = a;
-		m_BlackScreen.GetComponent<Renderer>().material.color = c2;
+		Color color = m_BlackScreen.GetComponent<Renderer>().material.color;
+		color.a = 0;
+		m_BlackScreen.GetComponent<Renderer>().material.color = color;
 		iTween.FadeTo(m_BlackScreen, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
 		yield return new WaitForSeconds(0.5f);
 		m_LoadingLabel.SetActiveRecursively(true);
 		yield return new WaitForSeconds(0.2f);
-		string strIntroLevelName;
-		strIntroLevelName = "Intro";
+		string strIntroLevelName = "Intro";
 		Application.LoadLevel(strIntroLevelName);
 	}
 	/// <summary>
@@ -65,11 +57,11 @@ public partial class ZGGame : DTMonoBehaviour
 		m_Weapon.SetState(ZGWeapon.State_Holstered);
 		yield return new WaitForSeconds(1f);
 		// Only the rifle leads to the bow; any other current weapon switches to the rifle.
-		SetWeapon((((ZGWeapon)(m_Weapon)) == ((ZGWeapon)(m_Rifle))) ? ((ZGWeapon)(m_Bow)) : ((ZGWeapon)(m_Rifle)));
+		SetWeapon((m_Weapon == m_Rifle) ? m_Bow : m_Rifle);
 		UpdateWeaponIndicator();
 		m_Weapon.SetState(ZGWeapon.State_Draw);
 		SetState(State_Aiming);
-		NativeInterfaceHelper.DoSwitchWeapon((RuntimeServices.op_Addition(((ZGWeapon)(m_Weapon)), string.Empty)));
+		NativeInterfaceHelper.DoSwitchWeapon(RuntimeServices.op_Addition(m_Weapon, string.Empty));
 	}
 	/// <summary>
 	/// Hides the aiming HUD and slides the buttons to y -12 over 0.25 s. The 0.5 s wait lets these

@@ -9,7 +9,6 @@ public partial class ZGGame : DTMonoBehaviour
 {
 	public virtual IEnumerator StartSearchZombie()
 	{
-		int i;
 		float fLevelRatio;
 		float fWindLevelRatio;
 		float fMinDistance;
@@ -257,28 +256,27 @@ public partial class ZGGame : DTMonoBehaviour
 	public virtual void OnDistanceUpdate(float fDistance)
 	{
 		// Int plus string concatenates, so 123.6 shows as "124m".
-		m_DistanceText.Text = (string)((RuntimeServices.op_Addition(Mathf.RoundToInt(fDistance), "m")));
+		m_DistanceText.Text = RuntimeServices.op_Addition(Mathf.RoundToInt(fDistance), "m");
 	}
 	public virtual void OnWindStrengthUpdate(float fWind)
 	{
-		m_WindText.Text = (string)((RuntimeServices.op_Addition(Mathf.RoundToInt(fWind), "km")));
+		m_WindText.Text = RuntimeServices.op_Addition(Mathf.RoundToInt(fWind), "km");
 	}
 	public virtual void OnWindAngleUpdate(float fAngle)
 	{
 		IEnumerator children = UnityRuntimeServices.GetEnumerator(m_WindIndicator);
 		while (children.MoveNext())
 		{
-			object temp = children.Current;
-			if(!(temp is Transform)) temp = RuntimeServices.Coerce(temp, typeof(Transform));
-			Transform t = (Transform)temp;
+			object current = children.Current;
+			if(!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
+			Transform t = (Transform)current;
 
 			{
 				// Every child of the indicator is tilted -75 on X, and the wind angle is applied
 				// on Z.
-				Vector3 temp2 = new Vector3(-75, 0, fAngle);
-				Quaternion temp3 = t.localRotation;
-				temp3.eulerAngles = temp2;
-				t.localRotation = temp3;
+				Quaternion rotation = t.localRotation;
+				rotation.eulerAngles = new Vector3(-75, 0, fAngle);
+				t.localRotation = rotation;
 			}
 		}
 
@@ -316,10 +314,9 @@ public partial class ZGGame : DTMonoBehaviour
 		m_Sheet.SetActiveRecursively(true);
 		{
 			// The sheet starts at y -20 and slides to 0.
-			int temp5 = -20;
-			Vector3 temp6 = m_Sheet.transform.position;
-			temp6.y = temp5;
-			m_Sheet.transform.position = temp6;
+			Vector3 position = m_Sheet.transform.position;
+			position.y = -20;
+			m_Sheet.transform.position = position;
 		}
 		iTween.MoveTo(m_Sheet.gameObject, iTween.Hash("y", 0, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad));
 		PlayPaperSound();

@@ -363,34 +363,29 @@ public partial class ZGGame : DTMonoBehaviour
 	{
 		// The label rests at 0.4. ScaleFrom starts it at 0.425 and shrinks it back over 0.5 s,
 		// then calls this method again, so the pulse loops until iTween.Stop.
-		var val = 0.4f;
-		Vector3 tempVar = m_TutorialLabel.transform.localScale;
-		tempVar.x = val;
-		m_TutorialLabel.transform.localScale = tempVar;
-		var val2 = 0.4f;
-		Vector3 tempVar2 = m_TutorialLabel.transform.localScale;
-		tempVar2.y = val2;
-		m_TutorialLabel.transform.localScale = tempVar2;
+		Vector3 vScale = m_TutorialLabel.transform.localScale;
+		vScale.x = 0.4f;
+		m_TutorialLabel.transform.localScale = vScale;
+		vScale = m_TutorialLabel.transform.localScale;
+		vScale.y = 0.4f;
+		m_TutorialLabel.transform.localScale = vScale;
 		iTween.ScaleFrom(m_TutorialLabel.gameObject, iTween.Hash("x", 0.425f, "y", 0.425f, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoTutorialScalePulse"));
 	}
 
 	virtual public void DoInfluenceIndicatorPulse()
 	{
-		var val = 1.0f;
-		Vector3 tempVar = m_InfluenceIndicator.localScale;
-		tempVar.z = val;
-		m_InfluenceIndicator.localScale = tempVar;
-		var val2 = 2.0f;
-		Vector3 tempVar2 = m_InfluenceIndicator.localScale;
-		tempVar2.x = val2;
-		m_InfluenceIndicator.localScale = tempVar2;
+		Vector3 vScale = m_InfluenceIndicator.localScale;
+		vScale.z = 1.0f;
+		m_InfluenceIndicator.localScale = vScale;
+		vScale = m_InfluenceIndicator.localScale;
+		vScale.x = 2.0f;
+		m_InfluenceIndicator.localScale = vScale;
 		// While visible, the indicator rests at alpha 0.2 and fades down from 0.5 every 0.1 s.
 		// While hidden, both ends are 0, so the loop keeps running unseen. A change to the
 		// visibility flag shows on the next cycle.
-		var val3 = (!m_bInfluenceIndicatorVisible) ? 0.0f : 0.2f;
-		Color tempVar3 = m_InfluenceIndicator.GetComponent<Renderer>().material.color;
-		tempVar3.a = val3;
-		m_InfluenceIndicator.GetComponent<Renderer>().material.color = tempVar3;
+		Color color = m_InfluenceIndicator.GetComponent<Renderer>().material.color;
+		color.a = (!m_bInfluenceIndicatorVisible) ? 0.0f : 0.2f;
+		m_InfluenceIndicator.GetComponent<Renderer>().material.color = color;
 		iTween.FadeFrom(m_InfluenceIndicator.gameObject, iTween.Hash("alpha", (!m_bInfluenceIndicatorVisible) ? 0.0f : 0.5f, "time", 0.1f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoInfluenceIndicatorPulse"));
 	}
 

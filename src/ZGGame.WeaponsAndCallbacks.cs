@@ -140,7 +140,7 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public virtual IEnumerator SpawnExplosionDirt()
 	{
-		Transform container = UnityEngine.Object.Instantiate(m_EffectContainer) as Transform;
+		Transform container = UnityEngine.Object.Instantiate(m_EffectContainer);
 		container.position = m_GrenadeProjectile.transform.position;
 		Quaternion rotation = container.rotation;
 		// The container is rotated opposite to m_fSpawnAngle around the vertical axis, and every
@@ -151,9 +151,9 @@ public partial class ZGGame : DTMonoBehaviour
 		// container's origin.
 		for (int i = 0; i < 20; i++)
 		{
-			Transform transform = UnityEngine.Object.Instantiate(m_ExplosionRockPrefabs[Maths.RandomInt(m_ExplosionRockPrefabs.Length)]) as Transform;
-			transform.parent = container;
-			transform.localPosition = Vector3.zero;
+			Transform rock = UnityEngine.Object.Instantiate(m_ExplosionRockPrefabs[Maths.RandomInt(m_ExplosionRockPrefabs.Length)]);
+			rock.parent = container;
+			rock.localPosition = Vector3.zero;
 		}
 		// Destroying the container after four seconds also removes every rock parented to it.
 		yield return new WaitForSeconds(4f);
@@ -172,9 +172,9 @@ public partial class ZGGame : DTMonoBehaviour
 		GameObject grenadeIcon = m_WeaponIndicator.transform.Find("GrenadeIcon").gameObject;
 		// Exactly the icon of the current weapon is shown; if m_Weapon matches none of the three,
 		// all icons are hidden.
-		rifleIcon.active = ((UnityEngine.Object)m_Weapon == (UnityEngine.Object)m_Rifle);
-		bowIcon.active = ((UnityEngine.Object)m_Weapon == (UnityEngine.Object)m_Bow);
-		grenadeIcon.active = ((UnityEngine.Object)m_Weapon == (UnityEngine.Object)m_Grenade);
+		rifleIcon.active = (m_Weapon == m_Rifle);
+		bowIcon.active = (m_Weapon == m_Bow);
+		grenadeIcon.active = (m_Weapon == m_Grenade);
 	}
 
 	public virtual void UpdateTouches()

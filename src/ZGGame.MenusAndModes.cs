@@ -372,38 +372,38 @@ public partial class ZGGame : DTMonoBehaviour
 
 	/// <summary>
 	/// Buttons are switched on and off by clearing their callback target rather than deactivating
-	/// them, so they stay visible. A state with no sheet of its own leaves transform null before
+	/// them, so they stay visible. A state with no sheet of its own leaves sheet null before
 	/// enumeration.
 	/// </summary>
 	public virtual void EnableButtons(bool bEnable, int iState)
 	{
-		Transform transform = null;
+		Transform sheet = null;
 		if (iState == ZGGame.State_MainMenu)
 		{
-			transform = this.m_SheetMainMenu.transform;
+			sheet = this.m_SheetMainMenu.transform;
 		}
 		else if (iState == ZGGame.State_ChallengesMenu)
 		{
-			transform = this.m_SheetChallengesMenu.transform;
+			sheet = this.m_SheetChallengesMenu.transform;
 		}
 		else if (iState == ZGGame.State_InGameMenu)
 		{
-			transform = this.m_SheetInGameMenu.transform;
+			sheet = this.m_SheetInGameMenu.transform;
 		}
 		else if (iState == ZGGame.State_Achievements)
 		{
-			transform = this.m_SheetAchievements.transform;
+			sheet = this.m_SheetAchievements.transform;
 		}
 		else if (iState == ZGGame.State_Highscores)
 		{
-			transform = this.m_SheetHighscores.transform;
+			sheet = this.m_SheetHighscores.transform;
 		}
 		else if (iState == ZGGame.State_Results)
 		{
-			transform = this.m_SheetResults.transform;
+			sheet = this.m_SheetResults.transform;
 		}
 
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(sheet);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
@@ -681,9 +681,9 @@ public partial class ZGGame : DTMonoBehaviour
 			{
 				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform));
 			}
-			Transform transform = (Transform)current;
-			this.DisableZombieCollisions(transform);
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform);
+			Transform child = (Transform)current;
+			this.DisableZombieCollisions(child);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 		}
 	}
 

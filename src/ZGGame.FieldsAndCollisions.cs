@@ -395,13 +395,12 @@ public partial class ZGGame : DTMonoBehaviour
 			Collision collisionInfo = null;
 			Collision collision = null;
 			var bFoundHead = false;
-			var zombieHead = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_head_angle1")).gameObject;
+			var zombieHead = m_Zombie.transform.Find ("Parts/zombie_head_angle1").gameObject;
 			// In body-parts mode the head takes priority only when the head is the current target;
 			// otherwise it has to win on distance like any other part.
 			if (m_iMode != Mode_BodyParts || m_iTarget == Target_Head) {
 				for (i = 0; i < m_Collisions.length; i++) {
-					object r0 = m_Collisions [i];
-					collision = (Collision)((r0 is Collision) ? r0 : Boo.Lang.Runtime.RuntimeServices.Coerce (r0, typeof(Collision)));
+					collision = (Collision)m_Collisions [i];
 					if (collision.gameObject == zombieHead) {
 						collisionInfo = collision;
 						bFoundHead = true;
@@ -415,8 +414,7 @@ public partial class ZGGame : DTMonoBehaviour
 				// collision wins.
 				float fClosestDistance = 99999999;
 				for (i = 0; i < m_Collisions.length; i++) {
-					object r1 = m_Collisions [i];
-					collision = (Collision)((r1 is Collision) ? r1 : Boo.Lang.Runtime.RuntimeServices.Coerce (r1, typeof(Collision)));
+					collision = (Collision)m_Collisions [i];
 					var fDist = (m_Bullet.GetComponent<Collider> ().bounds.center - collision.gameObject.GetComponent<Collider> ().bounds.center).magnitude;
 					if (fDist >= fClosestDistance)
 						continue;
@@ -430,13 +428,13 @@ public partial class ZGGame : DTMonoBehaviour
 			if (collisionInfo.gameObject == m_Ground) {
 				m_Bullet.SetActiveRecursively (false);
 				m_BulletSound.Stop ();
-				((DTFlashAnimator)m_Zombie).ResumeAnim ();
+				m_Zombie.ResumeAnim ();
 				StartCoroutine_Auto (SpawnHitEffect (10));
 				// The camera counts as having followed the bullet when it is within the zombie's
 				// distance from the start position plus 50. Only then do the miss sound, the
 				// camera punch and the state change run; a shot that lands far past the zombie
 				// skips them.
-				if (!((((Component)m_Camera).transform.position - m_vCameraPos).magnitude >= (((Component)m_Zombie).transform.position - m_vCameraPos).magnitude + 50)) {
+				if (!((m_Camera.transform.position - m_vCameraPos).magnitude >= (m_Zombie.transform.position - m_vCameraPos).magnitude + 50)) {
 					if (m_Weapon == m_Rifle)
 						PlaySFXSound (m_GroundHitSounds);
 					else
@@ -460,22 +458,22 @@ public partial class ZGGame : DTMonoBehaviour
 				m_iZombiesInARow = 0;
 				m_iMissedAShot = true;
 			} else {
-				var zombieJaw = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_jaw_angle1")).gameObject;
-				var zombieUpperTorso = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_uppertorso")).gameObject;
-				var zombieLowerTorso = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_lowertorso")).gameObject;
-				var zombieHip = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_hip")).gameObject;
-				var zombieLeftArm = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_leftupper_arm1")).gameObject;
-				var zombieLeftForearm = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_leftlower_arm1")).gameObject;
-				var zombieLeftHand = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_left_hand1")).gameObject;
-				var zombieRightArm = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_rightupper_arm1")).gameObject;
-				var zombieRightForearm = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_rightlower_arm1")).gameObject;
-				var zombieRightHand = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_right_hand1")).gameObject;
-				var zombieLeftLeg = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_leftlower_leg")).gameObject;
-				var zombieLeftThigh = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_leftupper_leg")).gameObject;
-				var zombieLeftFoot = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_left_foot")).gameObject;
-				var zombieRightLeg = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_rightlower_leg")).gameObject;
-				var zombieRightThigh = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_rightupper_leg")).gameObject;
-				var zombieRightFoot = ((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_right_foot")).gameObject;
+				var zombieJaw = m_Zombie.transform.Find ("Parts/zombie_jaw_angle1").gameObject;
+				var zombieUpperTorso = m_Zombie.transform.Find ("Parts/zombie_uppertorso").gameObject;
+				var zombieLowerTorso = m_Zombie.transform.Find ("Parts/zombie_lowertorso").gameObject;
+				var zombieHip = m_Zombie.transform.Find ("Parts/zombie_hip").gameObject;
+				var zombieLeftArm = m_Zombie.transform.Find ("Parts/zombie_leftupper_arm1").gameObject;
+				var zombieLeftForearm = m_Zombie.transform.Find ("Parts/zombie_leftlower_arm1").gameObject;
+				var zombieLeftHand = m_Zombie.transform.Find ("Parts/zombie_left_hand1").gameObject;
+				var zombieRightArm = m_Zombie.transform.Find ("Parts/zombie_rightupper_arm1").gameObject;
+				var zombieRightForearm = m_Zombie.transform.Find ("Parts/zombie_rightlower_arm1").gameObject;
+				var zombieRightHand = m_Zombie.transform.Find ("Parts/zombie_right_hand1").gameObject;
+				var zombieLeftLeg = m_Zombie.transform.Find ("Parts/zombie_leftlower_leg").gameObject;
+				var zombieLeftThigh = m_Zombie.transform.Find ("Parts/zombie_leftupper_leg").gameObject;
+				var zombieLeftFoot = m_Zombie.transform.Find ("Parts/zombie_left_foot").gameObject;
+				var zombieRightLeg = m_Zombie.transform.Find ("Parts/zombie_rightlower_leg").gameObject;
+				var zombieRightThigh = m_Zombie.transform.Find ("Parts/zombie_rightupper_leg").gameObject;
+				var zombieRightFoot = m_Zombie.transform.Find ("Parts/zombie_right_foot").gameObject;
 				// A head hit is always a kill, whatever the weapon or the mode.
 				if (collisionInfo.gameObject == zombieHead) {
 					m_bZombieKilled = true;
@@ -492,13 +490,13 @@ public partial class ZGGame : DTMonoBehaviour
 						StartCoroutine_Auto (SpawnBlood (zombieHead.transform, m_Zombie, 15));
 					} else {
 						PlayAnimation (m_Zombie, "bow_head");
-						((Component)((Component)m_Zombie).transform.Find ("Parts/zombie_head_angle1/decals")).gameObject.SetActiveRecursively (true);
+						m_Zombie.transform.Find ("Parts/zombie_head_angle1/decals").gameObject.SetActiveRecursively (true);
 						StartCoroutine_Auto (SpawnBlood (zombieHead.transform, m_Zombie, 5));
 					}
 					PunchCameraPosition (false);
 					var vBestPos = zombieHead.transform.position;
 					vBestPos += RotateFromViewAngle (m_vBulletCamOffset);
-					((Component)m_Camera).transform.position = ((Component)m_Camera).transform.position + (vBestPos - ((Component)m_Camera).transform.position) / 2f;
+					m_Camera.transform.position = m_Camera.transform.position + (vBestPos - m_Camera.transform.position) / 2f;
 					if (m_iMode == Mode_Progression) {
 						// The unlock state of every mode is recorded before the level rises, so
 						// later code can compare before and after and see what this kill unlocked.
@@ -576,7 +574,7 @@ public partial class ZGGame : DTMonoBehaviour
 					if (!Boo.Lang.Runtime.RuntimeServices.ToBool (m_PlayerInfo.m_completedAchievements [ZGAchievement.ShootEveryBodyPartAndHead]) && m_bHitLeftArm && m_bHitRightArm && m_bHitLeftLeg && m_bHitRightLeg && m_bHitTorso)
 						CompleteAchievement (ZGAchievement.ShootEveryBodyPartAndHead);
 					UpdateCountLabels ();
-					iTween.PunchPosition (((Component)m_ValueB).gameObject, iTween.Hash (new object[] { "y", -0.25f, "time", 0.25f }));
+					iTween.PunchPosition (m_ValueB.gameObject, iTween.Hash (new object[] { "y", -0.25f, "time", 0.25f }));
 					// This cancels the delayed return to aiming that an earlier body hit may have
 					// scheduled, so that it cannot cut the kill camera short. KillShotDone returns
 					// to aiming once the camera move finishes.
@@ -589,7 +587,7 @@ public partial class ZGGame : DTMonoBehaviour
 					// The camera and the skybox sink by the same amount over the same time and
 					// easing, so the sky stays still relative to the view. Only the camera tween
 					// calls KillShotDone.
-					iTween.MoveBy (((Component)m_Camera).gameObject, iTween.Hash (new object[] { "y", -1, "time", 3, "easetype", iTween.EaseType.easeInOutQuart, "oncompletetarget", ((Component)this).gameObject, "oncomplete", "KillShotDone" }));
+					iTween.MoveBy (m_Camera.gameObject, iTween.Hash (new object[] { "y", -1, "time", 3, "easetype", iTween.EaseType.easeInOutQuart, "oncompletetarget", this.gameObject, "oncomplete", "KillShotDone" }));
 					iTween.MoveBy (m_SkyBox, iTween.Hash (new object[] { "y", -1, "time", 3, "easetype", iTween.EaseType.easeInOutQuart }));
 				} else {
 					var bDoGibSound = false;
@@ -619,19 +617,19 @@ public partial class ZGGame : DTMonoBehaviour
 								TryIncrementBodyPartHit (Target_Torso);
 						if (collisionInfo.gameObject == zombieUpperTorso || collisionInfo.gameObject == zombieLowerTorso)
 							m_bHitTorso = true;
-					} else if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftArm || ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftForearm || collisionInfo.gameObject == zombieLeftHand) {
+					} else if (collisionInfo.gameObject.transform.parent.gameObject == zombieLeftArm || collisionInfo.gameObject.transform.parent.gameObject == zombieLeftForearm || collisionInfo.gameObject == zombieLeftHand) {
 						PlayAnimation (m_Zombie, "rifle_leftarm");
-						if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftArm || ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftForearm) {
+						if (collisionInfo.gameObject.transform.parent.gameObject == zombieLeftArm || collisionInfo.gameObject.transform.parent.gameObject == zombieLeftForearm) {
 							m_Zombie.m_LeftArmDamageInfo.m_iRifleShots = m_Zombie.m_LeftArmDamageInfo.m_iRifleShots + 1;
 							// Only a rifle hit on the upper arm can blow the limb off, with a 50%
 							// chance. In body-parts mode this also requires the mirrored target to
 							// be current.
-							if (m_Weapon == m_Rifle && ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftArm && !(Random.value <= 0.5f))
+							if (m_Weapon == m_Rifle && collisionInfo.gameObject.transform.parent.gameObject == zombieLeftArm && !(Random.value <= 0.5f))
 								if (m_iMode != Mode_BodyParts || m_iTarget == Target_RightArm) {
 									m_Zombie.m_LeftArmDamageInfo.m_iHealth = 0;
 									iBloods = 10;
 									bDoGibSound = true;
-									StartCoroutine_Auto (SpawnBlood (((Component)collisionInfo.gameObject.transform.parent).transform, m_Zombie, 20));
+									StartCoroutine_Auto (SpawnBlood (collisionInfo.gameObject.transform.parent.transform, m_Zombie, 20));
 									// The collisions of the detached limb are turned off so that
 									// later bullets cannot hit it.
 									DisableZombieCollisions (collisionInfo.gameObject.transform.parent);
@@ -646,16 +644,16 @@ public partial class ZGGame : DTMonoBehaviour
 						if (m_iMode == Mode_BodyParts)
 							TryIncrementBodyPartHit (Target_RightArm);
 						m_bHitRightArm = true;
-					} else if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightArm || ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightForearm || collisionInfo.gameObject == zombieRightHand) {
+					} else if (collisionInfo.gameObject.transform.parent.gameObject == zombieRightArm || collisionInfo.gameObject.transform.parent.gameObject == zombieRightForearm || collisionInfo.gameObject == zombieRightHand) {
 						PlayAnimation (m_Zombie, "rifle_rightarm");
-						if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightArm || ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightForearm) {
+						if (collisionInfo.gameObject.transform.parent.gameObject == zombieRightArm || collisionInfo.gameObject.transform.parent.gameObject == zombieRightForearm) {
 							m_Zombie.m_RightArmDamageInfo.m_iRifleShots = m_Zombie.m_RightArmDamageInfo.m_iRifleShots + 1;
-							if (m_Weapon == m_Rifle && ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightArm && !(Random.value <= 0.5f))
+							if (m_Weapon == m_Rifle && collisionInfo.gameObject.transform.parent.gameObject == zombieRightArm && !(Random.value <= 0.5f))
 								if (m_iMode != Mode_BodyParts || m_iTarget == Target_LeftArm) {
 									m_Zombie.m_RightArmDamageInfo.m_iHealth = 0;
 									iBloods = 10;
 									bDoGibSound = true;
-									StartCoroutine_Auto (SpawnBlood (((Component)collisionInfo.gameObject.transform.parent).transform, m_Zombie, 20));
+									StartCoroutine_Auto (SpawnBlood (collisionInfo.gameObject.transform.parent.transform, m_Zombie, 20));
 									DisableZombieCollisions (collisionInfo.gameObject.transform.parent);
 									if (!Boo.Lang.Runtime.RuntimeServices.ToBool (m_PlayerInfo.m_completedAchievements [ZGAchievement.BlastOffArm]))
 										CompleteAchievement (ZGAchievement.BlastOffArm);
@@ -664,23 +662,23 @@ public partial class ZGGame : DTMonoBehaviour
 						if (m_iMode == Mode_BodyParts)
 							TryIncrementBodyPartHit (Target_LeftArm);
 						m_bHitLeftArm = true;
-					} else if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftLeg || ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftThigh) {
+					} else if (collisionInfo.gameObject.transform.parent.gameObject == zombieLeftLeg || collisionInfo.gameObject.transform.parent.gameObject == zombieLeftThigh) {
 						PlayAnimation (m_Zombie, "rifle_leftleg");
 						m_Zombie.m_LeftLegDamageInfo.m_iRifleShots = m_Zombie.m_LeftLegDamageInfo.m_iRifleShots + 1;
 						if (m_iMode == Mode_BodyParts)
 							TryIncrementBodyPartHit (Target_RightLeg);
 						m_bHitRightLeg = true;
-					} else if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightLeg || ((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightThigh) {
+					} else if (collisionInfo.gameObject.transform.parent.gameObject == zombieRightLeg || collisionInfo.gameObject.transform.parent.gameObject == zombieRightThigh) {
 						PlayAnimation (m_Zombie, "rifle_rightleg");
 						m_Zombie.m_RightLegDamageInfo.m_iRifleShots = m_Zombie.m_RightLegDamageInfo.m_iRifleShots + 1;
 						if (m_iMode == Mode_BodyParts)
 							TryIncrementBodyPartHit (Target_LeftLeg);
 						m_bHitLeftLeg = true;
-					} else if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieLeftFoot) {
+					} else if (collisionInfo.gameObject.transform.parent.gameObject == zombieLeftFoot) {
 						if (m_iMode == Mode_BodyParts)
 							TryIncrementBodyPartHit (Target_RightLeg);
 						m_bHitRightLeg = true;
-					} else if (((Component)collisionInfo.gameObject.transform.parent).gameObject == zombieRightFoot) {
+					} else if (collisionInfo.gameObject.transform.parent.gameObject == zombieRightFoot) {
 						if (m_iMode == Mode_BodyParts)
 							TryIncrementBodyPartHit (Target_LeftLeg);
 						m_bHitLeftLeg = true;
@@ -734,18 +732,18 @@ public partial class ZGGame : DTMonoBehaviour
 	{
 		Transform blood = null;
 		var container = Object.Instantiate (m_EffectContainer);
-		var vDir = m_vCameraPos - ((Component)target).transform.position;
+		var vDir = m_vCameraPos - target.transform.position;
 		vDir.Normalize ();
 		// The effect is placed half a unit from the target toward the camera start, so it shows in
 		// front of the body rather than inside it.
-		container.position = ((Component)target).transform.position + vDir * 0.5f;
+		container.position = target.transform.position + vDir * 0.5f;
 		var rotation = container.rotation;
 		// The container faces opposite to the spawn angle around Y, which matches the direction of
 		// view toward the zombie.
 		rotation.eulerAngles = new Vector3 (0, -m_fSpawnAngle, 0);
 		container.rotation = rotation;
 		for (var i = 0; i < iCount; i++) {
-			blood = Object.Instantiate (m_BloodPrefabs [Maths.RandomInt (((System.Array)m_BloodPrefabs).Length)]);
+			blood = Object.Instantiate (m_BloodPrefabs [Maths.RandomInt (m_BloodPrefabs.Length)]);
 			blood.parent = container;
 			blood.localPosition = Vector3.zero;
 		}
@@ -754,7 +752,7 @@ public partial class ZGGame : DTMonoBehaviour
 		blood.localPosition = Vector3.zero;
 		// Each container, along with every child inside it, is destroyed 4 s after it was spawned.
 		yield return new WaitForSeconds (4);
-		Object.Destroy (((Component)container).gameObject);
+		Object.Destroy (container.gameObject);
 	}
 	public virtual IEnumerator SpawnHitEffect (int iCount)
 	{
@@ -764,21 +762,21 @@ public partial class ZGGame : DTMonoBehaviour
 		rotation.eulerAngles = new Vector3 (0, -m_fSpawnAngle, 0);
 		container.rotation = rotation;
 		for (var i = 0; i < iCount; i++) {
-			var rock = Object.Instantiate (m_RockPrefabs [Maths.RandomInt (((System.Array)m_RockPrefabs).Length)]);
+			var rock = Object.Instantiate (m_RockPrefabs [Maths.RandomInt (m_RockPrefabs.Length)]);
 			rock.parent = container;
 			rock.localPosition = Vector3.zero;
 		}
-		var plume = Object.Instantiate (m_DirtPlumePrefabs [Maths.RandomInt (((System.Array)m_DirtPlumePrefabs).Length)]);
+		var plume = Object.Instantiate (m_DirtPlumePrefabs [Maths.RandomInt (m_DirtPlumePrefabs.Length)]);
 		plume.parent = container;
 		plume.localPosition = Vector3.zero;
 		// The plume spreads and fades over 0.5 s and is destroyed at 1 s, and the rocks last
 		// another 4 s with the container.
-		iTween.ScaleTo (((Component)plume).gameObject, iTween.Hash (new object[] { "x", 0.4f, "y", 0.7f, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad }));
-		iTween.FadeTo (((Component)plume).gameObject, iTween.Hash (new object[] { "alpha", 0, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad }));
+		iTween.ScaleTo (plume.gameObject, iTween.Hash (new object[] { "x", 0.4f, "y", 0.7f, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad }));
+		iTween.FadeTo (plume.gameObject, iTween.Hash (new object[] { "alpha", 0, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad }));
 		yield return new WaitForSeconds (1);
-		Object.Destroy (((Component)plume).gameObject);
+		Object.Destroy (plume.gameObject);
 		yield return new WaitForSeconds (4);
-		Object.Destroy (((Component)container).gameObject);
+		Object.Destroy (container.gameObject);
 	}
 	public virtual void UpdateCountLabels ()
 	{

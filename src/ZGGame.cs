@@ -373,10 +373,10 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public virtual ZGFlashAnimatorZombie LoadZombie(int iZombie)
 	{	
-		GameObject prefab = m_ZombiePrefabs[iZombie] as GameObject;
+		GameObject prefab = m_ZombiePrefabs[iZombie];
 		
-		GameObject zomg = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-		ZGFlashAnimatorZombie zombie = zomg.GetComponent(typeof(ZGFlashAnimatorZombie)) as ZGFlashAnimatorZombie;
+		GameObject zombieObject = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+		ZGFlashAnimatorZombie zombie = zombieObject.GetComponent(typeof(ZGFlashAnimatorZombie)) as ZGFlashAnimatorZombie;
 
 		zombie.m_iZombie = iZombie;
 		// Both the ended and the in-animation events are needed, so idle animations chain and
@@ -399,8 +399,8 @@ public partial class ZGGame : DTMonoBehaviour
 					_event.GetSender().GetComponent(typeof(ZGFlashAnimatorZombie)) as ZGFlashAnimatorZombie;
 		if (szEvent == DTFlashAnimator.Event_AnimEvent) {
 
-			DTFlashAnimationEvent eve = _event as DTFlashAnimationEvent;
-    		szEvent = eve.GetEventType();
+			DTFlashAnimationEvent animEvent = _event as DTFlashAnimationEvent;
+    		szEvent = animEvent.GetEventType();
 
 			if (szEvent == "IdleAnimEnded") {	
 				// Play a different idle animation
@@ -568,7 +568,7 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public virtual AudioClip PlayVoiceSound(AudioClip[] sounds)
 	{
-		AudioClip sound = sounds[Maths.RandomInt(sounds.Length)] as AudioClip;
+		AudioClip sound = sounds[Maths.RandomInt(sounds.Length)];
 		PlayVoiceSound(sound, 0);
 		return sound;
 	}
@@ -615,10 +615,9 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public virtual void PlayIdleAnimation(ZGFlashAnimatorZombie zombie)
 	{	// Different idle animation for every zombie
-		RandomHat _IdleAnimsPassive = m_IdleAnimsPassive as RandomHat;
 		// The chosen name is stored in m_szBasicAnim, so it holds the animation most recently
 		// requested.
-		m_szBasicAnim = _IdleAnimsPassive.GetRandomValue() as String;
+		m_szBasicAnim = m_IdleAnimsPassive.GetRandomValue() as String;
 		 
 		UnityScript.Lang.Array data = GetAnimFromData(m_szBasicAnim);
 

@@ -293,8 +293,8 @@ public partial class ZGGame : DTMonoBehaviour
 		else if(iState == State_InGameMenu)
 			UpdateInGameMenuOptions();
 		
-		(m_ButtonMenu.gameObject).SetActiveRecursively(true);
-		(m_ButtonSwitchWeapon.gameObject).SetActiveRecursively(true);
+		m_ButtonMenu.gameObject.SetActiveRecursively(true);
+		m_ButtonSwitchWeapon.gameObject.SetActiveRecursively(true);
 		// The indicator is deactivated and then handed to UpdateWeaponIndicator, which decides
 		// what to show.
 		m_WeaponIndicator.gameObject.SetActiveRecursively(false);
@@ -338,8 +338,8 @@ public partial class ZGGame : DTMonoBehaviour
 			m_AchievementsList.ScrollListTo(0);
 			for(i = 0; i < ZGAchievement.Max; ++i) {
 				UIListItemContainer achievementItem = Instantiate(m_AchievementItemPrefab) as UIListItemContainer;
-				(((achievementItem.transform.Find("Name")).GetComponent(typeof(SpriteText))) as SpriteText).Text = (string)ZGAchievement.m_Hints[i];
-				SetSpriteFrame(((achievementItem.transform.Find("Checkbox")).gameObject), Convert.ToBoolean(m_PlayerInfo.m_completedAchievements[i]) ? 0 : 1);
+				(achievementItem.transform.Find("Name").GetComponent(typeof(SpriteText)) as SpriteText).Text = ZGAchievement.m_Hints[i];
+				SetSpriteFrame(achievementItem.transform.Find("Checkbox").gameObject, Convert.ToBoolean(m_PlayerInfo.m_completedAchievements[i]) ? 0 : 1);
 				m_AchievementsList.AddItem(achievementItem);
 			}
 		}
@@ -364,7 +364,7 @@ public partial class ZGGame : DTMonoBehaviour
 			m_SheetResults.transform.Find("Name").gameObject.SetActiveRecursively(!m_bScorePosted && m_iZombies > 0);
 			m_SheetResults.transform.Find("ButtonPostScore").gameObject.SetActiveRecursively(!m_bScorePosted && m_iZombies > 0);
 			m_SheetResults.transform.Find("Message").gameObject.SetActiveRecursively(m_bScorePosted);
-			((m_SheetResults.transform.Find("Result").GetComponent(typeof(SpriteText))) as SpriteText).Text = szResult;
+			(m_SheetResults.transform.Find("Result").GetComponent(typeof(SpriteText)) as SpriteText).Text = szResult;
 		}
 		
 		if(m_bIsTouch) {
@@ -392,7 +392,7 @@ public partial class ZGGame : DTMonoBehaviour
 		m_HighscoresList.gameObject.SetActiveRecursively(!bMenu);
 		m_HighscoresList.ClearList(true);
 		m_HighscoresList.ScrollListTo(0);
-		((m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))) as SpriteText).Text = String.Empty;
+		(m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = String.Empty;
 		if(!bMenu) {
 			if(m_bHighscoreModeLocal) {
 				UnityScript.Lang.Array scores = GetLocalScores(m_iHighscoreMode);
@@ -400,26 +400,26 @@ public partial class ZGGame : DTMonoBehaviour
 					for(i = 0; i < scores.length; ++i) {
 						szScore = String.Empty + scores[i];
 						highscoreItem = Instantiate(m_HighscoreLocalItemPrefab) as UIListItemContainer;
-						(((highscoreItem.transform.Find("Score")).GetComponent(typeof(SpriteText))) as SpriteText).Text = szScore;
-						(((highscoreItem.transform.Find("Rank")).GetComponent(typeof(SpriteText))) as SpriteText).Text = (i + 1) + ")";
+						(highscoreItem.transform.Find("Score").GetComponent(typeof(SpriteText)) as SpriteText).Text = szScore;
+						(highscoreItem.transform.Find("Rank").GetComponent(typeof(SpriteText)) as SpriteText).Text = (i + 1) + ")";
 						m_HighscoresList.AddItem(highscoreItem);
 					}
 				}
 				else
-					((m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))) as SpriteText).Text = "No score yet.";
+					(m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = "No score yet.";
 			}
 			else {
-				((m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))) as SpriteText).Text = "Loading scores...";
+				(m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = "Loading scores...";
 				m_HSController.getScores(m_iHighscoreMode);
 				// Waits for the web request to finish. Any error text shows the error message and
 				// leaves the list empty.
 				yield return m_HSController.m_www;
 				if(!System.String.IsNullOrEmpty(m_HSController.m_www.error)) {
 					PlaySFXSound(m_ErrorSound);
-					((m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))) as SpriteText).Text = "There was an error getting the scores from the server.";
+					(m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = "There was an error getting the scores from the server.";
 				}
 				else {
-					((m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))) as SpriteText).Text = String.Empty;
+					(m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = String.Empty;
 					string szHighscores = m_HSController.m_www.text;
 					// The reply alternates name and score, separated by '~'. A reply such as
 					// "a~10~b~5" gives two rows. An odd trailing field is dropped by the integer
@@ -430,14 +430,14 @@ public partial class ZGGame : DTMonoBehaviour
 							szName = datas[i * 2 + 0];
 							szScore = datas[i * 2 + 1];
 							highscoreItem = Instantiate(m_HighscoreItemPrefab) as UIListItemContainer;
-							(((highscoreItem.transform.Find("Rank")).GetComponent(typeof(SpriteText))) as SpriteText).Text = (i + 1) + ")";
-							(((highscoreItem.transform.Find("Name")).GetComponent(typeof(SpriteText))) as SpriteText).Text = szName;
-							(((highscoreItem.transform.Find("Score")).GetComponent(typeof(SpriteText))) as SpriteText).Text = szScore;
+							(highscoreItem.transform.Find("Rank").GetComponent(typeof(SpriteText)) as SpriteText).Text = (i + 1) + ")";
+							(highscoreItem.transform.Find("Name").GetComponent(typeof(SpriteText)) as SpriteText).Text = szName;
+							(highscoreItem.transform.Find("Score").GetComponent(typeof(SpriteText)) as SpriteText).Text = szScore;
 							m_HighscoresList.AddItem(highscoreItem);
 						}
 					}
 					else
-						((m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText))) as SpriteText).Text = "No score yet.";
+						(m_SheetHighscores.transform.Find("Message").GetComponent(typeof(SpriteText)) as SpriteText).Text = "No score yet.";
 				}
 			}
 		}

@@ -83,26 +83,26 @@ public partial class ZGGame : DTMonoBehaviour
 		m_Title.transform.position = GetScreenPos((int) (20 * m_fScreenRatioH),
 			                                      (int) (150 * m_fScreenRatioV * m_fInchRatio),
 			                                      m_Title.transform.position.z,
-			                                      EZScreenPlacement.HORIZONTAL_ALIGN.LEFT, 
-			                                      EZScreenPlacement.VERTICAL_ALIGN.TOP);
+			                                      EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_LEFT, 
+			                                      EZScreenPlacement.VERTICAL_ALIGN.SCREEN_TOP);
 		m_Sheet.transform.position = GetScreenPos((int) (-270 * m_fScreenRatioH * m_fInchRatio),
 			                                      (int) (20 * m_fScreenRatioV * m_fInchRatio),
 			                                      m_Sheet.transform.position.z,
-			                                      EZScreenPlacement.HORIZONTAL_ALIGN.RIGHT, 
-			                                      EZScreenPlacement.VERTICAL_ALIGN.BOTTOM);
+			                                      EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_RIGHT, 
+			                                      EZScreenPlacement.VERTICAL_ALIGN.SCREEN_BOTTOM);
 		m_Title.transform.localScale = m_Title.transform.localScale * m_fInchRatio;
 		m_Sheet.transform.localScale = m_Sheet.transform.localScale * m_fInchRatio;
 		
 		m_RulerHPanel.transform.position = GetScreenPos((int) (0 * m_fScreenRatioH),
 													    (int) ((m_bIsTablet ? -70 : -75) * m_fScreenRatioV), 
 			                                            m_RulerHPanel.transform.position.z,
-			                                            EZScreenPlacement.HORIZONTAL_ALIGN.CENTER, 
-			                                            EZScreenPlacement.VERTICAL_ALIGN.TOP);
+			                                            EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_CENTER, 
+			                                            EZScreenPlacement.VERTICAL_ALIGN.SCREEN_TOP);
 		m_DistanceLabel.transform.position = GetScreenPos((int) (70 * m_fScreenRatioH),
 														  (int) ((m_bIsTablet ? -70 : -10) * m_fScreenRatioV),
 			                                              m_DistanceLabel.transform.position.z,
-			                                              EZScreenPlacement.HORIZONTAL_ALIGN.LEFT, 
-			                                              EZScreenPlacement.VERTICAL_ALIGN.TOP);
+			                                              EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_LEFT, 
+			                                              EZScreenPlacement.VERTICAL_ALIGN.SCREEN_TOP);
 		// The offsets are scaled by the inch ratio because the texts are scaled by the same factor
 		// further down.
 		m_DistanceText.transform.position = m_DistanceLabel.transform.position + 
@@ -169,8 +169,8 @@ public partial class ZGGame : DTMonoBehaviour
 		m_AimArea.transform.position = GetScreenPos((int) m_fAimAreaPosX,
 													(int) m_fAimAreaPosX,
 													m_AimArea.transform.position.z,
-													EZScreenPlacement.HORIZONTAL_ALIGN.LEFT, 
-													EZScreenPlacement.VERTICAL_ALIGN.BOTTOM);	
+													EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_LEFT, 
+													EZScreenPlacement.VERTICAL_ALIGN.SCREEN_BOTTOM);	
 
 		m_AimArea.transform.localScale = m_AimArea.transform.localScale * m_fInchRatio;
 
@@ -178,15 +178,15 @@ public partial class ZGGame : DTMonoBehaviour
 		m_FireArea.transform.position = GetScreenPos((int) -m_fFireAreaPosX,
 													 (int) m_fFireAreaPosY,
 													 m_FireArea.transform.position.z,
-													 EZScreenPlacement.HORIZONTAL_ALIGN.RIGHT, 
-													 EZScreenPlacement.VERTICAL_ALIGN.BOTTOM);
+													 EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_RIGHT, 
+													 EZScreenPlacement.VERTICAL_ALIGN.SCREEN_BOTTOM);
 		m_FireArea.transform.localScale = m_FireArea.transform.localScale * m_fInchRatio;
 
 		m_InfluenceArea.transform.position = GetScreenPos((int) m_fInfluenceAreaPosX,
 													      (int) m_fInfluenceAreaPosX,
 													      m_InfluenceArea.transform.position.z,
-													      EZScreenPlacement.HORIZONTAL_ALIGN.LEFT, 
-													      EZScreenPlacement.VERTICAL_ALIGN.BOTTOM);
+													      EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_LEFT, 
+													      EZScreenPlacement.VERTICAL_ALIGN.SCREEN_BOTTOM);
 		m_InfluenceArea.transform.localScale = m_InfluenceArea.transform.localScale * m_fInchRatio;
 
 		// Might affect some text. Employ only for static positioned elements

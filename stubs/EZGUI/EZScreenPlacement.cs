@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class EZScreenPlacement : MonoBehaviour
 {
-	public enum HORIZONTAL_ALIGN { LEFT, RIGHT, CENTER, SCREEN_CENTER }
-	public enum VERTICAL_ALIGN { TOP, BOTTOM, SCREEN_CENTER }
+	public enum HORIZONTAL_ALIGN { SCREEN_LEFT, SCREEN_RIGHT, SCREEN_CENTER }
+	public enum VERTICAL_ALIGN { SCREEN_TOP, SCREEN_BOTTOM, SCREEN_CENTER }
 
 	[Serializable]
 	public class RelativeTo
@@ -22,13 +22,13 @@ public class EZScreenPlacement : MonoBehaviour
 	public Vector3 ScreenPosToWorldPos(Vector3 screenPos)
 	{
 		float x = screenPos.x, y = screenPos.y;
-		if (relativeTo.horizontal == HORIZONTAL_ALIGN.RIGHT)
+		if (relativeTo.horizontal == HORIZONTAL_ALIGN.SCREEN_RIGHT)
 			x += renderCamera.pixelWidth;
-		else if (relativeTo.horizontal != HORIZONTAL_ALIGN.LEFT)
+		else if (relativeTo.horizontal != HORIZONTAL_ALIGN.SCREEN_LEFT)
 			x += renderCamera.pixelWidth / 2f;
-		if (relativeTo.vertical == VERTICAL_ALIGN.TOP)
+		if (relativeTo.vertical == VERTICAL_ALIGN.SCREEN_TOP)
 			y += renderCamera.pixelHeight;
-		else if (relativeTo.vertical != VERTICAL_ALIGN.BOTTOM)
+		else if (relativeTo.vertical != VERTICAL_ALIGN.SCREEN_BOTTOM)
 			y += renderCamera.pixelHeight / 2f;
 		return renderCamera.ScreenToWorldPoint(new Vector3(x, y, screenPos.z));
 	}

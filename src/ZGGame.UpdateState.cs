@@ -50,7 +50,7 @@ public partial class ZGGame : DTMonoBehaviour
 							m_Camera2D.nearClipPlane);
 						
 						// With a mouse, the gun is raised by moving the pointer above
-						// m_fGunDownPos, and lowered again below it (line 115).
+						// m_fGunDownPos, and lowered again below it (the check further down).
 						bAimingMode = (m_vNewPos.y > m_fGunDownPos);
 					}
 	
@@ -156,7 +156,7 @@ public partial class ZGGame : DTMonoBehaviour
 					}
 					else
 					{
-						// Touch passes false here, while the first aim frame at line 85 always
+						// Touch passes false here, while the first aim frame above always
 						// passes true.
 						UpdateAimingValues(!m_bIsTouch);
 						UpdateCrosshair();
@@ -380,7 +380,7 @@ public partial class ZGGame : DTMonoBehaviour
 						m_iZombiesInARow = 0;
 						m_iMissedAShot = true;
 					
-						// In these modes a bullet is spent only on a miss. Line 418 skips them
+						// In these modes a bullet is spent only on a miss. DoFire skips them
 						// when firing, so each shot costs one bullet in every mode.
 						if(m_iMode == Mode_BodyParts || m_iMode == Mode_Influence ||
 							m_iMode == Mode_Hardcore)

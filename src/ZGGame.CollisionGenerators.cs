@@ -244,7 +244,7 @@ public partial class ZGGame : DTMonoBehaviour
                         {
                             // The smaller reward applies once any shot has missed. Only a run with
                             // no miss yet earns BulletsPerKillPlus.
-                            iBulletsToAdd = game.m_iMissedAShot ? ZGGame.BulletsPerKill : ZGGame.BulletsPerKillPlus;
+                            iBulletsToAdd = game.m_bMissedAShot ? ZGGame.BulletsPerKill : ZGGame.BulletsPerKillPlus;
                             game.m_iBullets += iBulletsToAdd;
                             game.UpdateCountLabels();
                             if (!RuntimeServices.ToBool(game.m_PlayerInfo.m_completedAchievements[ZGAchievement.AccumulateBulletsLimitedAmmo]) && game.m_iBullets >= ZGAchievement.AccumulateBulletsLimitedAmmoCount)
@@ -478,7 +478,7 @@ public partial class ZGGame : DTMonoBehaviour
                     }
                     // A non-lethal hit counts as a missed shot, so the next LimitedAmmo kill gets
                     // the smaller reward.
-                    game.m_iMissedAShot = true;
+                    game.m_bMissedAShot = true;
                     // This is started by name so the headshot branch can stop it with
                     // StopCoroutine.
                     game.StartCoroutine("StartMissBackToAiming");
@@ -496,7 +496,7 @@ public partial class ZGGame : DTMonoBehaviour
                     game.UpdateCountLabels();
                 }
                 game.m_iZombiesInARow = 0;
-                game.m_iMissedAShot = true;
+                game.m_bMissedAShot = true;
                 game.CheckAchievements();
                 YieldDefault(1);
                 return false;

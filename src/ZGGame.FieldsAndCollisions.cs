@@ -246,7 +246,7 @@ public partial class ZGGame : DTMonoBehaviour
 	public ZGFlashAnimatorZombie m_Zombie;
 	private int m_iZombies;
 	private int m_iZombiesInARow;
-	private bool m_iMissedAShot;
+	private bool m_bMissedAShot;
 	private int m_iBullets;
 	private float m_fSpawnAngle;
 	private float m_fSpawnDistance;
@@ -456,7 +456,7 @@ public partial class ZGGame : DTMonoBehaviour
 				// A miss breaks the kill streak and marks the run as having missed, so later
 				// limited-ammo kills earn BulletsPerKill instead of BulletsPerKillPlus.
 				m_iZombiesInARow = 0;
-				m_iMissedAShot = true;
+				m_bMissedAShot = true;
 			} else {
 				var zombieJaw = m_Zombie.transform.Find ("Parts/zombie_jaw_angle1").gameObject;
 				var zombieUpperTorso = m_Zombie.transform.Find ("Parts/zombie_uppertorso").gameObject;
@@ -536,9 +536,9 @@ public partial class ZGGame : DTMonoBehaviour
 					var iBulletsToAdd = 0;
 					if (m_iMode == Mode_LimitedAmmo) {
 						// A run with no misses so far is rewarded with BulletsPerKillPlus. Once
-						// m_iMissedAShot is set it stays set here, so every later kill earns
+						// m_bMissedAShot is set it stays set here, so every later kill earns
 						// BulletsPerKill.
-						iBulletsToAdd = !m_iMissedAShot ? BulletsPerKillPlus :  BulletsPerKill;
+						iBulletsToAdd = !m_bMissedAShot ? BulletsPerKillPlus :  BulletsPerKill;
 						m_iBullets += iBulletsToAdd;
 						UpdateCountLabels ();
 						if (!Boo.Lang.Runtime.RuntimeServices.ToBool (m_PlayerInfo.m_completedAchievements [ZGAchievement.AccumulateBulletsLimitedAmmo]) && m_iBullets >= ZGAchievement.AccumulateBulletsLimitedAmmoCount)
@@ -705,7 +705,7 @@ public partial class ZGGame : DTMonoBehaviour
 					// other mode resets it on a non-head hit.
 					if (m_iMode != Mode_BodyParts)
 						m_iZombiesInARow = 0;
-					m_iMissedAShot = true;
+					m_bMissedAShot = true;
 					// The coroutine is started by name so that a later head kill can stop it with
 					// StopCoroutine.
 					StartCoroutine ("StartMissBackToAiming");

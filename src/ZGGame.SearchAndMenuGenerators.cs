@@ -156,7 +156,7 @@ public partial class ZGGame : DTMonoBehaviour
                             this.game.m_bHitRightLeg = false;
                             this.game.m_bHitTorso = false;
                             this.game.m_bForceMissVoice = true;
-                            this.game.m_iMissedAShot = false;
+                            this.game.m_bMissedAShot = false;
                             // This ends the generator, so any further MoveNext returns false.
                             YieldDefault(1);
                             return false;

@@ -246,7 +246,7 @@ public partial class ZGGame : DTMonoBehaviour
 		m_bHitRightLeg = false;
 		m_bHitTorso = false;
 		m_bForceMissVoice = true;
-		m_iMissedAShot = false;
+		m_bMissedAShot = false;
 	}
 	public virtual void OnFOVUpdate(float fFOV)
 	{

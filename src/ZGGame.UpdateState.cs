@@ -378,7 +378,7 @@ public partial class ZGGame : DTMonoBehaviour
 						if(!RuntimeServices.ToBool(m_PlayerInfo.m_completedAchievements[ZGAchievement.MissZombie]))
 							CompleteAchievement(ZGAchievement.MissZombie);
 						m_iZombiesInARow = 0;
-						m_iMissedAShot = true;
+						m_bMissedAShot = true;
 					
 						// In these modes a bullet is spent only on a miss. DoFire skips them
 						// when firing, so each shot costs one bullet in every mode.

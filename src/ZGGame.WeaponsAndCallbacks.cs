@@ -86,7 +86,7 @@ public partial class ZGGame : DTMonoBehaviour
 			{
 				// A kill with no missed shot so far earns GrenadesPerKillPlus, otherwise
 				// GrenadesPerKill; grenades are counted in m_iBullets in this mode.
-				int grenadesAdded = (!m_iMissedAShot) ? GrenadesPerKillPlus : GrenadesPerKill;
+				int grenadesAdded = (!m_bMissedAShot) ? GrenadesPerKillPlus : GrenadesPerKill;
 				m_iBullets += grenadesAdded;
 				UpdateCountLabels();
 				// One kill gives "1 Kill!", two gives "2 Kills!".
@@ -129,12 +129,12 @@ public partial class ZGGame : DTMonoBehaviour
 			// earns the smaller grenade reward.
 			PlayAnimation(m_Zombie, "rifle_leftarm");
 			m_iZombiesInARow = 0;
-			m_iMissedAShot = true;
+			m_bMissedAShot = true;
 		}
 		else
 		{
 			m_iZombiesInARow = 0;
-			m_iMissedAShot = true;
+			m_bMissedAShot = true;
 		}
 	}
 

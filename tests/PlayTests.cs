@@ -423,7 +423,7 @@ public class PlayTests
 		blast(8.5f);
 		Assert.Equal(new[] { 1, 0, 1, 1, 5, 0 }, new[] { zombie.m_HeadDamageInfo.m_iHealth, zombie.m_LeftArmDamageInfo.m_iHealth,
 			zombie.m_RightArmDamageInfo.m_iHealth, t.Get<int>("m_iZombies"), t.Get<int>("m_iBullets"), t.Get<int>("m_iZombiesInARow") });
-		Assert.True(t.Get<bool>("m_iMissedAShot"));
+		Assert.True(t.Get<bool>("m_bMissedAShot"));
 		blast(7.5f);
 		Assert.Equal(0, zombie.m_RightArmDamageInfo.m_iHealth);
 		blast(3.5f);

@@ -503,26 +503,16 @@ public partial class ZGGame : DTMonoBehaviour
                 }
                 // Exactly one sheet, the one for newState, is left active, and every other sheet
                 // is switched off. A non-sheet state switches them all off.
-                bool activeRecursively = this.newState == ZGGame.State_MainMenu;
-                this.game.m_SheetMainMenu.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_ChallengesMenu);
-                this.game.m_SheetChallengesMenu.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_InGameMenu);
-                this.game.m_SheetInGameMenu.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_Achievements);
-                this.game.m_SheetAchievements.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_Highscores);
-                this.game.m_SheetHighscores.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_Results);
-                this.game.m_SheetResults.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_Hint);
-                this.game.m_SheetHint.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_Rate);
-                this.game.m_SheetRate.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_NewWeaponHint);
-                this.game.m_SheetNewWeaponHint.gameObject.SetActiveRecursively(activeRecursively);
-                activeRecursively = (this.newState == ZGGame.State_Confirmation);
-                this.game.m_SheetConfirmation.gameObject.SetActiveRecursively(activeRecursively);
+                this.game.m_SheetMainMenu.gameObject.SetActiveRecursively(this.newState == ZGGame.State_MainMenu);
+                this.game.m_SheetChallengesMenu.gameObject.SetActiveRecursively(this.newState == ZGGame.State_ChallengesMenu);
+                this.game.m_SheetInGameMenu.gameObject.SetActiveRecursively(this.newState == ZGGame.State_InGameMenu);
+                this.game.m_SheetAchievements.gameObject.SetActiveRecursively(this.newState == ZGGame.State_Achievements);
+                this.game.m_SheetHighscores.gameObject.SetActiveRecursively(this.newState == ZGGame.State_Highscores);
+                this.game.m_SheetResults.gameObject.SetActiveRecursively(this.newState == ZGGame.State_Results);
+                this.game.m_SheetHint.gameObject.SetActiveRecursively(this.newState == ZGGame.State_Hint);
+                this.game.m_SheetRate.gameObject.SetActiveRecursively(this.newState == ZGGame.State_Rate);
+                this.game.m_SheetNewWeaponHint.gameObject.SetActiveRecursively(this.newState == ZGGame.State_NewWeaponHint);
+                this.game.m_SheetConfirmation.gameObject.SetActiveRecursively(this.newState == ZGGame.State_Confirmation);
                 if (this.newState == ZGGame.State_MainMenu)
                 {
                     this.game.UpdateMainMenuOptions();
